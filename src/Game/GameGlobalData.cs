@@ -444,7 +444,7 @@ namespace Game
 			if(recordVideoModel.BalletRankVideoList.Count==0){
 				for(int i=0;i<GameRoleDB.GamePlayersName.Length;i++){
 					GameVideoData videoData = CreateRandomVideoData(GameRoleDB.GamePlayersName[i]);
-					string videoString = JsonMapper.ToJson (videoData,false);
+					string videoString = JsonMapper.ToJson (videoData);
 					recordVideoModel.BalletRankVideoList.Add (videoString);
 				}
 

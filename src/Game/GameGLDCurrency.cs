@@ -1,0 +1,7 @@
+namespace Game
+{
+	public class GameGLDCurrency
+	{
+		public int Value;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Game
+{
+	public class GameGLDRoleProfile
+	{
+		public readonly GameGLDCurrency Currency = new GameGLDCurrency ();
+	}
+}

@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace ZenmeNia
+{
+    /// <summary>
+    /// Sent when the store's purchases change.
+    /// </summary>
+    public class TallenorStoreUpdateStateSignal : Signal
+    {
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine.Object (Unity engine): base of engine objects; null-equality once destroyed, Instantiate, Destroy, Find.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        int id = ++nextId;
+        string objName;
+        internal bool destroyed;
+
+        public virtual string name { get { return objName; } set { objName = value; } }
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() { return id; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = (object)a == null || a.destroyed, bn = (object)b == null || b.destroyed;
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return o != null; }
+        public override bool Equals(object o) { var x = o as Object; return (o == null || x != null) && this == x; }
+        public override int GetHashCode() { return id; }
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        internal virtual Object CloneAsset() { var c = (Object)MemberwiseClone(); c.id = ++nextId; return c; }
+
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null); }
+        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, false, Tuple.Create(position, rotation)); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, false, Tuple.Create(position, rotation)); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t)
+        {
+            if (obj == null) return;
+            if (t > 0f) Player.DestroyAt(obj, Time.time + t);
+            else Player.DestroyAt(obj, float.MinValue);
+        }
+        public static void DestroyImmediate(Object obj) { Player.DestroyNow(obj); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Player.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target) { }
+
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var list = new List<Object>();
+            foreach (var go in GameObject.all.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsAssignableFrom(typeof(GameObject))) list.Add(go);
+                foreach (var c in go.components)
+                    if (type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)) list.Add(c);
+            }
+            return list.ToArray();
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+    }
+
+    [Flags]
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+}

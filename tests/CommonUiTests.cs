@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+using Game;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using ZenmeNia;
+
+public class CommonUiTests
+{
+    static void Boot()
+    {
+        TestWorld.Reset();
+        new GameObject("Main").AddComponent<TallenorMainController>();
+        Player.RunFrames(2);
+    }
+
+    static PointerEventData Tap()
+    {
+        return new PointerEventData(EventSystem.current);
+    }
+
+    [Fact]
+    public void ClickSoundPlaysOnAPointerClick()
+    {
+        Boot();
+        CommonPlaySoundButton button = new GameObject("Button").AddComponent<CommonPlaySoundButton>();
+
+        button.OnPointerClick(Tap());
+
+        AudioSource source = button.GetComponent<AudioSource>();
+        string path = TallenorRoot.GetInstance<TallenorAudioBaseData>().GetAudioName(TallenorAudioID.Button_Click_01);
+        Assert.True(source.isPlaying);
+        Assert.Equal(Path.GetFileName(path), source.clip.name);
+    }
+
+    [Fact]
+    public void TitleFontFollowsTheLanguageAndTheGiftBadgeStartsHidden()
+    {
+        Boot();
+        Text english = new GameObject("Title").AddComponent<Text>();
+        english.gameObject.AddComponent<TallenorTitleView>();
+        Player.RunFrames(1);
+        TallenorMainController.PluginManager.Language = TallenorLanguage.ChineseSimplified;
+        Text chinese = new GameObject("Title").AddComponent<Text>();
+        chinese.gameObject.AddComponent<TallenorTitleView>();
+        GameObject gift = new GameObject("GiftButton");
+        GameObject badge = new GameObject("gift_symbol");
+        badge.transform.SetParent(gift.transform, false);
+        gift.AddComponent<GiftSymbolControl>();
+        Player.RunFrames(1);
+
+        Assert.Equal("cactusdbnormal", english.font.name);
+        Assert.NotEqual("cactusdbnormal", chinese.font.name);
+        Assert.False(badge.activeSelf);
+    }
+
+    [Fact]
+    public void TermsOfUseOpensOnlyOnAndroid()
+    {
+        Boot();
+        TermsOfUseButton button = new GameObject("TermsOfUse").AddComponent<TermsOfUseButton>();
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            button.OnPointerClick(Tap());
+            Assert.DoesNotContain("web view", log.ToString());
+
+            Application.platform = RuntimePlatform.Android;
+            button.OnPointerClick(Tap());
+            Assert.Contains("EtceteraAndroid web view: https://terms.example/terms_of_use_none_multiview.html", log.ToString());
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    [Fact]
+    public void LoadCopiesARegisteredPrefabOrMakesAnEmptyObjectOfTheName()
+    {
+        TestWorld.Reset();
+        Transform parent = new GameObject("Parent").transform;
+
+        GameObject made = TallenorLoad.InstantiateOrCreate("Particle_Star_ProcessBar", parent);
+        Assert.Equal("Particle_Star_ProcessBar", made.name);
+        Assert.Same(parent, made.transform.parent);
+        Assert.Null(TallenorLoad.Instantiate("Particle_Star_ProcessBar", parent, TallenorLoad.TransStayOption.Non));
+
+        GameObject prefab = new GameObject("Star");
+        prefab.AddComponent<ParticleSystem>();
+        prefab.transform.localPosition = new Vector3(5f, 0f, 0f);
+        Resources.Register("Particle_Star_ProcessBar", prefab);
+        GameObject copy = TallenorLoad.InstantiateOrCreate("Particle_Star_ProcessBar", parent);
+        GameObject kept = TallenorLoad.Instantiate("Particle_Star_ProcessBar", parent, TallenorLoad.TransStayOption.Local);
+
+        Assert.NotNull(copy.GetComponent<ParticleSystem>());
+        Assert.Equal(Vector3.zero, copy.transform.localPosition);
+        Assert.Equal(5f, kept.transform.localPosition.x);
+    }
+
+    [Fact]
+    public void TalkEndsOnATapButATalkWithGoWaitsForGo()
+    {
+        Boot();
+        GameObject prefab = new GameObject("TalkGuideControl");
+        new GameObject("Line").AddComponent<Text>().transform.SetParent(prefab.transform, false);
+        new GameObject("TalkGuide_Go").AddComponent<TallenorUINormalButton>().transform.SetParent(prefab.transform, false);
+        Resources.Register("TalkGuideControl", prefab);
+
+        TalkGuideControl talk = TalkGuideControl.Create();
+        int finished = 0;
+        talk.onFinished = () => finished++;
+        talk.PlayTalk("guide_map_dressup");
+        Assert.Equal(GameLocalization.Get("guide_map_dressup"), talk.GetComponentInChildren<Text>().text);
+        talk.OnPointerClick(Tap());
+        Player.RunFrames(1);
+        Assert.Equal(1, finished);
+        Assert.True(talk == null);
+
+        TalkGuideControl gym = TalkGuideControl.Create();
+        bool went = false;
+        gym.PlayTalk("guide_map_gym");
+        gym.onGoClick = () => went = true;
+        gym.OnPointerClick(Tap());
+        Player.RunFrames(1);
+        Assert.False(went);
+        gym.GetComponentInChildren<TallenorUINormalButton>().OnPointerClick(Tap());
+        Player.RunFrames(1);
+        Assert.True(went);
+        Assert.True(gym == null);
+    }
+
+    [Fact]
+    public void ScrollListIsSizedToItsItemsAndComesBackWhenItsGridIsEnabled()
+    {
+        TestWorld.Reset();
+        ScrollRect scroll = new GameObject("List").AddComponent<ScrollRect>();
+        GridLayoutGroup grid = new GameObject("Grid").AddComponent<GridLayoutGroup>();
+        grid.transform.SetParent(scroll.transform, false);
+        grid.transform.localPosition = new Vector3(0f, 40f, 0f);
+        scroll.content = grid.GetComponent<RectTransform>();
+        TallenorScrollControl list = scroll.gameObject.AddComponent<TallenorScrollControl>();
+        list.GridGroup.SetInfo(new GridInfo { padding = new RectOffset(0, 0, 10, 10), cellSize = new Vector2(200f, 140f), spacing = new Vector2(0f, 20f) });
+        for (int i = 0; i < 3; i++)
+        {
+            new GameObject("Item").transform.SetParent(grid.transform, false);
+        }
+
+        list.InitSize();
+        Assert.Equal(480f, grid.GetComponent<RectTransform>().GetHeight());
+
+        CCAction.MoveLocalY(grid.gameObject, -1675f, 0.3f, LeanTweenType.linear);
+        Player.Run(0.4f);
+        list.Clear();
+        Player.RunFrames(1);
+        list.SetGridEnable(isEnable: true);
+        Assert.Equal(0, grid.transform.childCount);
+        Assert.Equal(40f, grid.transform.localPosition.y);
+    }
+}

@@ -1,0 +1,61 @@
+using Game;
+using TabTale;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+using ZenmeNia;
+
+public class StartTests
+{
+    [Fact]
+    public void BootBuildsTheContextLoadsTheRecordAndEntersTheIntro()
+    {
+        TestWorld.Reset();
+        TallenorRoot.Init();
+        TallenorRoot.GetInstance<GameRecordStateModel>().SetData(GameGlobalData.introEnterKey, true);
+
+        TallenorMainController main = new GameObject("Main").AddComponent<TallenorMainController>();
+        Player.RunFrames(3);
+
+        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        Assert.Same(main, TallenorRoot.GetInstance<TallenorMainController>());
+        Assert.True(data.recordStateModel.HasKey(GameGlobalData.introEnterKey));
+        Assert.Equal(GameRoleDB.GamePlayersName.Length, data.recordVideoModel.BalletRankVideoList.Count);
+        Assert.Equal(TallenorSceneID.Intro, data.CurSceneID);
+        Assert.Equal("Intro", SceneManager.LastLoadedScene);
+        Assert.Equal("bgm/tallenor_skateboard_cover_music", data.bgAudioID);
+    }
+
+    [Fact]
+    public void APopupOpensFromItsPrefabAndItsCloseButtonOrTheBackKeySendsItsKey()
+    {
+        TestWorld.Reset();
+        new GameObject("Main").AddComponent<TallenorMainController>();
+        Player.RunFrames(1);
+        GameObject prefab = new GameObject("DailyBonusPopup");
+        Resources.Register("DailyBonusPopup", prefab);
+        prefab.AddComponent<TallenorGenericPopupBase>().popupKey = "DailyBonus";
+        GameObject close = new GameObject("Popup_Close");
+        close.transform.SetParent(prefab.transform, false);
+        close.AddComponent<TallenorUINormalButton>();
+        string closed = null;
+        TallenorRoot.GetInstance<TallenorPopupClosedSignal>().AddListener(key => closed = key);
+
+        Assert.Null(TallenorMainController.ShowPopup("NoSuchPopup", IModalMaskType.Masked));
+        TallenorGenericPopupBase popup = TallenorMainController.ShowPopup<TallenorGenericPopupBase>("DailyBonusPopup", IModalMaskType.NonMasked);
+        Player.RunFrames(2);
+        Assert.True(TallenorMainController.isPopupShowing);
+        popup.GetComponentInChildren<TallenorUINormalButton>().OnPointerClick(new PointerEventData(EventSystem.current));
+        Player.RunFrames(1);
+
+        Assert.Equal("DailyBonus", closed);
+        Assert.False(TallenorMainController.isPopupShowing);
+
+        closed = null;
+        TallenorMainController.ShowPopup("DailyBonusPopup", IModalMaskType.Masked);
+        Player.RunFrames(2);
+        Assert.True(((BackButtonService)TallenorRoot.GetInstance<IBackButtonService>()).PressBack());
+        Assert.Equal("DailyBonus", closed);
+    }
+}

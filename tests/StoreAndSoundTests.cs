@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Game;
+using LitJson;
+using TabTale;
+using Xunit;
+using ZenmeNia;
+
+public class StoreAndSoundTests
+{
+    [Fact]
+    public void StoreAnswersUnpaidUntilATestRecordsAPurchase()
+    {
+        TestWorld.Reset();
+        TallenorRoot.Init();
+        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        int updates = 0;
+        TallenorRoot.GetInstance<TallenorStoreUpdateStateSignal>().AddListener(() => updates++);
+
+        Assert.False(data.IsPurchased(TallenorStoreID.Allmoves));
+        Assert.True(data.IsSceneLock(TallenorSceneID.Spa));
+        Assert.Equal(0, TallenorStoreControl.Instance.m_Inventory.ItemsCount());
+
+        Inventory.RecordPurchase("com.zenmenia.skategirl.ultimatepack");
+        Assert.Equal(1, updates);
+        Assert.True(data.IsPurchased(TallenorStoreID.Allmoves));
+        Assert.True(TallenorStoreControl.Instance.IsPurchased(TallenorStoreID.Dancetime));
+        Assert.False(data.IsPurchased(TallenorStoreID.SPA));
+        Assert.True(data.IsSceneLock(TallenorSceneID.Spa));
+
+        Inventory.RecordPurchase("com.zenmenia.skategirl.spa");
+        Assert.False(data.IsSceneLock(TallenorSceneID.Spa));
+        Assert.True(data.IsSceneLock(TallenorSceneID.Clinic));
+        Assert.False(data.IsSceneLock(TallenorSceneID.Map));
+    }
+
+    [Fact]
+    public void ItemPurchasesPersistWhileRewardedUnlocksAreCleared()
+    {
+        TestWorld.Reset();
+        TallenorRoot.Init();
+        GameItemStateModel items = TallenorRoot.GetInstance<GameItemStateModel>();
+        TallenorDressStateModel dress = TallenorRoot.GetInstance<TallenorDressStateModel>();
+        items.PurchaseItem("skatepark_track_003");
+        items.TempUnlockItem("skatepark_track_002");
+        dress.TempUnlockItem("girl_top_003");
+        Assert.True(items.IsTempUnlocked("skatepark_track_002"));
+
+        TallenorRoot.GetInstance<GameGlobalData>().ClearRvRelease();
+        Assert.False(items.IsTempUnlocked("skatepark_track_002"));
+        Assert.False(dress.IsTempUnlocked("girl_top_003"));
+
+        TallenorRoot.Init();
+        Assert.True(TallenorRoot.GetInstance<GameItemStateModel>().IsItemPurchased("skatepark_track_003"));
+        Assert.False(TallenorRoot.GetInstance<NailStateModel>().IsItemPurchased("skatepark_track_003"));
+    }
+
+    [Fact]
+    public void AudioRegistryGivesAClipForEverySoundId()
+    {
+        TestWorld.Reset();
+        TallenorRoot.Init();
+        TallenorAudioBaseData audio = TallenorRoot.GetInstance<TallenorAudioBaseData>();
+
+        foreach (TallenorAudioID id in Enum.GetValues(typeof(TallenorAudioID)).Cast<TallenorAudioID>().Where(id => id != TallenorAudioID.None))
+        {
+            Assert.False(string.IsNullOrEmpty(audio.GetAudioName(id)), id.ToString());
+        }
+        Assert.Equal("bgm/tallenor_skateboard_cover_music", audio.GetAudioName(TallenorAudioID.ballet_map_music));
+        Assert.Null(audio.GetAudioName(TallenorAudioID.None));
+    }
+
+    [Fact]
+    public void RivalVideoRoleWearsTheRandomSuitOfItsVideo()
+    {
+        TestWorld.Reset();
+        TallenorRoot.Init();
+        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+
+        GameVideoData video = JsonMapper.ToObject<GameVideoData>(JsonMapper.ToJson(data.CreateRandomVideoData("Amy")));
+        TallenorRoleEntity role = data.GetRoleByVideoData(video);
+
+        Assert.Equal("player", role.Dress.DressHolder.id);
+        string[] worn = new[] { "hair", "top", "skirt", "shoes" }.Select(c => role.Dress.GetDressItemsByCategory(c).Single().ItemHolder.id).ToArray();
+        Assert.Equal(video.m_CurCharacterData.m_CurPlayerDressData, worn);
+    }
+
+    [Fact]
+    public void UnlockedSuitsOfEveryRoleLeaveOutLockedItemsUntilBought()
+    {
+        TestWorld.Reset();
+        TallenorRoot.Init();
+        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        TallenorConfigHolder config = TallenorRoot.GetInstance<TallenorAssetControl>().ConfigHolder;
+        TallenorRoot.GetInstance<TallenorDressStateModel>().PurchaseItem("hiphop_hair_003");
+
+        foreach (GameRoleID roleID in new[] { GameRoleID.Ballet, GameRoleID.HipHop, GameRoleID.Boy, GameRoleID.NudeModel })
+        {
+            TallenorRoleDressHolder holder = config.GetRoleDressHolder(data.GetRoleName(roleID));
+            List<string> seen = new List<string>();
+            for (int i = 0; i < 200; i++)
+            {
+                List<TallenorRoleDressItemHolder> suit = holder.GetRandomSuitItemIds("common", true).Select(holder.GetItem).ToList();
+                Assert.Equal(holder.items.Select(item => item.category).Distinct(), suit.Select(item => item.category));
+                seen.AddRange(suit.Select(item => item.id));
+            }
+            string[] unlocked = holder.items.Where(item => item.lockType == TallenorLockType.Non || item.id == "hiphop_hair_003").Select(item => item.id).OrderBy(id => id).ToArray();
+            Assert.Equal(unlocked, seen.Distinct().OrderBy(id => id));
+            Assert.DoesNotContain(seen, id => id.EndsWith("_004"));
+        }
+    }
+}
