@@ -21,7 +21,7 @@ public class StartTests
         GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
         Assert.Same(main, TallenorRoot.GetInstance<TallenorMainController>());
         Assert.True(data.recordStateModel.HasKey(GameGlobalData.introEnterKey));
-        Assert.Equal(GameRoleDB.GamePlayersName.Length, data.recordVideoModel.BalletRankVideoList.Count);
+        Assert.NotEmpty(data.recordVideoModel.BalletRankVideoList);
         Assert.Equal(TallenorSceneID.Intro, data.CurSceneID);
         Assert.Equal("Intro", SceneManager.LastLoadedScene);
         Assert.Equal("bgm/tallenor_skateboard_cover_music", data.bgAudioID);

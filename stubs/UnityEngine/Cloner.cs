@@ -10,7 +10,6 @@ namespace UnityEngine
     static class Cloner
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly Assembly Engine = typeof(Object).Assembly;
 
         internal static Object Clone(Object original, Transform parent, bool worldStays, Tuple<Vector3, Quaternion> at)
         {
@@ -62,13 +61,15 @@ namespace UnityEngine
             return go;
         }
 
+        static bool Engine(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
+
         static bool Stop(Type t) { return t == null || t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component) || t == typeof(Transform) || t == typeof(Object); }
 
         static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
             for (var t = src.GetType(); !Stop(t); t = t.BaseType)
             {
-                bool engine = t.Assembly == Engine;
+                bool engine = Engine(t);
                 foreach (var f in t.GetFields(Fields))
                 {
                     if (f.IsInitOnly || f.IsLiteral) continue;
@@ -85,7 +86,7 @@ namespace UnityEngine
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (typeof(Delegate).IsAssignableFrom(t)) return false;
-            return t.Assembly == Engine || t.IsDefined(typeof(SerializableAttribute), false);
+            return Engine(t) || t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         static object Remap(object v, Dictionary<Object, Object> map, int depth)
@@ -96,6 +97,7 @@ namespace UnityEngine
             var t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || v is Delegate) return v;
             var arr = v as Array;
+            if (arr != null && (t.GetElementType().IsPrimitive || t.GetElementType() == typeof(string))) return arr.Clone();
             if (arr != null)
             {
                 var n = Array.CreateInstance(t.GetElementType(), arr.Length);
@@ -109,7 +111,7 @@ namespace UnityEngine
                 foreach (var e in list) n.Add(Remap(e, map, depth + 1));
                 return n;
             }
-            if (t.IsValueType || !(t.Assembly == Engine || t.IsDefined(typeof(SerializableAttribute), false)) || t.Assembly == typeof(object).Assembly) return v;
+            if (t.IsValueType || !Serializable(t) || t.Assembly == typeof(object).Assembly) return v;
             var copy = RuntimeHelpers.GetUninitializedObject(t);
             for (var k = t; k != null && k != typeof(object); k = k.BaseType)
                 foreach (var f in k.GetFields(Fields))

@@ -7,27 +7,19 @@ namespace UnityEngine
     {
         static readonly List<Touch> touches = new List<Touch>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static readonly bool[] buttons = new bool[3], buttonsDown = new bool[3], buttonsUp = new bool[3];
 
         public static Vector3 mousePosition { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static Touch[] touchesArray { get { return touches.ToArray(); } }
-        public static bool GetMouseButton(int button) { return buttons[button]; }
-        public static bool GetMouseButtonDown(int button) { return buttonsDown[button]; }
-        public static bool GetMouseButtonUp(int button) { return buttonsUp[button]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         public static void SetTouches(params Touch[] value) { touches.Clear(); touches.AddRange(value); }
-        public static void SetMouseButton(int button, bool held, bool down, bool up) { buttons[button] = held; buttonsDown[button] = down; buttonsUp[button] = up; }
         public static void SetKeyDown(KeyCode key, bool down) { if (down) keysDown.Add(key); else keysDown.Remove(key); }
 
         internal static void Reset()
         {
             touches.Clear();
             keysDown.Clear();
-            for (int i = 0; i < 3; i++) buttons[i] = buttonsDown[i] = buttonsUp[i] = false;
             mousePosition = Vector3.zero;
         }
     }
@@ -36,9 +28,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }

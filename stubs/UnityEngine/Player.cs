@@ -19,9 +19,9 @@ namespace UnityEngine
         static readonly List<Behaviour> starts = new List<Behaviour>();
         static readonly HashSet<Behaviour> started = new HashSet<Behaviour>();
         static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
-        internal class Invocation { public MonoBehaviour owner; public string method; public float at, rate; }
+        internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Tick(FrameTime); }
         public static void Run(float seconds) { RunFrames(Mathf.CeilToInt(seconds / FrameTime - 0.001f)); }
@@ -33,12 +33,10 @@ namespace UnityEngine
             Each("Update");
             foreach (var inv in invokes.ToArray())
             {
-                if (inv.at > Time.time || !invokes.Contains(inv)) continue;
-                if (inv.owner == null) { invokes.Remove(inv); continue; }
-                if (inv.rate < 0f) invokes.Remove(inv); else inv.at += Mathf.Max(inv.rate, 0.0001f);
-                var m = FindMethod(inv.owner.GetType(), inv.method, false);
+                if (inv.at > Time.time || !invokes.Remove(inv) || inv.owner == null) continue;
+                var m = FindMethod(inv.owner.GetType(), inv.method);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
-                else Call(inv.owner, m, null);
+                else Call(inv.owner, m);
             }
             Resume(false);
             Each("LateUpdate");
@@ -60,6 +58,7 @@ namespace UnityEngine
             Resources.registered.Clear();
             SceneManagement.SceneManager.Reset();
             Input.Reset();
+            PlayerPrefs.Forget();
             Application.platform = RuntimePlatform.WindowsPlayer;
             if (OnReset != null) OnReset();
         }
@@ -87,29 +86,29 @@ namespace UnityEngine
                 if (b.wasEnabled && !b.destroyed && started.Contains(b)) CallNamed(b, method);
         }
 
-        internal static MethodInfo FindMethod(Type t, string name, bool anyArgs)
+        internal static MethodInfo FindMethod(Type t, string name)
         {
-            string key = t.FullName + ":" + name + anyArgs;
+            var key = new KeyValuePair<Type, string>(t, name);
             MethodInfo m;
             if (methods.TryGetValue(key, out m)) return m;
             for (var k = t; m == null && k != null && k != typeof(Component); k = k.BaseType)
                 m = k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == name && (x.GetParameters().Length == 0 || anyArgs && x.GetParameters().Length == 1));
+                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0);
             methods[key] = m;
             return m;
         }
 
         static void CallNamed(Behaviour b, string name)
         {
-            var m = FindMethod(b.GetType(), name, false);
-            if (m != null) Call(b, m, null);
+            var m = FindMethod(b.GetType(), name);
+            if (m != null) Call(b, m);
         }
 
-        internal static void Call(Object target, MethodInfo m, object[] args)
+        internal static void Call(Object target, MethodInfo m)
         {
             try
             {
-                var r = m.Invoke(target, args);
+                var r = m.Invoke(target, null);
                 var e = r as IEnumerator;
                 if (e != null && target is MonoBehaviour) StartRoutine((MonoBehaviour)target, e, null);
             }
@@ -130,7 +129,7 @@ namespace UnityEngine
 
         internal static void Refresh(Behaviour b)
         {
-            if (b.destroyed || b.go == null || !behaviours.Contains(b)) return;
+            if (b.destroyed || !b.live) return;
             if (!b.awoken && b.go.activeInHierarchy)
             {
                 b.awoken = true;
@@ -193,7 +192,6 @@ namespace UnityEngine
             if (c.endOfFrame) c.ready = () => true;
             else if (w != null) { float until = Time.time + w.seconds; c.ready = () => Time.frameCount > frame && Time.time >= until; }
             else if (inner != null) { inner.waiter = c; c.ready = () => inner.done; }
-            else if (nested is CustomYieldInstruction) c.ready = () => Time.frameCount > frame && !nested.MoveNext();
             else if (nested != null)
             {
                 c.ready = () => false;
@@ -252,7 +250,9 @@ namespace UnityEngine
         {
             StopRoutines(r => r.owner == b);
             invokes.RemoveAll(i => i.owner == b);
-            if (b.awoken && !b.destroyed && behaviours.Contains(b)) CallNamed(b, "OnDestroy");
+            if (!b.live) return;
+            b.live = false;
+            if (b.awoken) CallNamed(b, "OnDestroy");
             behaviours.Remove(b);
             starts.Remove(b);
             started.Remove(b);

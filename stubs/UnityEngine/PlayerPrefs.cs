@@ -26,6 +26,8 @@ namespace UnityEngine
             }
         }
 
+        internal static void Forget() { values = null; }
+
         static void Put(string key, JsonElement v) { Values[key] = v; Save(); }
 
         public static void SetInt(string key, int value) { Put(key, JsonSerializer.SerializeToElement(value)); }

@@ -8,28 +8,18 @@ namespace UnityEngine
     {
         float mx, my, mw, mh;
         public Rect(float x, float y, float width, float height) { mx = x; my = y; mw = width; mh = height; }
-        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
         public float x { get { return mx; } set { mx = value; } }
         public float y { get { return my; } set { my = value; } }
         public float width { get { return mw; } set { mw = value; } }
         public float height { get { return mh; } set { mh = value; } }
         public Vector2 position { get { return new Vector2(mx, my); } set { mx = value.x; my = value.y; } }
         public Vector2 size { get { return new Vector2(mw, mh); } set { mw = value.x; mh = value.y; } }
-        public Vector2 center { get { return new Vector2(mx + mw / 2f, my + mh / 2f); } set { mx = value.x - mw / 2f; my = value.y - mh / 2f; } }
-        public Vector2 min { get { return new Vector2(xMin, yMin); } }
-        public Vector2 max { get { return new Vector2(xMax, yMax); } }
-        public float xMin { get { return Mathf.Min(mx, mx + mw); } set { float o = xMax; mx = value; mw = o - mx; } }
-        public float yMin { get { return Mathf.Min(my, my + mh); } set { float o = yMax; my = value; mh = o - my; } }
-        public float xMax { get { return Mathf.Max(mx, mx + mw); } set { mw = value - mx; } }
-        public float yMax { get { return Mathf.Max(my, my + mh); } set { mh = value - my; } }
-        public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-        public bool Contains(Vector3 p) { return Contains((Vector2)p); }
-        public bool Overlaps(Rect o) { return o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax; }
+        public float xMin { get { return Mathf.Min(mx, mx + mw); } }
+        public float yMin { get { return Mathf.Min(my, my + mh); } }
+        public float xMax { get { return Mathf.Max(mx, mx + mw); } }
+        public float yMax { get { return Mathf.Max(my, my + mh); } }
 
-        public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
-        public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
         public bool Equals(Rect o) { return mx == o.mx && my == o.my && mw == o.mw && mh == o.mh; }
         public override bool Equals(object o) { return o is Rect && Equals((Rect)o); }
         public override int GetHashCode() { return mx.GetHashCode() ^ (mw.GetHashCode() << 2) ^ (my.GetHashCode() >> 2) ^ (mh.GetHashCode() >> 1); }

@@ -39,13 +39,8 @@ namespace UnityEngine
             blank.name = Path.GetFileName(path);
             return blank;
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return registered.Where(p => p.Key == path || p.Key.StartsWith(path + "/")).Select(p => p.Value).OfType<T>().ToArray();
-        }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object asset) { }
 
         static string FindFile(string path)
         {
