@@ -154,11 +154,10 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Keeps the play time and reports the app closing from this scene.
+		/// Reports the app closing from this scene.
 		/// </summary>
 		protected void SendAppClosed(){
 			TallenorGlobalRecordModel _record = TallenorRoot.GetInstance<TallenorGlobalRecordModel> ();
-			_record.SaveDuration ();
 			Dictionary<string, object> _params = new Dictionary<string, object> ();
 			_params.Add ("Scene", GlobalData.CurSceneID);
 			_params.Add ("Game_Duration", _record.GameDuration);

@@ -69,6 +69,10 @@ namespace ZenmeNia
 			}
 		}
 
+		void OnApplicationQuit(){
+			m_GlobalRecord.SaveDuration ();
+		}
+
 		Camera CreateCamera(string pName){
 			Camera _camera = new GameObject (pName).AddComponent<Camera> ();
 			_camera.transform.SetParent (transform, false);
