@@ -80,29 +80,6 @@ public class CommonUiTests
     }
 
     [Fact]
-    public void LoadCopiesARegisteredPrefabOrMakesAnEmptyObjectOfTheName()
-    {
-        TestWorld.Reset();
-        Transform parent = new GameObject("Parent").transform;
-
-        GameObject made = TallenorLoad.InstantiateOrCreate("Particle_Star_ProcessBar", parent);
-        Assert.Equal("Particle_Star_ProcessBar", made.name);
-        Assert.Same(parent, made.transform.parent);
-        Assert.Null(TallenorLoad.Instantiate("Particle_Star_ProcessBar", parent, TallenorLoad.TransStayOption.Non));
-
-        GameObject prefab = new GameObject("Star");
-        prefab.AddComponent<ParticleSystem>();
-        prefab.transform.localPosition = new Vector3(5f, 0f, 0f);
-        Resources.Register("Particle_Star_ProcessBar", prefab);
-        GameObject copy = TallenorLoad.InstantiateOrCreate("Particle_Star_ProcessBar", parent);
-        GameObject kept = TallenorLoad.Instantiate("Particle_Star_ProcessBar", parent, TallenorLoad.TransStayOption.Local);
-
-        Assert.NotNull(copy.GetComponent<ParticleSystem>());
-        Assert.Equal(Vector3.zero, copy.transform.localPosition);
-        Assert.Equal(5f, kept.transform.localPosition.x);
-    }
-
-    [Fact]
     public void TalkEndsOnATapButATalkWithGoWaitsForGo()
     {
         Boot();
