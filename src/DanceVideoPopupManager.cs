@@ -266,7 +266,7 @@ public class DanceVideoPopupManager : GameView,IBackButtonListener
         }
         else
         {
-            recordVideoData = LitJson.JsonMapper.ToObject<GameVideoData>(videoStateModel.curVideoData, false);
+            recordVideoData = LitJson.JsonMapper.ToObject<GameVideoData>(videoStateModel.curVideoData);
         }
         InitPopupUI();
         InitSceneAssets();

@@ -17,9 +17,9 @@ public static class TransformExtension
     }
 
     /// <summary>
-    /// Looks among the children by name; recursive also searches their descendants, depth first.
+    /// Looks among the children by name; recursive (the default) also searches their descendants, depth first.
     /// </summary>
-    public static Transform FindNode(this Transform trans, string name, bool recursive)
+    public static Transform FindNode(this Transform trans, string name, bool recursive = true)
     {
         for (int i = 0; i < trans.childCount; i++)
         {
