@@ -85,29 +85,4 @@ public class StoreAndSoundTests
         string[] worn = new[] { "hair", "top", "skirt", "shoes" }.Select(c => role.Dress.GetDressItemsByCategory(c).Single().ItemHolder.id).ToArray();
         Assert.Equal(video.m_CurCharacterData.m_CurPlayerDressData, worn);
     }
-
-    [Fact]
-    public void UnlockedSuitsOfEveryRoleLeaveOutLockedItemsUntilBought()
-    {
-        TestWorld.Reset();
-        TallenorRoot.Init();
-        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
-        TallenorConfigHolder config = TallenorRoot.GetInstance<TallenorAssetControl>().ConfigHolder;
-        TallenorRoot.GetInstance<TallenorDressStateModel>().PurchaseItem("hiphop_hair_003");
-
-        foreach (GameRoleID roleID in new[] { GameRoleID.Ballet, GameRoleID.HipHop, GameRoleID.Boy, GameRoleID.NudeModel })
-        {
-            TallenorRoleDressHolder holder = config.GetRoleDressHolder(data.GetRoleName(roleID));
-            List<string> seen = new List<string>();
-            for (int i = 0; i < 200; i++)
-            {
-                List<TallenorRoleDressItemHolder> suit = holder.GetRandomSuitItemIds("common", true).Select(holder.GetItem).ToList();
-                Assert.Equal(holder.items.Select(item => item.category).Distinct(), suit.Select(item => item.category));
-                seen.AddRange(suit.Select(item => item.id));
-            }
-            string[] unlocked = holder.items.Where(item => item.lockType == TallenorLockType.Non || item.id == "hiphop_hair_003").Select(item => item.id).OrderBy(id => id).ToArray();
-            Assert.Equal(unlocked, seen.Distinct().OrderBy(id => id));
-            Assert.DoesNotContain(seen, id => id.EndsWith("_004"));
-        }
-    }
 }

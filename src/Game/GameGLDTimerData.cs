@@ -11,7 +11,6 @@ namespace Game
 	public class GameGLDTimerData : ITallenorTimerData
 	{
 		readonly string m_Key;
-		string m_NotificationText;
 
 		public GameGLDTimerData(string pKey, TimeSpan pInterval){
 			m_Key = pKey;
@@ -50,8 +49,10 @@ namespace Game
 			}
 		}
 
+		/// <summary>
+		/// No local notifications are scheduled here, so the text is not kept.
+		/// </summary>
 		public void ChangeNotificationText(string pNotificationText){
-			m_NotificationText = pNotificationText;
 		}
 	}
 }

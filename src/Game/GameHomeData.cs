@@ -55,11 +55,11 @@ namespace Game
         }
 
         /// <summary>
-        /// No makeup data takes that makeup off the face.
+        /// The texture follows the makeup catalogue's paths; no makeup data takes that makeup off the face.
         /// </summary>
         void SetMakeup(TallenorRoleEntity pRole, TallenorMakeupCategory pCategory, GameCharacterMakeupData pData){
             string _name = pCategory.ToString ().ToLower ();
-            Texture2D _texture = pData == null ? null : LoadTexture (string.Format ("makeup/{0}/{0}_{1:D2}", _name, pData.m_Index));
+            Texture2D _texture = pData == null ? null : LoadTexture (string.Format ("texture/{0}/{0}_{1:D3}", _name, pData.m_Index + 1));
             pRole.Body.GetRenderer (TallenorRoleRendererID.Head).material.SetTexture ("_" + pCategory + "Tex", _texture);
         }
 

@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace ZenmeNia
@@ -12,11 +11,7 @@ namespace ZenmeNia
 
         public void LoadIconImage(Image pImage, bool pNativeSize)
         {
-            pImage.sprite = Resources.Load<Sprite>("dress/icon/" + id);
-            if (pNativeSize)
-            {
-                pImage.SetNativeSize();
-            }
+            TallenorSprite.SetSpriteWithRealPath(pImage, "dress/icon/" + id, pNativeSize);
         }
     }
 }

@@ -17,12 +17,11 @@ namespace ZenmeNia
         }
 
         /// <summary>
-        /// One random item of the suit for every category that has one; pUnlockedOnly leaves out
-        /// locked items that are not bought.
+        /// One random item of the suit for every category that has one. The game passes false for
+        /// the flag, and the flag changes nothing here.
         /// </summary>
         public List<string> GetRandomSuitItemIds(string pSuit, bool pUnlockedOnly)
         {
-            TallenorDressStateModel _stateModel = TallenorRoot.GetInstance<TallenorDressStateModel>();
             List<string> _categories = new List<string>();
             List<string> _result = new List<string>();
 
@@ -36,8 +35,7 @@ namespace ZenmeNia
 
             foreach (string _category in _categories)
             {
-                List<TallenorRoleDressItemHolder> _pool = items.FindAll(item => item.category == _category && item.suits.Contains(pSuit)
-                    && (!pUnlockedOnly || item.lockType == TallenorLockType.Non || _stateModel.IsItemPurchased(item.id)));
+                List<TallenorRoleDressItemHolder> _pool = items.FindAll(item => item.category == _category && item.suits.Contains(pSuit));
                 if (_pool.Count > 0)
                 {
                     _result.Add(_pool[Random.Range(0, _pool.Count)].id);

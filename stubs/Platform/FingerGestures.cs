@@ -18,5 +18,4 @@ public class DragGesture
 
 public class FingerDownEvent
 {
-    public Vector2 Position { get; set; }
 }

@@ -33,7 +33,6 @@ namespace GooglePlayGames.BasicApi
 
     public enum CommonStatusCodes
     {
-        Success = 0,
     }
 }
 

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Animator, AnimatorStateInfo, RuntimeAnimatorController (Unity engine): the current state
-// and parameters as plain state; normalized time advances with the frame loop over the state's clip length.
+// as plain state; normalized time advances with the frame loop over the state's clip length; parameters drive nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,8 +31,6 @@ namespace UnityEngine
     {
         string state = "";
         float time;
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public float speed = 1f;
 
@@ -57,10 +55,8 @@ namespace UnityEngine
             return new AnimatorStateInfo { state = state, normalizedTime = time, length = Length() };
         }
 
-        public void SetTrigger(string name) { bools[name] = true; }
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; floats.TryGetValue(name, out v); return v; }
-        public bool GetBool(string name) { bool v; bools.TryGetValue(name, out v); return v; }
+        public void SetTrigger(string name) { }
+        public void SetFloat(string name, float value) { }
 
         float Length() { return runtimeAnimatorController != null ? runtimeAnimatorController.ClipLength(state) : 1f; }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
         float elapsed;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 

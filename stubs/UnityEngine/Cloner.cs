@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Tuple<Vector3, Quaternion> at)
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
         {
             var srcGo = original as GameObject ?? (original is Component ? ((Component)original).go : null);
             if (srcGo == null)
@@ -31,8 +31,7 @@ namespace UnityEngine
                 t.parentT = parent;
                 parent.children.Add(t);
             }
-            if (at != null) { t.position = at.Item1; t.rotation = at.Item2; }
-            else if (worldStays && parent != null) { t.position = srcGo.transform.position; t.rotation = srcGo.transform.rotation; }
+            if (worldStays && parent != null) { t.position = srcGo.transform.position; t.rotation = srcGo.transform.rotation; }
             Player.RefreshTree(root);
             return map[original];
         }

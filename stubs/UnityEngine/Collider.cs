@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, CapsuleCollider, MeshCollider, Cloth (Unity
+// Stand-in for UnityEngine.Collider, CapsuleCollider, MeshCollider, Cloth (Unity
 // engine): no physics engine; a collider is a box in its transform's space (a mesh collider's box is the unit cube) and
 // Raycast hits that box, giving the hit point and a texture coordinate spread over the box's x/y extent.
 namespace UnityEngine
@@ -43,14 +43,6 @@ namespace UnityEngine
             };
             return true;
         }
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-        internal override Vector3 BoxCenter { get { return center; } }
-        internal override Vector3 BoxSize { get { return size; } }
     }
 
     public class CapsuleCollider : Collider

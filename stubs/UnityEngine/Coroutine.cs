@@ -11,7 +11,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal Coroutine waiter;
         internal IEnumerator routine;
-        internal string method;
         internal bool done, endOfFrame;
         internal Func<bool> ready;
     }

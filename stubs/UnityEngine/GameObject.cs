@@ -11,14 +11,12 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool isAsset, selfActive = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
             Attach(new Transform());
             all.Add(this);
         }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase, KeyCode (Unity engine): input state that the host or a test sets.
+// Stand-in for UnityEngine.Input, Touch, KeyCode (Unity engine): input state that the host or a test sets.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,10 +28,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+    public enum KeyCode { R = 114, T = 116, Y = 121 }
 }

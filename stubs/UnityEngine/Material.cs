@@ -17,20 +17,6 @@ namespace UnityEngine
 
         internal Material() { }
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source)
-        {
-            name = source.name;
-            CopyPropertiesFromMaterial(source);
-        }
-
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-
-        public void CopyPropertiesFromMaterial(Material source)
-        {
-            shader = source.shader;
-            props.Clear();
-            foreach (var p in source.props) props[p.Key] = p.Value;
-        }
 
         internal override Object CloneAsset()
         {
@@ -44,9 +30,7 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { props[name] = value; }
         public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetFloat(string name, float value) { props[name] = value; }
-        public float GetFloat(string name) { return Get(name, 0f); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(name, null); }
     }
 
     public class ProceduralMaterial : Material
@@ -54,9 +38,7 @@ namespace UnityEngine
         internal ProceduralMaterial() { }
 
         public void SetProceduralColor(string inputName, Color value) { SetColor(inputName, value); }
-        public Color GetProceduralColor(string inputName) { return GetColor(inputName); }
         public void SetProceduralFloat(string inputName, float value) { SetFloat(inputName, value); }
-        public float GetProceduralFloat(string inputName) { return GetFloat(inputName); }
         public void RebuildTextures() { }
     }
 }

@@ -15,13 +15,10 @@ namespace UnityEngine
 
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
-        internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Behaviour> starts = new List<Behaviour>();
         static readonly HashSet<Behaviour> started = new HashSet<Behaviour>();
         static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
-
-        internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Tick(FrameTime); }
         public static void Run(float seconds) { RunFrames(Mathf.CeilToInt(seconds / FrameTime - 0.001f)); }
@@ -31,13 +28,6 @@ namespace UnityEngine
             Time.Advance(seconds);
             RunStarts();
             Each("Update");
-            foreach (var inv in invokes.ToArray())
-            {
-                if (inv.at > Time.time || !invokes.Remove(inv) || inv.owner == null) continue;
-                var m = FindMethod(inv.owner.GetType(), inv.method);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
-                else Call(inv.owner, m);
-            }
             Resume(false);
             Each("LateUpdate");
             Resume(true);
@@ -53,7 +43,7 @@ namespace UnityEngine
         {
             foreach (var go in GameObject.all.ToArray()) if (go.transform.parentT == null) DestroyNow(go);
             GameObject.all.Clear();
-            behaviours.Clear(); routines.Clear(); invokes.Clear(); starts.Clear(); started.Clear(); doomed.Clear(); Errors.Clear();
+            behaviours.Clear(); routines.Clear(); starts.Clear(); started.Clear(); doomed.Clear(); Errors.Clear();
             Time.Reset();
             Resources.registered.Clear();
             SceneManagement.SceneManager.Reset();
@@ -110,7 +100,7 @@ namespace UnityEngine
             {
                 var r = m.Invoke(target, null);
                 var e = r as IEnumerator;
-                if (e != null && target is MonoBehaviour) StartRoutine((MonoBehaviour)target, e, null);
+                if (e != null && target is MonoBehaviour) StartRoutine((MonoBehaviour)target, e);
             }
             catch (TargetInvocationException ex) { Fail(ex.InnerException); }
         }
@@ -151,14 +141,14 @@ namespace UnityEngine
             if (!active) StopRoutines(r => r.owner == b);
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.go.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, method = method };
+            var c = new Coroutine { owner = owner, routine = routine };
             routines.Add(c);
             Step(c);
             return c;
@@ -195,7 +185,7 @@ namespace UnityEngine
             else if (nested != null)
             {
                 c.ready = () => false;
-                var n = StartRoutine(c.owner, nested, null);
+                var n = StartRoutine(c.owner, nested);
                 if (n == null || n.done) c.ready = () => true; else n.waiter = c;
             }
             else if (op != null) c.ready = () => op.isDone;
@@ -249,7 +239,6 @@ namespace UnityEngine
         static void Retire(Behaviour b)
         {
             StopRoutines(r => r.owner == b);
-            invokes.RemoveAll(i => i.owner == b);
             if (!b.live) return;
             b.live = false;
             if (b.awoken) CallNamed(b, "OnDestroy");

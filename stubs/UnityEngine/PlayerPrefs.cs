@@ -31,20 +31,12 @@ namespace UnityEngine
         static void Put(string key, JsonElement v) { Values[key] = v; Save(); }
 
         public static void SetInt(string key, int value) { Put(key, JsonSerializer.SerializeToElement(value)); }
-        public static void SetFloat(string key, float value) { Put(key, JsonSerializer.SerializeToElement(value)); }
         public static void SetString(string key, string value) { Put(key, JsonSerializer.SerializeToElement(value)); }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             JsonElement v; int r;
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out r) ? r : defaultValue;
-        }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            JsonElement v;
-            return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
         }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
@@ -54,8 +46,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public float y { get { return my; } set { my = value; } }
         public float width { get { return mw; } set { mw = value; } }
         public float height { get { return mh; } set { mh = value; } }
-        public Vector2 position { get { return new Vector2(mx, my); } set { mx = value.x; my = value.y; } }
         public Vector2 size { get { return new Vector2(mw, mh); } set { mw = value.x; mh = value.y; } }
         public float xMin { get { return Mathf.Min(mx, mx + mw); } }
         public float yMin { get { return Mathf.Min(my, my + mh); } }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Renderer, MeshRenderer, SkinnedMeshRenderer, LineRenderer, Mesh, Projector (Unity engine):
-// plain state; Renderer.material makes the renderer's own copy of its shared material on first use, as Unity does.
+// Stand-in for UnityEngine.Renderer, SkinnedMeshRenderer, LineRenderer, Mesh, Projector (Unity engine): plain state,
+// nothing drawn; Renderer.material makes the renderer's own copy of its shared material on first use, as Unity does.
 namespace UnityEngine
 {
     public class Mesh : Object
@@ -26,10 +26,6 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer
-    {
-    }
-
     public class SkinnedMeshRenderer : Renderer
     {
         public Mesh sharedMesh { get; set; }
@@ -37,20 +33,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        Vector3[] positions = new Vector3[0];
-
-        public int positionCount
-        {
-            get { return positions.Length; }
-            set { System.Array.Resize(ref positions, value); }
-        }
-
-        public Vector3 GetPosition(int index) { return positions[index]; }
-
-        public void SetPositions(Vector3[] points)
-        {
-            System.Array.Copy(points, positions, Mathf.Min(points.Length, positions.Length));
-        }
+        public void SetPositions(Vector3[] points) { }
     }
 
     public class Projector : Behaviour

@@ -6,8 +6,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, RGB565 = 4, ARGB4444 = 5, Default = 7 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum RenderTextureFormat { RGB565 = 4, Default = 7 }
 
     public class Texture : Object
     {
@@ -49,17 +49,10 @@ namespace UnityEngine
             }
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            return pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color;
         }
-
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 
         public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); }
 
@@ -94,13 +87,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
 
-        internal Sprite() : this(new Texture2D(), new Rect(0, 0, 2, 2)) { }
-        Sprite(Texture2D texture, Rect rect) { this.texture = texture; this.rect = rect; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(texture, rect); }
+        internal Sprite() { rect = new Rect(0, 0, 2, 2); }
     }
 
     public class Font : Object

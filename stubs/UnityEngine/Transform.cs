@@ -45,7 +45,6 @@ namespace UnityEngine
         static Vector3 Unscale(Vector3 v, Vector3 s) { return new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z); }
 
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-        public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {

@@ -12,21 +12,12 @@ namespace strange.extensions.injector.api
 {
     public interface IInjectionBinder
     {
-        void Bind<TKey, TValue>() where TValue : TKey;
-        void Bind<T>();
-        void BindInstance<T>(T value);
-        void Unbind<T>();
-        T GetInstance<T>();
-        object GetInstance(Type t);
-        void Inject(object target);
     }
 }
 
 namespace strange.extensions.injector.impl
 {
-    using strange.extensions.injector.api;
-
-    public class InjectionBinder : IInjectionBinder
+    public class InjectionBinder
     {
         public static InjectionBinder Current { get; set; }
 
@@ -40,20 +31,9 @@ namespace strange.extensions.injector.impl
             instances.Remove(typeof(TKey));
         }
 
-        public void Bind<T>()
-        {
-            bindings[typeof(T)] = typeof(T);
-        }
-
         public void BindInstance<T>(T value)
         {
             instances[typeof(T)] = value;
-        }
-
-        public void Unbind<T>()
-        {
-            bindings.Remove(typeof(T));
-            instances.Remove(typeof(T));
         }
 
         public T GetInstance<T>()

@@ -20,7 +20,6 @@ namespace strange.extensions.command.impl
 {
     public abstract class Command
     {
-        public abstract void Execute();
     }
 }
 
