@@ -160,5 +160,6 @@ public class RecordTests
         Assert.Equal("Flame Rider", new SkateboardItemData(3, 1).GetName());
         Assert.Equal("Day 2", string.Format(GameLocalization.Get("txt_dailybonus_day"), 2));
         Assert.Equal("no_such_key", GameLocalization.Get("no_such_key"));
+        Assert.NotEqual("guide_first_levelup", GameLocalization.Get("guide_first_levelup"));
     }
 }

@@ -84,5 +84,8 @@ public class StoreAndSoundTests
         Assert.Equal("player", role.Dress.DressHolder.id);
         string[] worn = new[] { "hair", "top", "skirt", "shoes" }.Select(c => role.Dress.GetDressItemsByCategory(c).Single().ItemHolder.id).ToArray();
         Assert.Equal(video.m_CurCharacterData.m_CurPlayerDressData, worn);
+        // The scenes move a dancer through its animator's parent and orbit the camera round its pelvis.
+        Assert.Same(role.transform, role.Animation.animator.transform.parent);
+        Assert.NotNull(role.Animation.animator.transform.FindNode("Bip001 Pelvis", true));
     }
 }

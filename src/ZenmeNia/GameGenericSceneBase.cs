@@ -32,6 +32,9 @@ namespace ZenmeNia
 		[Inject]
 		public IBackButtonService backButtonService{ get; set; }
 
+		[Inject]
+		public GameVideoRecordModel videoRecordModel{ get; set; }
+
 		protected TallenorMainController m_MainController;
 
 		protected TallenorRoleEntity m_CurRole{

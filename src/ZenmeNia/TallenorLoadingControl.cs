@@ -14,6 +14,7 @@ namespace ZenmeNia
             if (m_LoadingUI == null)
             {
                 m_LoadingUI = TallenorLoad.InstantiateOrCreate("LoadingUI", null);
+                Object.DontDestroyOnLoad(m_LoadingUI);
             }
             m_LoadingUI.SetActive(true);
         }

@@ -10,9 +10,17 @@ namespace ZenmeNia
     /// </summary>
     public class TallenorRoleBody : MonoBehaviour
     {
+        // The biped rig's names, by TallenorRoleBoneID (None, Head, Body, Root).
+        static readonly string[] BoneNames = { string.Empty, "Bip001 Head", "Bip001 Pelvis", "Bip001" };
+
+        public static string GetBoneName(TallenorRoleBoneID pBoneID)
+        {
+            return BoneNames[(int)pBoneID];
+        }
+
         public Transform GetBone(TallenorRoleBoneID pBoneID)
         {
-            return transform.FindNode(pBoneID.ToString(), true);
+            return transform.FindNode(GetBoneName(pBoneID), true);
         }
 
         public SkinnedMeshRenderer GetRenderer(TallenorRoleRendererID pRendererID)

@@ -19,10 +19,12 @@ namespace ZenmeNia
             GameObject _roleObj = new GameObject(pName);
             _roleObj.transform.SetParent(pParent != null ? pParent : transform, false);
 
-            Transform _bone = _roleObj.transform;
+            // The animated model is a child, so the scenes move the role through the animator's parent.
+            Transform _model = CreateChild(_roleObj.transform, "model");
+            Transform _bone = _model;
             foreach (TallenorRoleBoneID _boneID in new TallenorRoleBoneID[] { TallenorRoleBoneID.Root, TallenorRoleBoneID.Body, TallenorRoleBoneID.Head })
             {
-                _bone = CreateChild(_bone, _boneID.ToString());
+                _bone = CreateChild(_bone, TallenorRoleBody.GetBoneName(_boneID));
             }
             foreach (TallenorRoleRendererID _rendererID in new TallenorRoleRendererID[] { TallenorRoleRendererID.Head, TallenorRoleRendererID.EyeBall, TallenorRoleRendererID.EyeBrow, TallenorRoleRendererID.Eyelash })
             {
@@ -33,7 +35,7 @@ namespace ZenmeNia
             TallenorRoleEntity _role = _roleObj.AddComponent<TallenorRoleEntity>();
             _role.Body = _roleObj.AddComponent<TallenorRoleBody>();
             _role.Animation = _roleObj.AddComponent<TallenorRoleAnimation>();
-            _role.Animation.animator = _roleObj.AddComponent<Animator>();
+            _role.Animation.animator = _model.gameObject.AddComponent<Animator>();
             if (pWithShadow)
             {
                 _role.Shadow = CreateChild(_roleObj.transform, "Shadow").gameObject.AddComponent<TallenorRoleShadow>();

@@ -20,8 +20,12 @@ namespace ZenmeNia
 
 		public SpriteProperty pressSprite = new SpriteProperty ();
 
-		[Inject]
-		public TallenorUIButtonClickSignal uiButtonClickSignal{ get; set; }
+		/// <summary>
+		/// The shared signal, from the container: a parent view may listen on it before this button is injected.
+		/// </summary>
+		public TallenorUIButtonClickSignal uiButtonClickSignal{
+			get{ return TallenorRoot.GetInstance<TallenorUIButtonClickSignal> (); }
+		}
 
 		[Inject]
 		public TallenorUIButtonTriggerClickSignal uiButtonTriggerClickSignal{ get; set; }
