@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Game;
 using TabTale;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace ZenmeNia
 {
@@ -10,7 +11,9 @@ namespace ZenmeNia
 	/// Base of the scene managers. On Start it makes the current role (initCharacter), then once
 	/// the loading screen is gone runs OnLoadingFinished. It routes UI button clicks by key, popup
 	/// closes by key and the back key to the overrides, mutes the music while the app is out of
-	/// focus, and on leaving (Clear) ends the play and removes the role.
+	/// focus, and on leaving (Clear) ends the play and removes the role. An activity's progress
+	/// (ProcessBarAddSignal) fills its bar; when full the star popup plays, and its "Next" button
+	/// leaves for the map.
 	/// </summary>
 	public class GameGenericSceneBase : GameView, IBackButtonListener
 	{
@@ -34,6 +37,19 @@ namespace ZenmeNia
 
 		[Inject]
 		public GameVideoRecordModel videoRecordModel{ get; set; }
+
+		[Inject]
+		public ProcessBarAddSignal processBarAddSignal{ get; set; }
+
+		/// <summary>
+		/// The activity's progress bar (a filled image); scenes without an activity have none.
+		/// </summary>
+		[SerializeField]
+		protected Image m_ProcessBar;
+
+		const float ProcessFull = 100f;
+
+		float m_Process;
 
 		protected TallenorMainController m_MainController;
 
@@ -72,11 +88,13 @@ namespace ZenmeNia
 			base.AddListeners ();
 			uiButtonClickSignal.AddListener (OnUIButtonClick);
 			popupClosedSignal.AddListener (OnPopupClose);
+			processBarAddSignal.AddListener (OnProcessBarAdd);
 		}
 
 		protected override void RemoveListeners(){
 			uiButtonClickSignal.RemoveListener (OnUIButtonClick);
 			popupClosedSignal.RemoveListener (OnPopupClose);
+			processBarAddSignal.RemoveListener (OnProcessBarAdd);
 			base.RemoveListeners ();
 		}
 
@@ -111,7 +129,28 @@ namespace ZenmeNia
 			OnButtonClickWithButtonName (pButton, pButton.ButtonKey);
 		}
 
+		/// <summary>
+		/// Fills the bar; the add that makes it full opens the star popup, whose end
+		/// (ProcessBarFinishedSignal) the scene waits for.
+		/// </summary>
+		void OnProcessBarAdd(int pValue){
+			if (m_Process >= ProcessFull) {
+				return;
+			}
+			m_Process += pValue;
+			if (m_ProcessBar != null) {
+				m_ProcessBar.fillAmount = m_Process / ProcessFull;
+			}
+			if (m_Process >= ProcessFull) {
+				TallenorLoad.Instantiate ("SkillLevelPopup", null, TallenorLoad.TransStayOption.Non);
+			}
+		}
+
 		protected virtual void OnButtonClickWithButtonName(TallenorUINormalButton button, string pButtonName){
+			if (pButtonName == "Next") {
+				GameFlurry.m_SpecialSceneEntryFrom = SceneEntryFrom.From_Other;
+				TallenorMainController.EnterScene (TallenorSceneID.Map);
+			}
 		}
 
 		protected virtual void OnPopupClose(string key){

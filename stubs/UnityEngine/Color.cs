@@ -36,6 +36,17 @@ namespace UnityEngine
                 default: return new Color(v, p, q);
             }
         }
+        public static void RGBToHSV(Color rgb, out float H, out float S, out float V)
+        {
+            float max = Mathf.Max(rgb.r, Mathf.Max(rgb.g, rgb.b)), d = max - Mathf.Min(rgb.r, Mathf.Min(rgb.g, rgb.b));
+            V = max;
+            S = max > 0f ? d / max : 0f;
+            if (d <= 0f) { H = 0f; return; }
+            if (max == rgb.r) H = (rgb.g - rgb.b) / d;
+            else if (max == rgb.g) H = 2f + (rgb.b - rgb.r) / d;
+            else H = 4f + (rgb.r - rgb.g) / d;
+            H = Mathf.Repeat(H / 6f, 1f);
+        }
         public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
 
         public static Color operator -(Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }

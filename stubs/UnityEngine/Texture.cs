@@ -56,6 +56,10 @@ namespace UnityEngine
 
         public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); }
 
+        public Color32[] GetPixels32() { return pixels.Select(c => (Color32)c).ToArray(); }
+
+        public void SetPixels32(Color32[] colors) { for (int i = 0; i < pixels.Length; i++) pixels[i] = colors[i]; }
+
         public void Apply() { }
 
         // Reads a region of the active render texture (the screen, when none is active, is never drawn: black).
