@@ -108,7 +108,7 @@ public class HairSalonRotateControl : GameView
 			// Sampled once per drag; a drag that starts over UI never paints during Updated.
 			isUGUITouched = IsUITouched;
 			m_PaintWorked = false;
-			Paint(pDragGesture);
+			if (paintEnalbe && !isUGUITouched && !InRotateRole) Paint(pDragGesture);
 			break;
 		case ContinuousGesturePhase.Updated:
 			if (!m_GameData.canRotate)

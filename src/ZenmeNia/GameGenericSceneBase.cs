@@ -102,10 +102,12 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Makes the role of GlobalData.curRole, with its shadow, as the current role.
+		/// Makes the role of GlobalData.curRole, with its shadow and its saved hair colour, as the
+		/// current role.
 		/// </summary>
 		protected virtual void initCharacter(){
 			roleControl.CurRole = roleControl.CreateTempRole (GlobalData.GetRoleName (GlobalData.curRole), "role");
+			HairColorData.Instance.SetHairMaterial (roleControl.CurRole, GlobalData.curRoleInfos.hairColorIndex);
 		}
 
 		protected virtual void cleanCharacter(){

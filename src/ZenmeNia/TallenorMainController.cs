@@ -54,6 +54,14 @@ namespace ZenmeNia
 			m_GlobalRecord = TallenorRoot.GetInstance<TallenorGlobalRecordModel> ();
 			m_GlobalRecord.StartSession ();
 			TallenorRoot.GetInstance<GameGlobalData> ().InitVideoData ();
+			gameObject.AddComponent<DragRecognizer> ().OnGesture += OnDrag;
+		}
+
+		/// <summary>
+		/// FingerGestures' drags go to the game as DragGestureSignal.
+		/// </summary>
+		void OnDrag(DragGesture pGesture){
+			TallenorRoot.GetInstance<DragGestureSignal> ().Dispatch (pGesture);
 		}
 
 		/// <summary>

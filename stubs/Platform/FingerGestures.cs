@@ -1,4 +1,6 @@
-// Stand-in for FingerGestures events (DragGesture, FingerDownEvent): plain data the game's gesture bridge fills in.
+// Stand-in for FingerGestures events (DragGesture, FingerDownEvent) and its DragRecognizer: the recognizer follows the first
+// touch of Input on the frame loop and raises OnGesture each frame of a drag (Started, Updated, Ended).
+using System;
 using UnityEngine;
 
 public enum ContinuousGesturePhase
@@ -18,4 +20,36 @@ public class DragGesture
 
 public class FingerDownEvent
 {
+}
+
+public class DragRecognizer : MonoBehaviour
+{
+    DragGesture gesture;
+
+    public event Action<DragGesture> OnGesture;
+
+    void Update()
+    {
+        if (Input.touchCount > 0)
+        {
+            Vector2 position = Input.GetTouch(0).position;
+            if (gesture == null)
+                gesture = new DragGesture { Phase = ContinuousGesturePhase.Started, Position = position, DeltaMove = new Vector2(0f, 0f) };
+            else
+            {
+                gesture.Phase = ContinuousGesturePhase.Updated;
+                gesture.DeltaMove = position - gesture.Position;
+                gesture.Position = position;
+            }
+        }
+        else if (gesture != null)
+        {
+            gesture.Phase = ContinuousGesturePhase.Ended;
+            gesture.DeltaMove = new Vector2(0f, 0f);
+        }
+        else
+            return;
+        if (OnGesture != null) OnGesture(gesture);
+        if (gesture.Phase == ContinuousGesturePhase.Ended) gesture = null;
+    }
 }

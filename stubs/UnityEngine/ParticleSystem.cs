@@ -12,6 +12,7 @@ namespace UnityEngine
         public float duration { get; set; } = 5f;
         public bool loop { get; set; } = true;
         public bool playOnAwake { get; set; } = true;
+        public Color startColor { get; set; } = Color.white;
 
         public bool isPlaying { get; private set; }
 

@@ -1,0 +1,216 @@
+using System.Linq;
+using System.Reflection;
+using Game;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using ZenmeNia;
+
+public class HairSalonTests
+{
+    GameObject root, next;
+    Image bar;
+    HairSalonRoleControl role;
+    Transform grid;
+    Camera cam;
+    HairSalonCategoryButton[] tabs;
+
+    static T Add<T>(string name, Transform parent, params object[] fields) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        T c = go.AddComponent<T>();
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            FieldInfo f = null;
+            for (System.Type t = typeof(T); f == null; t = t.BaseType)
+                f = t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            f.SetValue(c, fields[i + 1]);
+        }
+        return c;
+    }
+
+    static Texture2D Tex(Color c)
+    {
+        Texture2D t = new Texture2D(4, 4);
+        t.SetPixels(Enumerable.Repeat(c, 16).ToArray());
+        return t;
+    }
+
+    static void Touch(Vector3 screen)
+    {
+        Input.mousePosition = screen;
+        Input.SetTouches(new UnityEngine.Touch { position = screen });
+    }
+
+    static void Release()
+    {
+        Input.SetTouches();
+        Player.RunFrames(1);
+    }
+
+    static void Tap(Component button)
+    {
+        ((TallenorUINormalButton)button).OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    Vector3 OnHair(float u, float v)
+    {
+        return cam.WorldToScreenPoint(role.HairRenderer.transform.TransformPoint(new Vector3(u - 0.5f, v - 0.5f, -0.5f)));
+    }
+
+    // The Hairsalon scene and the star popup prefab, as the scene would hold them.
+    void OpenSalon()
+    {
+        TestWorld.Reset();
+        new GameObject("Main").AddComponent<TallenorMainController>();
+        Player.RunFrames(2);
+        Resources.Register("test/hair_brush_01", Texture2D.whiteTexture);
+        for (int i = 1; i <= 4; i++)
+            Resources.Register(string.Format("role/hair/common/textures/girl_hair_{0:D3}", i), Tex(new Color(0.6f, 0.4f, 0.2f, 1f)));
+        GameObject popup = new GameObject("SkillLevelPopup");
+        FinishStarManeger star = popup.AddComponent<FinishStarManeger>();
+        foreach (FieldInfo f in typeof(FinishStarManeger).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        {
+            if (f.Name == "rootParent" || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+            GameObject go = new GameObject(f.Name);
+            go.transform.SetParent(popup.transform, false);
+            f.SetValue(star, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? (object)go.transform : go.AddComponent(f.FieldType));
+        }
+        Resources.Register("SkillLevelPopup", popup);
+        TallenorMainController.EnterScene(TallenorSceneID.Hairsalon);
+
+        root = new GameObject("Hairsalon");
+        root.SetActive(false);
+        Transform r = root.transform;
+        Add<EventSystem>("EventSystem", r);
+        cam = Add<Camera>("MainCamera", r);
+        cam.orthographic = true;
+        cam.gameObject.tag = "MainCamera";
+        cam.transform.position = new Vector3(0f, 0f, -10f);
+        Collider head = Add<CapsuleCollider>("Head", r), body = Add<CapsuleCollider>("Body", r);
+        head.transform.position = new Vector3(0f, 2.5f, 0f);
+        body.transform.position = new Vector3(0f, -2.5f, 0f);
+        role = Add<HairSalonRoleControl>("HairRole", r, "m_HeadCollider", head, "m_BodyCollider", body);
+        HairPaintColorControl paint = role.gameObject.AddComponent<HairPaintColorControl>();
+        Camera mirror = Add<Camera>("MirrorCamera", r);
+        Collider rotate = Add<CapsuleCollider>("RotateArea", r);
+        rotate.gameObject.AddComponent<Image>();
+        rotate.transform.position = new Vector3(-2f, 0f, 5f);
+        GameObject mid = new GameObject("MidRight");
+        mid.SetActive(false);
+        mid.transform.SetParent(r, false);
+        ScrollRect scroll = Add<ScrollRect>("Scroll", mid.transform);
+        scroll.content = Add<GridLayoutGroup>("Grid", scroll.transform).GetComponent<RectTransform>();
+        grid = scroll.content;
+        HairSalonUIControl ui = Add<HairSalonUIControl>("UI", mid.transform, "m_ItemScroll", scroll.gameObject.AddComponent<TallenorScrollControl>(), "m_RoleControl", role, "m_PaintColorControl", paint, "m_MainCam", cam, "m_MirrorCam", mirror,
+            "m_PaintGuide", Add<HairPaintGuide>("Guide", r, "m_From", r, "m_To", r));
+        tabs = new[] { HairsalonCategory.HairDress, HairsalonCategory.HairColor, HairsalonCategory.HairColorAuto }
+            .Select(c => Add<HairSalonCategoryButton>(c.ToString(), ui.transform, "m_stepType", c)).ToArray();
+        HairSalonRotateControl rot = Add<HairSalonRotateControl>("Rotate", r, "m_RoleControl", role, "m_UIControl", ui, "m_PaintControl", paint, "m_RotateCollider", rotate,
+            "m_ColorPlate", new GameObject("Plate"), "m_Guide_Left", new GameObject("L"), "m_Guide_Right", new GameObject("R"));
+        ui.GetType().GetField("m_RotateControl", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ui, rot);
+        bar = Add<Image>("Process", r);
+        HairSalonAllItemView tools = Add<HairSalonAllItemView>("Tools", r, "midRightRect", mid.AddComponent<RectTransform>(), "process", bar.gameObject,
+            "m_Mask", new GameObject("Mask"), "m_RoleControl", role, "m_UIControl", ui);
+        foreach (HairsalonCategory c in new[] { HairsalonCategory.Scissors, HairsalonCategory.Shampoo, HairsalonCategory.Shower, HairsalonCategory.Direr, HairsalonCategory.Curler })
+            Add<HairsalonCategoryTag>(c.ToString(), tools.transform, "category", c, "m_RoleControl", role).gameObject.SetActive(false);
+        next = new GameObject("Next");
+        next.transform.SetParent(r, false);
+        next.SetActive(false);
+        Add<GameHairSalonScenceManager>("Manager", r, "hairRoleControl", role, "m_RoleID", GameRoleID.Ballet, "m_NextButton", next.AddComponent<TallenorUITweenScaleButton>(),
+            "m_MirCam", mirror, "m_MirImage", Add<RawImage>("Mirror", r), "m_ProcessBar", bar);
+        root.SetActive(true);
+        Player.Run(1f);
+    }
+
+    T Item<T>(System.Func<T, bool> match) where T : Component
+    {
+        return grid.GetComponentsInChildren<T>().First(match);
+    }
+
+    void ShowStyling(HairSalonCategoryButton tab)
+    {
+        if (tab != tabs[0]) Tap(tab);
+        Player.Run(1f);
+    }
+
+    [Fact]
+    public void ToolStepsThenHairstyleAndDyeFillTheProgressAndNextLeavesWithTheNewHair()
+    {
+        OpenSalon();
+        var done = new System.Collections.Generic.List<HairsalonCategory>();
+        TallenorRoot.GetInstance<HairSalonPlayCompletePSSignal>().AddListener(done.Add);
+        for (int i = 0; i < 5; i++)
+        {
+            Touch(cam.WorldToScreenPoint(role.HeadCollider.transform.position));
+            Player.Run(1.6f);
+            Release();
+            Player.Run(0.6f);
+        }
+        Assert.Equal(new[] { HairsalonCategory.Scissors, HairsalonCategory.Shampoo, HairsalonCategory.Shower, HairsalonCategory.Direr, HairsalonCategory.Curler }, done);
+        Assert.Equal(0.75f, bar.fillAmount, 3);
+        ShowStyling(tabs[0]);
+
+        Tap(Item<HairSalonItemButton>(b => b.texture_index == 2));
+        ShowStyling(tabs[2]);
+        Tap(Item<HairSalonColorAutoButton>(b => b.texture_index == 10));
+        Player.Run(1f);
+        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        Assert.Equal(10, data.curRoleInfos.hairColorIndex);
+        Assert.Equal(2, data.CharacterHairData.m_Index);
+        Assert.True(role.HairRenderer.material.GetTexture("_LayerTex0") is Texture2D);
+        Assert.False(next.activeSelf);
+
+        Player.Run(10f);
+        Assert.True(next.activeSelf);
+        Tap(next.GetComponent<TallenorUITweenScaleButton>());
+        TallenorDressItemModelSet hair = role.Role.Dress.GetDressItemsByCategory("hair")[0];
+        Assert.Equal("girl_hair_002", hair.ItemHolder.id);
+        Assert.True(hair.IsActive);
+        Assert.Equal("Map", SceneManager.LastLoadedScene);
+        Assert.Equal(10, TallenorRoot.GetInstance<GameRecordStateModel>().roleDB.First(d => d.roleID == GameRoleID.Ballet).hairColorIndex);
+
+        new GameObject("Map").AddComponent<GameGenericSceneBase>();
+        Player.RunFrames(2);
+        Material rebuilt = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.Dress.GetDressItemsByCategory("hair")[0].ItemRenderers[0].material;
+        Assert.Equal(Color.HSVToRGB(214f / 359, 1, 1), rebuilt.GetColor("_Hue"));
+        Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void SalonRules()
+    {
+        OpenSalon();
+        TallenorRoot.GetInstance<HairSalonToNextStepSignal>().Dispatch(HairsalonCategory.Curler);
+        Player.Run(1.5f);
+
+        // A locked hairstyle is not put on while unpaid.
+        SkinnedMeshRenderer before = role.HairRenderer;
+        Tap(Item<HairSalonItemButton>(b => b.texture_index == 3));
+        Player.RunFrames(2);
+        Assert.Same(before, role.HairRenderer);
+        Assert.Equal(1, TallenorRoot.GetInstance<GameGlobalData>().CharacterHairData.m_Index);
+
+        // The colours are listed in their sort order.
+        ShowStyling(tabs[1]);
+        int[] order = grid.GetComponentsInChildren<HairSalonColorButton>().Select(b => b.PaintData.index).ToArray();
+        Assert.Equal(new[] { 21, 20, 1, 4, 18, 19, 2, 3, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17 }, order);
+
+        // A brush stroke colours the hair's texture under the stroke only.
+        for (float u = 0.3f; u <= 0.6f; u += 0.02f)
+        {
+            Touch(OnHair(u, 0.5f));
+            Player.RunFrames(1);
+        }
+        Release();
+        Texture2D layer = (Texture2D)role.HairRenderer.material.GetTexture("_LayerTex0");
+        Color32[] pixels = layer.GetPixels32();
+        Assert.True(pixels[256 * 512 + 230].a > 0);
+        Assert.Equal(0, pixels[460 * 512 + 230].a);
+        Assert.Equal(0, pixels[256 * 512 + 450].a);
+        Assert.Empty(Player.Errors);
+    }
+}
