@@ -2,6 +2,7 @@ using UnityEngine;
 using TabTale;
 using UnityEngine.UI;
 using ZenmeNia;
+using Game;
 using System;
 
 public class DanceUnlockSkateboardPopup : GameView 

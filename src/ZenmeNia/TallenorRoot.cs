@@ -20,6 +20,8 @@ namespace ZenmeNia
 			Binder.Bind<TallenorStoreConfigData, StoreConfigData> ();
 			Binder.Bind<TallenorAudioBaseData, GameAudioData> ();
 			Binder.Bind<TallenorGlobalData, GameGlobalData> ();
+			// One dance-contest state for the scene and its popups.
+			Binder.Bind<GameDanceData, GameDanceData> ();
 
 			TallenorRoleControl _roleControl = new GameObject ("TallenorRoleControl").AddComponent<TallenorRoleControl> ();
 			Object.DontDestroyOnLoad (_roleControl.gameObject);
