@@ -1,4 +1,4 @@
-// Stand-in for TabTale's music player and sound layers (publisher SDK): plays a picked song as state and signals when it plays.
+// Stand-in for TabTale's music player, song picker and sound layers (publisher SDK): plays a picked song as state and signals when it plays; the picker picks nothing.
 using System.Collections.Generic;
 using strange.extensions.signal.impl;
 using UnityEngine;
@@ -21,6 +21,10 @@ namespace TabTale
     }
 
     public class MusicSuccessPlaySignal : Signal
+    {
+    }
+
+    public class MusicSongPickedSignal : Signal<MusicSongInfo>
     {
     }
 
@@ -50,6 +54,17 @@ namespace TabTale
             if (song.IsSongFromAppleMusic)
                 songIsPreparedToPlaySignal.Dispatch(true);
             successPlaySignal.Dispatch();
+        }
+
+        // The song picker exists on iOS only; here it opens and no song is picked.
+        public bool MusicPickerIsAvailable()
+        {
+            return Application.platform == RuntimePlatform.IPhonePlayer;
+        }
+
+        public void MusicShowPicker()
+        {
+            Debug.Log("Music: picker shown, no song picked");
         }
 
         public void MusicPlay()
