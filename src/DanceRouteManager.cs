@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Game;
+using ZenmeNia;
 using System.Linq;
 public class DanceRouteManager : TabTale.GameView
 {

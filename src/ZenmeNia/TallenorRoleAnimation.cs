@@ -9,6 +9,15 @@ namespace ZenmeNia
     {
         public Animator animator;
 
+        /// <summary>
+        /// Off, the role's controller stops switching between its idle poses by itself, so a scene
+        /// can drive every state.
+        /// </summary>
+        public void SetAutoSwithEnable(bool pEnable)
+        {
+            animator.SetBool("AutoSwitch", pEnable);
+        }
+
         public void SetAnimatorController(string pResName)
         {
             animator.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(pResName);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator, AnimatorStateInfo, RuntimeAnimatorController (Unity engine): the current state
+// Stand-in for UnityEngine.Animator, AnimatorStateInfo, AnimatorClipInfo, RuntimeAnimatorController, AnimatorOverrideController (Unity engine): the current state
 // as plain state; normalized time advances with the frame loop over the state's clip length; parameters drive nothing.
 using System.Collections.Generic;
 
@@ -16,6 +16,47 @@ namespace UnityEngine
                 if (c != null && c.name == state) return c.length;
             return 1f;
         }
+    }
+
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        RuntimeAnimatorController baseController;
+        readonly Dictionary<string, AnimationClip> overrides = new Dictionary<string, AnimationClip>();
+
+        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return baseController; }
+            set { baseController = value; exitTransitions = value != null ? value.exitTransitions : new Dictionary<string, string>(); Refresh(); }
+        }
+
+        // The clip standing for the base controller's clip of that name: the override when set, else the original;
+        // setting null drops the override.
+        public AnimationClip this[string name]
+        {
+            get { AnimationClip c; return overrides.TryGetValue(name, out c) ? c : Original(name); }
+            set { if (value == null) overrides.Remove(name); else overrides[name] = value; Refresh(); }
+        }
+
+        AnimationClip Original(string name)
+        {
+            if (baseController != null) foreach (AnimationClip c in baseController.animationClips) if (c != null && c.name == name) return c;
+            return null;
+        }
+
+        void Refresh()
+        {
+            AnimationClip[] src = baseController != null ? baseController.animationClips : new AnimationClip[0];
+            animationClips = new AnimationClip[src.Length];
+            for (int i = 0; i < src.Length; i++) animationClips[i] = src[i] != null ? this[src[i].name] : null;
+        }
+    }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip { get; internal set; }
+        public float weight { get { return 1f; } }
     }
 
     public struct AnimatorStateInfo
@@ -55,7 +96,17 @@ namespace UnityEngine
             return new AnimatorStateInfo { state = state, normalizedTime = time, length = Length() };
         }
 
+        // Every state plays the controller's clip of its name (a blank clip of that name when the controller has none).
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            if (state == "") return new AnimatorClipInfo[0];
+            AnimationClip clip = null;
+            if (runtimeAnimatorController != null) foreach (AnimationClip c in runtimeAnimatorController.animationClips) if (c != null && c.name == state) clip = c;
+            return new[] { new AnimatorClipInfo { clip = clip ?? new AnimationClip { name = state } } };
+        }
+
         public void SetTrigger(string name) { }
+        public void SetBool(string name, bool value) { }
         public void SetFloat(string name, float value) { }
 
         float Length() { return runtimeAnimatorController != null ? runtimeAnimatorController.ClipLength(state) : 1f; }

@@ -7,6 +7,15 @@ namespace UnityEngine
     public class ParticleSystem : Behaviour
     {
         float elapsed;
+        float simulationSpeed = 1f;
+
+        public struct MainModule
+        {
+            internal ParticleSystem system;
+            public float simulationSpeed { get { return system.simulationSpeed; } set { system.simulationSpeed = value; } }
+        }
+
+        public MainModule main { get { return new MainModule { system = this }; } }
 
         // Settable in the stand-in (Unity sets them in the editor); Unity's defaults.
         public float duration { get; set; } = 5f;
@@ -35,7 +44,7 @@ namespace UnityEngine
         void Update()
         {
             if (!isPlaying) return;
-            elapsed += Time.deltaTime;
+            elapsed += Time.deltaTime * simulationSpeed;
             if (!loop && elapsed >= duration) isPlaying = false;
         }
     }
