@@ -21,6 +21,15 @@ namespace Game
 		public DanceMoveGroup moveGroup;
 		public GameSkillsData curSkillData;
 
+		GameDanceSelectDanceUIControl m_Owner;
+
+		public static GameDanceSelectSkillItemButton Create(GameDanceSelectDanceUIControl pOwner, int pIndex, Transform pParent){
+			GameDanceSelectSkillItemButton _button = TallenorLoad.InstantiateOrCreate<GameDanceSelectSkillItemButton> (PrefabPath, pParent);
+			_button.m_Owner = pOwner;
+			_button.curSkillIndex = pIndex;
+			return _button;
+		}
+
 		public void SetLock(bool pLock){
 			isLock = pLock;
 			if (m_LockMark != null) {
@@ -32,6 +41,12 @@ namespace Game
 			curSkillData = pSkillData;
 			if (m_Icon != null) {
 				m_Icon.sprite = Resources.Load<Sprite> (pSkillData.m_IconPath);
+			}
+		}
+
+		protected override void OnClick(){
+			if (!isLock) {
+				m_Owner.SelectSlot (this);
 			}
 		}
 	}

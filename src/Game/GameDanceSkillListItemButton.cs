@@ -9,7 +9,7 @@ namespace Game
 	/// <summary>
 	/// A move in the list of the slot being filled. A tap on an open move sends it with its slot
 	/// through the skill signal (the slot takes it and the scene previews it). The lock follows
-	/// m_LockType: an RV move opens for this session after a rewarded video, an IAP move once
+	/// m_LockType: an RV move opens until the scene is left after a rewarded video, an IAP move once
 	/// Allmoves (or the Dancepack) is bought; a move tied to a board opens the board popup instead.
 	/// </summary>
 	public class GameDanceSkillListItemButton : TallenorUINormalButton

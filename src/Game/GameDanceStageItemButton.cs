@@ -9,13 +9,15 @@ namespace Game
 	/// An item of a stage design tab. A tap on an open item chooses it through the item signal
 	/// (with true) and marks it as the tab's selected item; the item already selected is applied
 	/// without a tap (with false) when the tab opens. The lock follows m_LockType: an RV item opens
-	/// for this session after a rewarded video, an IAP item once the Dancepack is bought.
+	/// until the scene is left after a rewarded video, an IAP item once the Dancepack is bought.
 	/// </summary>
 	public class GameDanceStageItemButton : TallenorUINormalButton
 	{
 		public Image m_Icon;
 		public GameObject m_SelectMark;
 		public GameObject m_LockMark;
+
+		GameDanceStageUIControl m_Owner;
 
 		[Inject]
 		public GameDanceData danceData{ get; set; }
@@ -44,6 +46,20 @@ namespace Game
 				}
 				return false;
 			}
+		}
+
+		public static GameDanceStageItemButton Create(GameDanceStageUIControl pOwner, string pPrefabPath, GameDanceStageItemData pData, Transform pParent){
+			GameDanceStageItemButton _button = TallenorLoad.InstantiateOrCreate<GameDanceStageItemButton> (pPrefabPath, pParent);
+			_button.m_Owner = pOwner;
+			_button.DanceStageItemData = pData;
+			if (_button.m_Icon != null) {
+				_button.m_Icon.sprite = Resources.Load<Sprite> (pData.m_IconPath);
+			}
+			_button.ChangeStatus ();
+			if (pData.m_Select) {
+				pOwner.danceData.stageItemBtnClickSignal.Dispatch (_button, false);
+			}
+			return _button;
 		}
 
 		protected override void AddListeners(){
@@ -79,6 +95,10 @@ namespace Game
 
 		void Choose(){
 			danceData.stageItemBtnClickSignal.Dispatch (this, true);
+			// The song picker entry shows the Next button only once a song plays.
+			if (!IsSongPicker (this)) {
+				m_Owner.ShowNextButton ();
+			}
 		}
 
 		void OnRewardedAdResult(bool pWatched, GameElementData pData){

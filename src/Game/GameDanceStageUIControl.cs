@@ -555,10 +555,9 @@ namespace Game
             if (curPointsParent == null) return;
             for (int i = 0; i < curPointsParent.transform.childCount; i++)
             {                
-                bool isLock = !gameGlobalData.IsPurchased(TallenorStoreID.Dancetime);
+                bool isLock = m_CurRouteItem.GetComponent<DanceRouteManager>().GetReleateSelectSkill(i).isLock && !gameGlobalData.IsPurchased(TallenorStoreID.Dancetime);
                 Image pointImage = curPointsParent.transform.GetChild(i).GetComponentInChildren<Image>();
-                // Every spot is set to the unlocked sprite regardless of the purchase state.
-                pointImage.sprite = unLockPointUI;
+                pointImage.sprite = isLock ? lockPointUI : unLockPointUI;
                 pointImage.SetNativeSize();
             }
 
