@@ -71,10 +71,10 @@ namespace Game
             float hipHopScore = hRoleDB.fans;
             m_BalletScore.text = balletScore.ToString();
             m_HipHopScore.text = hipHopScore.ToString();
-            // On a tie isBallet is false, so the hip-hop crown shows.
+            // On a tie neither crown shows.
             bool isBallet = balletScore > hipHopScore;
             m_BalletCrown.SetActive(isBallet);
-            m_HiphopCrown.SetActive(!isBallet);
+            m_HiphopCrown.SetActive(hipHopScore > balletScore);
 
             float balletFillAmount;
             float hipHopFillAmount;

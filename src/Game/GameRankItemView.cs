@@ -209,12 +209,16 @@ namespace Game
         }
 
         /// <summary>
-        /// Re-derives the rank from the sibling position after rows are reordered. Earlier medals
-        /// are not turned off.
+        /// Re-derives the rank from the sibling position after rows are reordered; earlier medals
+        /// and the number are turned off first.
         /// </summary>
         public void UpdateRankText()
         {
             var tIndex = transform.GetSiblingIndex() + 1;
+            m_first.SetActive(false);
+            m_second.SetActive(false);
+            m_third.SetActive(false);
+            m_RankNum.enabled = false;
             if (tIndex == 1)
             {
                 m_first.SetActive(true);

@@ -150,10 +150,11 @@ namespace Game
                 }
                 m_Grid.enabled = true;
                 // The player's row is taken out of the grid so it can slide over the other rows.
-                // The target is the row currently sitting at the new rank.
+                // The target is the row currently sitting at the new rank; when moving down it is
+                // one child earlier, since the player's row above it has left the grid.
                 var mCurParent = mCurRankView.transform.parent;
                 mCurRankView.transform.SetParent(mCurParent.parent);
-                var tDestItem = mCurParent.GetChild(tLevel - 1).GetComponentInChildren<GameRankItemView>();
+                var tDestItem = mCurParent.GetChild(tLevel > tCacheLevel ? tLevel - 2 : tLevel - 1).GetComponentInChildren<GameRankItemView>();
                 LeanTween.moveY(mCurRankView.gameObject, tDestItem.transform.position.y, 0.5f)
                     .setOnComplete(() =>
                 {
