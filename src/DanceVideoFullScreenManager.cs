@@ -590,10 +590,10 @@ public class DanceVideoFullScreenManager : GameView, IBackButtonListener
 						break;
 					case 1:
 						if (routeAnimtor.GetCurrentAnimatorStateInfo(0).normalizedTime > pAnimNoteList[pAnimIndex].endPercent) {
-							// Only the banister states not ending in "1" are sent back to
+							// Every state but a banister one ending in "1" is sent back to
 							// arena_run. The closing banister state is left to finish its own
 							// clip.
-							if(pAnimNoteList[pAnimIndex].animState.Contains("banister") && !pAnimNoteList[pAnimIndex].animState.EndsWith("1"))
+							if(!(pAnimNoteList[pAnimIndex].animState.Contains("banister") && pAnimNoteList[pAnimIndex].animState.EndsWith("1")))
 							{
 								playerAnimtor.Play ("arena_run", 0, 0);
 								skateboardAnimtor.Play ("arena_run", 0, 0);

@@ -620,6 +620,7 @@ public class DanceVideoPopupManager : GameView,IBackButtonListener
         if (voteFinished)
         {
             CloseVideo();
+            yield break;
         }
 
         replayButton.SetActive(true);

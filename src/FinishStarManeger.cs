@@ -217,12 +217,11 @@ public class FinishStarManeger : GameView
 
     private void GetCurLevel()
     {
-        // NailSalon is not listed here or in SetCurLevel, so its level is left unchanged even
-        // though Init picks the style bar for it.
         switch ((TallenorSceneID)gameData.CurSceneID)
         {
             case TallenorSceneID.Dressup:
             case TallenorSceneID.Makeup:
+            case TallenorSceneID.NailSalon:
             case TallenorSceneID.Spa:
             case TallenorSceneID.Hairsalon:
                 curLevel = roleDB.stylelevel;
@@ -244,6 +243,7 @@ public class FinishStarManeger : GameView
         {
             case TallenorSceneID.Dressup:
             case TallenorSceneID.Makeup:
+            case TallenorSceneID.NailSalon:
             case TallenorSceneID.Spa:
             case TallenorSceneID.Hairsalon:
                 roleDB.stylelevel = curLevel;
