@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using Game;
+using LitJson;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
@@ -17,12 +20,12 @@ public class AfterTests
     }
 
     // Gives each empty serialized GameObject/component field declared on the view's class a child, as the prefab holds.
-    static T Fill<T>(T pView, bool pActive = true) where T : Component
+    static T Fill<T>(T pView, bool pActive = true, string pSkip = "") where T : Component
     {
         foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
         {
             Type t = f.FieldType;
-            if (f.GetValue(pView) != null || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+            if (f.GetValue(pView) != null || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.Name == pSkip) continue;
             GameObject go = new GameObject(f.Name);
             go.transform.SetParent(pView.transform, false);
             go.SetActive(pActive || t != typeof(GameObject));
@@ -31,11 +34,52 @@ public class AfterTests
         return pView;
     }
 
-    static T Prefab<T>(string pPath, bool pActive = true) where T : Component
+    static T Prefab<T>(string pPath, bool pActive = true, string pSkip = "") where T : Component
     {
         GameObject go = new GameObject(pPath);
         Resources.Register(pPath, go);
-        return Fill(go.AddComponent<T>(), pActive);
+        return Fill(go.AddComponent<T>(), pActive, pSkip);
+    }
+
+    static GameObject Child(Component pParent, string pName)
+    {
+        GameObject go = new GameObject(pName);
+        go.transform.SetParent(pParent.transform, false);
+        return go;
+    }
+
+    static void Press(Component pRoot, string pName)
+    {
+        foreach (TallenorUINormalButton b in pRoot.GetComponentsInChildren<TallenorUINormalButton>())
+            if (b.name == pName) b.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    // The replay scenes' parts: the five routes, the scene base with its stage shadow, the effects, and the
+    // popup's environment with its camera and route animators.
+    static T VideoPrefab<T>(string pPath) where T : Component
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            DanceRouteManager route = Prefab<DanceRouteManager>("skatepark_route_00" + (i + 1));
+            route.curRouteIndex = i;
+            route.curRouteAnim = new RuntimeAnimatorController();
+            route.curCamAnim = new RuntimeAnimatorController();
+            route.bulletPointParents = new GameObject[10];
+            for (int j = 0; j < 10; j++)
+                Child((route.bulletPointParents[j] = Child(route, "bullet" + j)).transform, "point");
+        }
+        GameObject scene = new GameObject("dance_scene_base");
+        Resources.Register("dance_scene_base", scene);
+        Child(Child(scene.transform, "shadow").AddComponent<CommonShadowControl>(), "projector").AddComponent<Projector>();
+        Prefab<DancePlayEffectControl>("DancePlayEffectControl");
+        T popup = Prefab<T>(pPath, true, "curRouteManager");
+        Transform env = ((GameObject)Get(popup, "environment")).transform;
+        GameObject cam = Child(env, "CameraAnimator");
+        cam.AddComponent<Animator>();
+        Child(cam.transform, "pos");
+        Child(cam.transform, "focus");
+        Child(Child(env, "RouteAnimator").AddComponent<Animator>(), "facing");
+        return popup;
     }
 
     static object Get(object pView, string pField)
@@ -134,5 +178,69 @@ public class AfterTests
         Assert.Empty(Player.Errors);
         TallenorRoot.Init();
         Assert.Equal(71, TallenorRoot.GetInstance<GameGlobalData>().curRoleInfos.cacheLevel);
+    }
+
+    [Fact]
+    public void RivalClipRebuildsItsDancerAndRouteAndPlaysFifteenSecondsThenTheVoteClosesIt()
+    {
+        GameGlobalData data = Boot();
+        DanceVideoPopupManager prefab = VideoPrefab<DanceVideoPopupManager>("DanceFinal/DanceVideoPopup");
+        prefab.allVoteUIs = new[] { Child(prefab, "vote1"), Child(prefab, "vote2"), Child(prefab, "vote3") };
+        Child(prefab, "DanceVote02").AddComponent<TallenorUINormalButton>();
+        string json = data.recordVideoModel.BalletRankVideoList[5];
+        GameVideoData rival = JsonMapper.ToObject<GameVideoData>(json);
+        string closed = null;
+        TallenorRoot.GetInstance<TallenorPopupClosedSignal>().AddListener(k => closed = k);
+
+        data.recordVideoModel.ShowVideoPopup(json);
+        Player.Run(1f);
+        DanceVideoPopupManager popup = TallenorMainController.Instance.GetComponentInChildren<DanceVideoPopupManager>();
+        DanceRouteManager route = popup.curRouteManager;
+        Assert.Equal(rival.m_CurSceneData.m_CurDanceStageData[3], route.curRouteIndex);
+        Assert.Equal(rival.m_CurSceneData.m_CurPlayerSkillData[0].m_TargetAnis[0], route.animEventNote.First(n => n.danceMoveIndex == 0).animState);
+        Assert.EndsWith(" " + rival.m_CurCharacterData.playerName, popup.playerNameText.text);
+        Assert.NotNull(popup.environment.GetComponentInChildren<TallenorRoleEntity>());
+        Press(popup, "DanceVote02");
+        Assert.True(popup.allVoteUIs[1].activeSelf && !popup.allVoteUIs[2].activeSelf);
+        Text timer = popup.fillTimeText;
+        Player.Run(13.5f);
+        Assert.Null(closed);
+        Assert.True(data.recordVideoModel.isPlayingVideo);
+        Player.Run(2f);
+
+        Assert.Equal("00:00", timer.text);
+        Assert.Equal("DanceVideoPopup", closed);
+        Assert.False(data.recordVideoModel.isPlayingVideo);
+        Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void FullScreenVideoPausesAndPlaysASavedVideoToItsEndThenCloses()
+    {
+        GameGlobalData data = Boot();
+        DanceVideoFullScreenManager prefab = VideoPrefab<DanceVideoFullScreenManager>("DanceVideoFullScreenPopup");
+        prefab.entryCamAnim = new RuntimeAnimatorController();
+        prefab.entryCamAnim.exitTransitions["show_01"] = prefab.entryCamAnim.exitTransitions["Blend Tree"] = "idle";
+        prefab.countDownSprites = new Sprite[2];
+        prefab.countDownImage.transform.SetParent(Child(prefab, "countDown").transform, false);
+        Child(prefab.sceneCamera, "click").AddComponent<ParticleSystem>();
+        Child(prefab, "VideoPopupPause").AddComponent<TallenorUINormalButton>();
+        data.recordVideoModel.curVideoData = data.recordVideoModel.BalletRankVideoList[2];
+        string closed = null;
+        TallenorRoot.GetInstance<TallenorPopupClosedSignal>().AddListener(k => closed = k);
+
+        DanceVideoFullScreenManager popup = TallenorMainController.ShowPopup<DanceVideoFullScreenManager>("DanceVideoFullScreenPopup", TabTale.IModalMaskType.NonMasked);
+        Player.Run(1f);
+        Press(popup, "VideoPopupPause");
+        Assert.Equal(0f, Time.timeScale);
+        Player.Run(10f);
+        Assert.Null(closed);
+        Press(popup, "VideoPopupPause");
+        Assert.Equal(1f, Time.timeScale);
+        Player.Run(8f);
+
+        Assert.Equal("DanceVideoFullScreenPopup", closed);
+        Assert.False(data.recordVideoModel.isPlayingVideo);
+        Assert.Empty(Player.Errors);
     }
 }
