@@ -184,7 +184,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		totalScoreText.text="0";
 		// This matches the bottom of the total-score track, so the label starts beside an empty
 		// bar.
-		totalScoreText.transform.parent.localPosition=Vector3.down*210;
+		totalScoreText.transform.parent.localPosition=Vector3.down*205;
 
 		#region  play video
 		string pVideoJson=string.Empty;

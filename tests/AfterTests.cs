@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Game;
@@ -241,6 +242,106 @@ public class AfterTests
 
         Assert.Equal("DanceVideoFullScreenPopup", closed);
         Assert.False(data.recordVideoModel.isPlayingVideo);
+        Assert.Empty(Player.Errors);
+    }
+
+    // The result popup as its prefab holds it (with the clip popup it loops behind it), in the contest scene
+    // with its camera and dancer, opened as the scene opens it after contest pContest; pCoins gets each landed coin's gold.
+    static DanceScorePopupManager ShowResult(GameGlobalData pData, int pContest, List<int> pCoins, List<string> pAnims)
+    {
+        VideoPrefab<DanceVideoPopupManager>("DanceFinal/DanceVideoPopup").allVoteUIs = new GameObject[0];
+        DanceScorePopupManager p = Prefab<DanceScorePopupManager>("DanceFinal/DanceResultPopup");
+        p.totalScoreText.transform.SetParent(Child(p, "label").transform, false);
+        p.scoreCurve = new AnimationCurve { keys = new[] { new Keyframe(), new Keyframe { time = 1, value = 1 } } };
+        Child(p.particleParent.transform, "fx").AddComponent<ParticleSystem>();
+        for (int i = 0; i < 21; i++) Child(p.flyCoinsParent.transform, "coin");
+        for (int i = 0; i < 5; i++) Child(p.flyHeartParent.transform, "heart");
+        Child(p.lightEffect.transform, "light0");
+        Child(p.lightEffect.transform, "light1");
+        p.gradeUis = new GameObject[3];
+        p.starUis = new GameObject[3];
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject slot = Child(p, "slot" + i);
+            Child(slot.transform, "fx").AddComponent<ParticleSystem>();
+            (i < 3 ? p.gradeUis : p.starUis)[i % 3] = Child(slot.transform, "badge");
+            slot.transform.GetChild(1).gameObject.SetActive(false);
+        }
+        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        TallenorRoleControl roles = TallenorRoot.GetInstance<TallenorRoleControl>();
+        roles.CurRole = roles.CreateTempRole(pData.GetRoleName(pData.curRole), "role");
+        pData.recordStateModel.EnterDanceTime = pContest;
+        TallenorRoot.GetInstance<GoldUpdateSignal>().AddListener((g, r) => pCoins.Add(g));
+        TallenorRoot.GetInstance<GameDanceData>().playAnimByStateSignal.AddListener(pAnims.Add);
+        return UnityEngine.Object.Instantiate(Resources.Load<GameObject>("DanceFinal/DanceResultPopup")).GetComponent<DanceScorePopupManager>();
+    }
+
+    static int Score(Text pText)
+    {
+        return int.Parse(pText.text.Split('/')[0]);
+    }
+
+    static int Shown(GameObject[] pBadges)
+    {
+        return pBadges.Count(b => b.activeSelf);
+    }
+
+    [Fact]
+    public void SixthContestResultSavesTheFansGainRankAndGoldAndShowsTheThresholdStars()
+    {
+        GameGlobalData data = Boot();
+        data.DuMessionCompleted = data.DURVUsed = data.FitnessRVUsed = data.DanceRVUsed = true;
+        data.curRoleInfos.fans = 5000;
+        GameGLDRoleProfileUnit wallet = TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit;
+        int gold = wallet.MainRoleProfile.Currency.Value;
+        string closed = null;
+        TallenorRoot.GetInstance<TallenorPopupClosedSignal>().AddListener(k => closed = k);
+        List<int> coins = new List<int>();
+
+        DanceScorePopupManager popup = ShowResult(data, 6, coins, new List<string>());
+        Player.Run(9f);
+        int total = Score(popup.styleScoreText) + Score(popup.fitnessScoreText) + Score(popup.danceScoreText);
+        GameObject[] stars = popup.starUis;
+        Assert.Equal(total > 200 ? 3 : total > 130 ? 2 : 1, Shown(stars));
+        Player.Run(8f);
+
+        Assert.Equal("DanceResultPopup", closed);
+        Assert.Empty(Player.Errors);
+        TallenorRoot.Init();
+        GameGlobalData saved = TallenorRoot.GetInstance<GameGlobalData>();
+        Assert.Equal(5000 + 1800 * total / 300 + 20 * 6, saved.curRoleInfos.fans);
+        Assert.Equal(saved.GetRoleRank(), saved.curRoleInfos.level);
+        Assert.Equal(gold + total * 2 - 100, TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit.MainRoleProfile.Currency.Value);
+    }
+
+    // The first five contests read the tables (fans set, gain shown, stars); the grade and the animation follow
+    // the total's thresholds (above 200, above 130); the gold, total*2-100, comes in coins of at most 25.
+    [Theory]
+    [InlineData(1, 337, 337, 2, 1, 180)]
+    [InlineData(2, 1049, 712, 2, 1, 210)]
+    [InlineData(3, 2019, 970, 2, 1, 260)]
+    [InlineData(4, 2144, 125, 1, 2, 160)]
+    [InlineData(5, 3644, 1500, 3, 0, 320)]
+    public void FirstFiveContestsFollowTheTablesTheThresholdsAndTheCoinSplit(int pContest, int pFans, int pGain, int pStars, int pGrade, int pGold)
+    {
+        GameGlobalData data = Boot();
+        List<int> coins = new List<int>();
+        List<string> anims = new List<string>();
+
+        DanceScorePopupManager popup = ShowResult(data, pContest, coins, anims);
+        Player.Run(9f);
+        Assert.Equal(pFans, data.curRoleInfos.fans);
+        Assert.Equal(pGain.ToString(), popup.totalScoreText.text);
+        Assert.Equal(pStars, Shown(popup.starUis));
+        Assert.True(popup.gradeUis[pGrade].activeSelf);
+        Assert.Equal(1, Shown(popup.gradeUis));
+        Assert.Equal(pGrade < 2 ? "arena_win01" : "arena_lose01", anims[0]);
+        Player.Run(8f);
+
+        Assert.Equal(pGold / 25 + 1, coins.Count);
+        Assert.Equal(pGold, coins.Sum());
+        Assert.All(coins, c => Assert.InRange(c, 0, 25));
         Assert.Empty(Player.Errors);
     }
 }

@@ -44,7 +44,7 @@ namespace Game
 	        }
 	        catch (Exception e)
 	        {
-	            throw new Exception("比较异常", e.InnerException);
+	            throw new Exception("比较异常", e);
 	        }
 
 	        return tResult;
