@@ -148,6 +148,8 @@ public class AfterTests
         role.fans = 2019;
         role.level = data.GetRoleRank();
         data.SaveRoleInfos();
+        var avatar = G<Image>(Fill(new GameObject("InfoBar").AddComponent<CharacterInfoBarHeadImageControl>()), "m_SmallAvatar");
+        avatar.sprite = Resources.Load<Sprite>("head_ballet");
         var row = Prefab<GameRankItemView>("RankItem", false);
         Child(G<Image>(row, "m_Head"), "name");
         var prefab = Prefab<GameRankPopup>("GameRankPopup");
@@ -164,6 +166,7 @@ public class AfterTests
         Assert.Equal(100, grid.childCount);
         Assert.Equal(role.name, G<Text>(mine, "m_NPCName").text);
         Assert.Equal("71", G<Text>(mine, "m_RankNum").text);
+        Assert.Same(avatar.sprite, G<Image>(mine, "m_Head").sprite);
         Assert.Equal(70 * 59f, grid.localPosition.y);
         Assert.True(G<GameObject>(grid.GetChild(0).GetComponent<GameRankItemView>(), "m_first").activeSelf);
         Assert.True(TallenorMainController.Instance.TouchEnable);
