@@ -822,6 +822,7 @@ namespace Game
 			}
 			set{
 				recordStateModel.CurrentRoleID = value;
+				CurRoleChangeSignal.Dispatch ();
 			}
 		}
 
@@ -1090,6 +1091,9 @@ namespace Game
 
 		[Inject]
 		public TallenorStoreControl StoreControl{ get; set;}
+
+		[Inject]
+		public GameCurrentRoleChangeSignal CurRoleChangeSignal{ get; set;}
 
 		private void InitStoreData(){
 			m_SceneStoreData = new Dictionary<TallenorSceneID, TallenorStoreID> ();
