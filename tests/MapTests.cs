@@ -211,6 +211,7 @@ public class MapTests
         Transform[] top = MiniRank(ranks.transform);
         Player.RunFrames(1);
         Data.curRoleInfos.level = 5;
+        Data.curRoleInfos.rankData[3].fans = 1;
         Transform[] middle = MiniRank(ranks.transform);
         Player.RunFrames(1);
         int before = int.Parse(coins.text);
@@ -233,7 +234,7 @@ public class MapTests
         List<GameRankItemData> rivals = Data.roleInfos(GameRoleID.Ballet).rankData;
         string me = Data.roleInfos(GameRoleID.Ballet).name;
         Assert.Equal(new[] { "1st " + me, "2nd " + rivals[0].name, "3rd " + rivals[1].name }, Array.ConvertAll(top, Row));
-        Assert.Equal(new[] { "4 " + rivals[3].name, "5 " + me, "6 " + rivals[4].name }, Array.ConvertAll(middle, Row));
+        Assert.Equal(new[] { "4 " + rivals[4].name, "5 " + me, "6 " + rivals[5].name }, Array.ConvertAll(middle, Row));
         Resources.Register("GameRankPopup", new GameObject("GameRankPopup"));
         Part<TallenorUINormalButton>(map.transform, "Map_Rank").OnPointerClick(Tap());
         Assert.True(TallenorMainController.isPopupShowing);

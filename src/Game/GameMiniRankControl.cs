@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
 using TabTale;
@@ -38,14 +39,17 @@ namespace Game
                 name = globalData.curRoleInfos.name,
                 mainRole = true,
             };
+            // The rivals in fan order, as the rank (level) counts them; the stored list can lose that order.
+            List<GameRankItemData> tRankData = new List<GameRankItemData>(globalData.curRoleInfos.rankData);
+            tRankData.Sort();
 
             // At rank 1 the player is on top and the two rivals come from rankData[0] and [1].
             // rankData needs at least two entries.
             if (globalData.curRoleInfos.level == 1)
             {
                 Item_001.InitInfo(1, tMainRoleData);
-                Item_002.InitInfo(2, globalData.curRoleInfos.rankData[0]);
-                Item_003.InitInfo(3, globalData.curRoleInfos.rankData[1]);
+                Item_002.InitInfo(2, tRankData[0]);
+                Item_003.InitInfo(3, tRankData[1]);
             }
             else
             {
@@ -53,9 +57,9 @@ namespace Game
                 // rank 5 = player, rank 6 = rankData[4]. This means rankData holds the rivals in
                 // order with the player left out.
                 var tCurIndex = globalData.curRoleInfos.level;
-                Item_001.InitInfo(tCurIndex - 1, globalData.curRoleInfos.rankData[globalData.curRoleInfos.level - 2]);
+                Item_001.InitInfo(tCurIndex - 1, tRankData[globalData.curRoleInfos.level - 2]);
                 Item_002.InitInfo(tCurIndex, tMainRoleData);
-                Item_003.InitInfo(tCurIndex + 1, globalData.curRoleInfos.rankData[globalData.curRoleInfos.level - 1]);
+                Item_003.InitInfo(tCurIndex + 1, tRankData[globalData.curRoleInfos.level - 1]);
             }
 
         }
