@@ -132,7 +132,7 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
         gameData.CoinDatasTemp = null;
         gameData.CoinDatasTemp = new List<DailyRewardItemData>(gameData.AllRewardItemDatas_Coin);
         // Day five uses the end-of-streak coin table in place of the normal one.
-        if (gameData.CurDailyProgress == 5) {
+        if (gameData.CurDailyProgress == 5 && !gameData.LevelGameOverTwoDays) {
             gameData.CoinDatasTemp = new List<DailyRewardItemData>(gameData.AllRewardItemDatas_Coin_End);
         }
     }
@@ -499,7 +499,6 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
             if (AfterSelectGift &&  !mShowRvButton.gameObject.activeSelf)
             {
                 UpdateHelpText();
-                ShowButton(mShowRvButton);
             }
         }
     }

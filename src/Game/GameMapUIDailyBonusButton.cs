@@ -63,6 +63,7 @@ namespace Game
                 WaitDailyBonusCoroutine = null;
             }
             m_BodyGo.SetActive(false);
+            DailyBonusPopupView.Create();
         }
 
         IEnumerator WaitDailyBonus()
