@@ -127,7 +127,7 @@ public class MapTests
         }
         progress = Part<Text>(t, "progress");
         Part<GameMapProgressBarControl>(t, "Bar", "progressNum", progress, "fullEffect", Obj(t, "full"), "m_StarObject", flyTarget.gameObject, "ProgressMainImage", Part<Image>(t, "fill"));
-        doorOpen = Obj(t, "open");
+        doorOpen = Part<TallenorUINormalButton>(t, "Map_Contest").gameObject;
         doorClose = Obj(t, "close");
         Part<GameMapDoorControl>(t, "Door", "m_DoorOpenButton", doorOpen, "m_DoorCloseButton", doorClose, "m_Door", Obj(t, "door"));
         coins = Part<Text>(t, "coins");
@@ -188,6 +188,8 @@ public class MapTests
         Assert.True(doorOpen.activeSelf);
         Assert.False(doorClose.activeSelf);
         Assert.Empty(Data.curRoleInfos.hadNewStarList);
+        doorOpen.GetComponent<TallenorUINormalButton>().OnPointerClick(Tap());
+        Assert.Equal("Dance", SceneManager.LastLoadedScene);
 
         UnityEngine.Object.Destroy(map);
         Player.RunFrames(1);

@@ -10,12 +10,14 @@ namespace Game
 	/// The map scene. After loading it hides the HUD the guide keeps hidden and plays the map guide.
 	/// A tap on the character (while TapEnable) brings the scene buttons up one after another and
 	/// points the running guide at its button; a tap elsewhere hides them. Dragging the map moves
-	/// the background camera; the leaderboard button opens the rank popup.
+	/// the background camera; the leaderboard button opens the rank popup and the open contest door
+	/// enters the contest.
 	/// </summary>
 	public class GameMapSceneManage : GameGenericSceneBase, IPointerClickHandler, IDragHandler
 	{
 		const string RoleButtonKey = "Map_Role";
 		const string RankButtonKey = "Map_Rank";
+		const string ContestButtonKey = "Map_Contest";
 
 		[SerializeField]
 		private Camera m_BGCamera;
@@ -71,6 +73,9 @@ namespace Game
 				}
 			} else if (pButtonName == RankButtonKey) {
 				TallenorMainController.ShowPopup ("GameRankPopup", IModalMaskType.Masked);
+			} else if (pButtonName == ContestButtonKey) {
+				GameFlurry.m_SpecialSceneEntryFrom = SceneEntryFrom.From_Map_Click;
+				TallenorMainController.EnterScene (TallenorSceneID.Dance);
 			}
 		}
 
