@@ -20,6 +20,7 @@ namespace ZenmeNia
 			Binder.Bind<TallenorStoreConfigData, StoreConfigData> ();
 			Binder.Bind<TallenorAudioBaseData, GameAudioData> ();
 			Binder.Bind<TallenorGlobalData, GameGlobalData> ();
+			Binder.Bind<ITallenorMakeupData, GameMakeupFaceData> ();
 
 			TallenorRoleControl _roleControl = new GameObject ("TallenorRoleControl").AddComponent<TallenorRoleControl> ();
 			Object.DontDestroyOnLoad (_roleControl.gameObject);

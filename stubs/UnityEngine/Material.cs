@@ -31,6 +31,7 @@ namespace UnityEngine
         public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetFloat(string name, float value) { props[name] = value; }
         public void SetTexture(string name, Texture value) { props[name] = value; }
+        public Texture mainTexture { get { return Get<Texture>("_MainTex", null); } set { props["_MainTex"] = value; } }
     }
 
     public class ProceduralMaterial : Material
