@@ -56,7 +56,7 @@ public class SpaCategoryControl : TabTale.GameView
 	}
 
 	/// <summary>
-	/// A step counts once; the steps share the full bar (100) equally.
+	/// A step counts once; the steps share the full bar (100), the last one filling it.
 	/// </summary>
 	void OnStepFinished(SpaCategory pCategory)
 	{
@@ -64,7 +64,8 @@ public class SpaCategoryControl : TabTale.GameView
 			return;
 		}
 		m_FinishedCategories.Add (pCategory);
-		processAddSignal.Dispatch (100 / m_Categories.Length);
+		int _done = m_FinishedCategories.Count;
+		processAddSignal.Dispatch (100 * _done / m_Categories.Length - 100 * (_done - 1) / m_Categories.Length);
 
 		int _index = Array.IndexOf (m_Categories, pCategory);
 		for (int i = 1; i < m_Categories.Length; i++) {
