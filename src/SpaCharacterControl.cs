@@ -4,10 +4,10 @@ using UnityEngine;
 using ZenmeNia;
 
 /// <summary>
-/// The spa's character: the current role built under this object, its face collider and the
-/// paint kit the face mask paints with. The face starts with a layer of dirt per step; a finished
-/// step erases its layer. Turns the face to the camera and closes the eyes while a tool works,
-/// and shows the face mask's target points still to reach.
+/// The spa's character: the current role built under this object with its saved looks, its face
+/// collider and the paint kit the face mask paints with. The face starts with a layer of dirt per
+/// step; a finished step erases its layer. Turns the face to the camera and closes the eyes while
+/// a tool works, and shows the face mask's target points still to reach.
 /// </summary>
 public class SpaCharacterControl : MonoBehaviour
 {
@@ -40,6 +40,7 @@ public class SpaCharacterControl : MonoBehaviour
 		Role = TallenorRoot.GetInstance<TallenorRoleControl> ().CreateTempRole (_globalData.GetRoleName (_globalData.curRole), pName, transform, false);
 		Role.transform.localPosition = pPos;
 		Role.transform.localEulerAngles = oriEulerAngles;
+		TallenorRoot.GetInstance<GameHomeData> ().SetCurRoleLooks (Role, _globalData);
 
 		SkinnedMeshRenderer _head = Role.Body.GetRenderer (TallenorRoleRendererID.Head);
 		MeshCollider _collider = TallenorLoad.GetOrAddComponent<MeshCollider> (_head);

@@ -99,8 +99,13 @@ public class SpaMakeupNailTests
         TallenorUITweenScaleButton next = Add<TallenorUITweenScaleButton>("Next", scene.transform);
         next.gameObject.SetActive(false);
         Set(scene, "m_NextButton", next);
+        GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
+        global.curRoleInfos.eyeball = 3;
+        global.SetCurRoleMakeupData(TallenorMakeupCategory.Cheek, 1);
         root.SetActive(true);
         Player.Run(1f);
+        Assert.Equal("eyeball_03", character.Role.Body.GetRenderer(TallenorRoleRendererID.EyeBall).material.GetTexture("_MainTex").name);
+        Assert.Equal("cheek_002", character.Role.Body.GetRenderer(TallenorRoleRendererID.Head).material.GetTexture("_CheekTex").name);
 
         SpaPouchButton pouch = tray.GetComponentInChildren<SpaPouchButton>();
         pouch.OnBeginDrag(At(0.5f, 0.5f));

@@ -37,6 +37,18 @@ namespace Game
         public void SetMakeupLipstick(TallenorRoleEntity pRole, GameCharacterMakeupData pData){ SetMakeup (pRole, TallenorMakeupCategory.Lipstick, pData); }
         public void SetMakeupPainting(TallenorRoleEntity pRole, GameCharacterMakeupData pData){ SetMakeup (pRole, TallenorMakeupCategory.Painting, pData); }
 
+        /// <summary>
+        /// Puts the current role's saved looks and its chosen makeup on a role built for the player.
+        /// </summary>
+        public void SetCurRoleLooks(TallenorRoleEntity pRole, GameGlobalData pGlobalData){
+            foreach (GameCharacterRoleData _look in pGlobalData.GetCurRoleHomeData ()) {
+                SetLook (pRole, _look.m_CurHomeCategory, _look.m_Index);
+            }
+            foreach (GameCharacterMakeupData _makeup in pGlobalData.GetCurRoleMakeupData) {
+                SetMakeup (pRole, _makeup.m_CurMakeupCategory, _makeup);
+            }
+        }
+
         public void ClearPaintKit(){
             m_PaintKit.Clear ();
         }

@@ -102,10 +102,11 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Makes the role of GlobalData.curRole, with its shadow, as the current role.
+		/// Makes the role of GlobalData.curRole, with its shadow and saved looks, as the current role.
 		/// </summary>
 		protected virtual void initCharacter(){
 			roleControl.CurRole = roleControl.CreateTempRole (GlobalData.GetRoleName (GlobalData.curRole), "role");
+			TallenorRoot.GetInstance<GameHomeData> ().SetCurRoleLooks (roleControl.CurRole, GlobalData);
 		}
 
 		protected virtual void cleanCharacter(){
