@@ -98,7 +98,12 @@ public class AfterTests
         var finished = false;
         I<ProcessBarFinishedSignal>().AddListener(() => finished = true);
 
-        var popup = TallenorLoad.Instantiate("SkillLevelPopup", null, TallenorLoad.TransStayOption.Non).GetComponent<FinishStarManeger>();
+        new GameObject("SpaScene").AddComponent<GameGenericSceneBase>();
+        Player.RunFrames(2);
+
+        I<ProcessBarAddSignal>().Dispatch(60);
+        I<ProcessBarAddSignal>().Dispatch(40);
+        var popup = Object.FindObjectOfType<FinishStarManeger>();
         Player.Run(3f);
         Assert.Equal("LV.3", popup.styleLvText.text);
         Player.Run(8f);
