@@ -86,7 +86,7 @@ public class IntroTests
     [Fact]
     public void FirstLaunchPicksARoleRunsTheDemoThenTheMentorTalksAndTheMapOpens()
     {
-        BootIntro(false);
+        GameIntroSceneManager intro = BootIntro(false);
         Player.Run(2f);
         GameSelectRolePopup picker = Object.FindObjectOfType<GameSelectRolePopup>();
         Assert.NotNull(picker);
@@ -106,6 +106,8 @@ public class IntroTests
         Player.RunFrames(10);
         Assert.NotNull(Object.FindObjectOfType<DanceAnimAudioControl>());
         Player.Run(4f);
+        Assert.True(intro.routeAnimtor.GetCurrentAnimatorStateInfo(0).IsName("arena_01_02"));
+        Assert.NotNull(GameObject.Find("metor"));
         for (int i = 0; i < 4; i++)
         {
             TalkGuideControl talk = Object.FindObjectOfType<TalkGuideControl>();
