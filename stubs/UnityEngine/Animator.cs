@@ -56,7 +56,6 @@ namespace UnityEngine
     public struct AnimatorClipInfo
     {
         public AnimationClip clip { get; internal set; }
-        public float weight { get { return 1f; } }
     }
 
     public struct AnimatorStateInfo
