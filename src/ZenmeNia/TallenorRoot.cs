@@ -22,6 +22,7 @@ namespace ZenmeNia
 			Binder.Bind<TallenorGlobalData, GameGlobalData> ();
 			// One dance-contest state for the scene and its popups.
 			Binder.Bind<GameDanceData, GameDanceData> ();
+			Binder.Bind<ITallenorMakeupData, GameMakeupFaceData> ();
 
 			TallenorRoleControl _roleControl = new GameObject ("TallenorRoleControl").AddComponent<TallenorRoleControl> ();
 			Object.DontDestroyOnLoad (_roleControl.gameObject);
