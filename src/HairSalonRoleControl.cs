@@ -78,7 +78,8 @@ public class HairSalonRoleControl : GameView
 	public void InitCharacter()
 	{
 		Role = roleControl.CurRole;
-		m_Animation = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(Role.Animation.animator);
+		m_Animation = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(Role);
+		m_Animation.animator = Role.Animation.animator;
 		m_RoleHair = Role.Dress.GetDressItemsByCategory("hair")[0];
 		GameObject _roleHair = m_RoleHair.ItemRenderers[0].gameObject;
 		m_MoveHair = Instantiate(_roleHair, _roleHair.transform.parent, false).GetComponent<SkinnedMeshRenderer>();

@@ -102,11 +102,12 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Makes the role of GlobalData.curRole, with its shadow and its saved hair colour, as the
-		/// current role.
+		/// Makes the role of GlobalData.curRole, with its shadow, saved looks and saved hair colour, as
+		/// the current role.
 		/// </summary>
 		protected virtual void initCharacter(){
 			roleControl.CurRole = roleControl.CreateTempRole (GlobalData.GetRoleName (GlobalData.curRole), "role");
+			TallenorRoot.GetInstance<GameHomeData> ().SetCurRoleLooks (roleControl.CurRole, GlobalData);
 			HairColorData.Instance.SetHairMaterial (roleControl.CurRole, GlobalData.curRoleInfos.hairColorIndex);
 		}
 
