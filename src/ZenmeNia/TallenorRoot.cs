@@ -21,6 +21,8 @@ namespace ZenmeNia
 			Binder.Bind<TallenorAudioBaseData, GameAudioData> ();
 			Binder.Bind<TallenorGlobalData, GameGlobalData> ();
 			Binder.Bind<ITallenorMakeupData, GameMakeupFaceData> ();
+			// One dance-contest state for the scene and its popups.
+			Binder.Bind<GameDanceData, GameDanceData> ();
 
 			TallenorRoleControl _roleControl = new GameObject ("TallenorRoleControl").AddComponent<TallenorRoleControl> ();
 			Object.DontDestroyOnLoad (_roleControl.gameObject);
