@@ -621,7 +621,7 @@ namespace Game
 		/// The index range per category matches how many variants each effect category offers.
 		/// Unlisted categories give 0.
 		/// </summary>
-		int GetRandomEffectIndex (DanceEffectCategory effectCategory)
+		public int GetRandomEffectIndex (DanceEffectCategory effectCategory)
 		{
 			int _effectIndex = 0;
 

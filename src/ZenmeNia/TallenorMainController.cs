@@ -54,6 +54,16 @@ namespace ZenmeNia
 			m_GlobalRecord = TallenorRoot.GetInstance<TallenorGlobalRecordModel> ();
 			m_GlobalRecord.StartSession ();
 			TallenorRoot.GetInstance<GameGlobalData> ().InitVideoData ();
+			FingerGestures.OnFingerEvent += OnFingerEvent;
+		}
+
+		/// <summary>
+		/// FingerGestures' finger-downs go on to the game as DownEventSignal.
+		/// </summary>
+		void OnFingerEvent(FingerEvent pEvent){
+			if (pEvent is FingerDownEvent) {
+				TallenorRoot.GetInstance<DownEventSignal> ().Dispatch ((FingerDownEvent)pEvent);
+			}
 		}
 
 		/// <summary>
