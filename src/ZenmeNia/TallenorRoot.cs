@@ -20,9 +20,9 @@ namespace ZenmeNia
 			Binder.Bind<TallenorStoreConfigData, StoreConfigData> ();
 			Binder.Bind<TallenorAudioBaseData, GameAudioData> ();
 			Binder.Bind<TallenorGlobalData, GameGlobalData> ();
-			Binder.Bind<ITallenorMakeupData, GameMakeupFaceData> ();
 			// One dance-contest state for the scene and its popups.
 			Binder.Bind<GameDanceData, GameDanceData> ();
+			Binder.Bind<ITallenorMakeupData, GameMakeupFaceData> ();
 
 			TallenorRoleControl _roleControl = new GameObject ("TallenorRoleControl").AddComponent<TallenorRoleControl> ();
 			Object.DontDestroyOnLoad (_roleControl.gameObject);
