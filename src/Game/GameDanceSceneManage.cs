@@ -665,8 +665,11 @@ namespace Game
                 // m_Index is zero-based, so the achievement key uses m_Index + 1. For example,
                 // group 2 and index 0 give "DanceMoves_2_1".
                 GameCenterData.Instance.SetDanceMovesAchievements(string.Format("DanceMoves_{0}_{1}", danceData.SelectSkills[i].moveGroup, danceData.SelectSkills[i].m_Index + 1));
-                playerAnimControl.SetAnimClip(danceData.SelectSkills[i].m_TargetAnis[0]);
-                skateboardAnimControl.SetAnimClip(danceData.SelectSkills[i].m_TargetAnis[0]);
+                foreach (string pClip in danceData.SelectSkills[i].m_TargetAnis)
+                {
+                    playerAnimControl.SetAnimClip(pClip);
+                    skateboardAnimControl.SetAnimClip(pClip);
+                }
             }
 
             // Cleanup runs only after every clip needed by route notes and selected skills has

@@ -1,0 +1,304 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Game;
+using TabTale;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using ZenmeNia;
+
+public class DanceShowTests
+{
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    string closed;
+    GameDanceSceneManage scene;
+    DanceRouteManager route;
+    Animator player, camera;
+
+    static T I<T>() => TallenorRoot.GetInstance<T>();
+
+    static T G<T>(object pView, string pField) => (T)pView.GetType().GetField(pField, Fields).GetValue(pView);
+
+    static GameObject Child(Component pParent, string pName)
+    {
+        var go = new GameObject(pName);
+        go.transform.SetParent(pParent.transform, false);
+        return go;
+    }
+
+    static T Add<T>(Component pParent, string pName) where T : Component => Child(pParent, pName).AddComponent<T>();
+
+    // The given fields are set (a null one stays empty); each other empty serialized GameObject/component field of the view's own class
+    // (only GameObject/Transform ones when pPlain) gets a child, as the prefab holds.
+    static T Fill<T>(T pView, bool pPlain = false, params object[] pSet) where T : Component
+    {
+        for (int i = 0; i < pSet.Length; i += 2) pView.GetType().GetField((string)pSet[i], Fields).SetValue(pView, pSet[i + 1]);
+        foreach (FieldInfo f in pView.GetType().GetFields(Fields | BindingFlags.DeclaredOnly))
+        {
+            System.Type t = f.FieldType;
+            if (f.GetValue(pView) != null || pSet.Contains(f.Name) || !(t == typeof(GameObject) || (pPlain ? t == typeof(Transform) : typeof(Component).IsAssignableFrom(t))) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+            var go = Child(pView, f.Name);
+            f.SetValue(pView, t == typeof(GameObject) ? (object)go : t == typeof(Transform) ? go.transform : go.AddComponent(t));
+        }
+        return pView;
+    }
+
+    static T Prefab<T>(string pPath, params object[] pSet) where T : Component
+    {
+        var go = new GameObject(pPath);
+        Resources.Register(pPath, go);
+        return Fill(go.AddComponent<T>(), false, pSet);
+    }
+
+    static void Popup(string pPath, string pKey, params string[] pButtons)
+    {
+        var popup = Prefab<TallenorGenericPopupBase>(pPath);
+        popup.popupKey = pKey;
+        foreach (string b in pButtons) Add<TallenorUINormalButton>(popup, b);
+    }
+
+    static void Press(string pName)
+    {
+        foreach (TallenorUINormalButton b in Object.FindObjectsOfType<TallenorUINormalButton>())
+            if (b.name == pName) b.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    static void Tap<T>(System.Func<T, bool> pWhich) where T : TallenorUINormalButton
+    {
+        Object.FindObjectsOfType<T>().First(pWhich).OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    static RuntimeAnimatorController Controller(params string[] pExits)
+    {
+        var c = new RuntimeAnimatorController();
+        for (int i = 0; i < pExits.Length; i++) c.exitTransitions[pExits[i]] = "idle";
+        return c;
+    }
+
+    // The contest scene as the Dance scene holds it, entered on the first contest: its environment with the
+    // dancer's, camera's and route's rigs, route 0 on the stage (all its slots open with Dancetime bought), the camera with its flashes, and its UI.
+    void Enter(bool pDancetime = false)
+    {
+        TestWorld.Reset();
+        new GameObject("Main").AddComponent<TallenorMainController>();
+        Player.RunFrames(2);
+        if (pDancetime) Inventory.RecordPurchase(I<ITallenorStoreConfigData>().GetStoreKey(TallenorStoreID.Dancetime));
+        I<TallenorPopupClosedSignal>().AddListener(k => closed = k);
+        TallenorMainController.EnterScene(TallenorSceneID.Dance);
+        var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+        Add<ParticleSystem>(cam.AddComponent<Camera>(), "flash");
+        Prefab<DancePlayEffectControl>("DancePlayEffectControl");
+        Popup("DanceFinal/DanceVideoSaveUIPrefab", "DanceVideoSave", "Popup_Close");
+        Prefab<GameDancePausePopup>("DanceEffect/DancePausePanelPrefab").popupKey = "DancePausePop";
+        Add<TallenorUINormalButton>(Resources.Load<GameObject>("DanceEffect/DancePausePanelPrefab").transform, "DancePauseBackMap");
+        Add<TallenorUINormalButton>(Resources.Load<GameObject>("DanceEffect/DancePausePanelPrefab").transform, "Popup_Close");
+        Prefab<FinishStarManeger>("SkillLevelPopup").rootParent = null;
+
+        var go = new GameObject("GameDanceSceneManage");
+        var music = go.AddComponent<GameMusicControl>();
+        scene = go.AddComponent<GameDanceSceneManage>();
+        scene.musicControl = music;
+        scene.curRouteManager = route = Add<DanceRouteManager>(Child(scene, "stageParent").transform, "route");
+        scene.stageParent = route.transform.parent.gameObject;
+        route.curRouteAnim = Controller();
+        route.curRouteAnim.animationClips = new[] { new AnimationClip { name = "start", length = 967 / 30f } };
+        route.curCamAnim = route.curRouteAnim;
+        route.bulletPointParents = new[] { Child(route, "bullet"), Child(route, "bullet") };
+        foreach (var b in route.bulletPointParents) Child(b.transform, "point");
+        scene.environment = Child(scene, "environment");
+        Child(scene.environment.transform, "SkateboardParent");
+        camera = Add<Animator>(scene.environment.transform, "CameraAnimator");
+        Child(camera, "pos");
+        Child(camera, "focus");
+        Child(Add<Animator>(scene.environment.transform, "RouteAnimator"), "facing");
+        Add<Animator>(scene.environment.transform, "BulletCamAnimtor");
+        scene.entryCamAnim = Controller("show_05", "Blend Tree");
+        scene.countDownSprites = new Sprite[2];
+        scene.countDownImage = Add<Image>(Child(scene, "countDown").transform, "image");
+        scene.shadowControl = Add<CommonShadowControl>(scene, "shadow");
+        Add<Projector>(scene.shadowControl, "projector");
+        Fill(scene);
+        var hud = Fill(G<GameDanceUIControl>(scene, "m_DanceUIControl"), false, "m_ShadowControl", scene.shadowControl);
+        Add<TallenorUINormalButton>(G<GameObject>(hud, "m_PauseBtn").transform, "DancePause");
+        var talk = Fill(G<GameTalkControl>(scene, "m_TalkControl"));
+        Add<TallenorUINormalButton>(G<GameObject>(talk, "m_BtnOkObj").transform, "Talk_ok");
+        Fill(G<GameDanceStageUIControl>(scene, "DanceStageUIControl"), true);
+        var scroll = Add<ScrollRect>(scene, "scroll");
+        scroll.content = Add<GridLayoutGroup>(scroll, "grid").GetComponent<RectTransform>();
+        Add<TallenorUINormalButton>(Fill(G<GameDanceSelectDanceUIControl>(scene, "DanceSkillUIControl"), true, "m_StageParent", scene.stageParent,
+            "m_SkillScroll", scroll.gameObject.AddComponent<TallenorScrollControl>(), "m_PreviewWindow", scene.previewWindow), "SkillDone");
+        Player.Run(3f);
+        player = I<TallenorRoleControl>().CurRole.Animation.animator;
+    }
+
+    // Each open slot, in order, gets the first move of its list; then the moves are saved and the show starts.
+    List<string> ChooseMoves()
+    {
+        foreach (GameDanceSelectSkillItemButton slot in Object.FindObjectsOfType<GameDanceSelectSkillItemButton>().Where(s => !s.isLock))
+        {
+            slot.OnPointerClick(new PointerEventData(EventSystem.current));
+            Player.RunFrames(1);
+            Tap<GameDanceSkillListItemButton>(b => b.DanceSkillData.m_Index == 0);
+        }
+        Press("SkillDone");
+        Player.Run(12f);
+        return route.animEventNote.Select(n => n.animState).Where(t => t != "").ToList();
+    }
+
+    [Fact]
+    public void TheRunPlaysEachChosenTrickAtItsNoteReachesTheFinishAndRecordsATappedEffect()
+    {
+        Enter();
+        FingerGestures.FireEvent(new FingerDownEvent());
+        Assert.Equal(1, I<GameDanceData>().teachStep);
+        List<string> tricks = ChooseMoves();
+        var played = new List<string>();
+        for (int i = 0; i < 30 * 40 && closed == null && !TallenorMainController.isPopupShowing; i++)
+        {
+            Player.RunFrames(1);
+            string state = tricks.FirstOrDefault(t => player.GetCurrentAnimatorStateInfo(0).IsName(t));
+            if (state != null && (played.Count == 0 || played.Last() != state)) played.Add(state);
+            if (i == 30 * 6)
+            {
+                Tap<GameDanceEffectCategoryButton>(b => b.DanceEffectCategoryData.CategoryID == DanceEffectCategory.DanceEffect_Interactive);
+                Tap<GameDanceEffectInteractiveItemButton>(b => b.DanceEffectItemData.m_Index == 1);
+            }
+        }
+
+        Assert.Equal(6, played.Count);
+        Assert.Equal(tricks, played);
+        Assert.True(TallenorMainController.isPopupShowing);
+        var tap = I<GameDanceData>().danceEffectRecordList.Single(e => e.m_Index == 1);
+        Assert.Equal(DanceEffectCategory.DanceEffect_Interactive, tap.m_EffectCategory);
+        Assert.InRange(tap.m_Time, 0.1f, 0.43f);
+        Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void PauseDuringTheRunFreezesTimeUntilResumeAndBackToMapEntersTheMap()
+    {
+        Enter();
+        ChooseMoves();
+        Player.Run(3f);
+        Press("DancePause");
+        Player.RunFrames(2);
+        float at = I<GameDanceData>().dancePercent;
+        Player.Run(1f);
+
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(at, I<GameDanceData>().dancePercent);
+        Press("Popup_Close");
+        Player.RunFrames(2);
+        Assert.Equal("DancePausePop", closed);
+        Assert.Equal(1f, Time.timeScale);
+        Player.RunFrames(2);
+        Assert.True(I<GameDanceData>().dancePercent > at);
+
+        Assert.True(((BackButtonService)I<IBackButtonService>()).PressBack());
+        Player.RunFrames(2);
+        Assert.Equal(0f, Time.timeScale);
+        Press("DancePauseBackMap");
+        Player.RunFrames(2);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("Map", SceneManager.LastLoadedScene);
+        Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void AfterTheShowTheSavePopupTheVoteVideoAndTheResultTalkLeadToTheResultPopup()
+    {
+        Enter();
+        VotePrefab();
+        Resources.Register("DanceFinal/DanceResultPopup", new GameObject("result").AddComponent<DanceScorePopupManager>().gameObject);
+        ChooseMoves();
+        Player.Run(20f);
+        Assert.Equal(1, I<GameRecordStateModel>().EnterDanceTime);
+        Assert.True(GuideData.GetGuideEnable("guide_contest"));
+
+        Press("Popup_Close");
+        Player.Run(1.5f);
+        Press("Talk_ok");
+        Player.Run(2f);
+        Assert.True(I<GameVideoRecordModel>().isPlayingVideo);
+        Player.Run(3f);
+        Press("VideoPopupClose");
+        Player.Run(0.5f);
+        Assert.Equal("DanceVideoPopup", closed);
+        for (int i = 0; i < 30 * 10 && Object.FindObjectOfType<DanceScorePopupManager>() == null; i++) Player.RunFrames(1);
+
+        Assert.NotNull(Object.FindObjectOfType<DanceScorePopupManager>());
+        Assert.False(GuideData.GetGuideEnable("guide_contest"));
+        Assert.Equal(1, I<GameRecordStateModel>().EnterDanceTime);
+        Assert.Empty(Player.Errors);
+    }
+
+    // The rival's clip popup as its prefab holds it, with the five routes and the scene base it builds from.
+    static void VotePrefab()
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            var route = Prefab<DanceRouteManager>("skatepark_route_00" + (i + 1));
+            route.curRouteIndex = i;
+            route.curRouteAnim = route.curCamAnim = Controller();
+            route.bulletPointParents = new GameObject[10];
+            for (int j = 0; j < 10; j++) Child((route.bulletPointParents[j] = Child(route, "bullet")).transform, "point");
+        }
+        var scene = new GameObject("dance_scene_base");
+        Resources.Register("dance_scene_base", scene);
+        Add<Projector>(Add<CommonShadowControl>(scene.transform, "shadow"), "projector");
+        var popup = Prefab<DanceVideoPopupManager>("DanceFinal/DanceVideoPopup", "curRouteManager", null, "allVoteUIs", new GameObject[0]);
+        Add<TallenorUINormalButton>(popup, "VideoPopupClose");
+        var env = popup.environment.transform;
+        var cam = Add<Animator>(env, "CameraAnimator");
+        Child(cam, "pos");
+        Child(cam, "focus");
+        Child(Add<Animator>(env, "RouteAnimator"), "facing");
+    }
+
+    [Theory]
+    [InlineData(false, "arena_01_02")]
+    [InlineData(true, "End")]
+    public void TheShortEndingPlaysWhenFewerMovesThanRouteSlotsWereChosen(bool pDancetime, string pEnding)
+    {
+        Enter(pDancetime);
+        ChooseMoves();
+        bool ending = false;
+        for (int i = 0; i < 30 * 50 && !TallenorMainController.isPopupShowing; i++)
+        {
+            Player.RunFrames(1);
+            ending |= camera.GetCurrentAnimatorStateInfo(0).IsName(pEnding);
+        }
+
+        Assert.Equal(pDancetime ? 8 : 4, I<GameDanceData>().SelectSkills.Count);
+        Assert.True(ending && TallenorMainController.isPopupShowing);
+        Assert.Empty(Player.Errors);
+    }
+
+    // Closing the result popup: on an even contest count the offer (while nothing was bought) comes before
+    // rate-us, on an odd count rate-us comes first and the offer only when rate-us is never shown; else the map.
+    [Theory]
+    [InlineData(1, false, false, "Panel_RateUSPop")]
+    [InlineData(1, true, false, "Panel_SpecialOffer")]
+    [InlineData(1, true, true, "Map")]
+    [InlineData(2, false, false, "Panel_SpecialOffer")]
+    [InlineData(2, false, true, "Panel_RateUSPop")]
+    [InlineData(2, true, true, "Map")]
+    public void AfterTheResultRateUsOrTheOfferFollowsByContestCount(int pContest, bool pNeverRate, bool pBought, string pNext)
+    {
+        Enter();
+        Resources.Register("Panel_RateUSPop", new GameObject("Panel_RateUSPop"));
+        Resources.Register("Panel_SpecialOffer", new GameObject("Panel_SpecialOffer"));
+        I<GameRecordStateModel>().EnterDanceTime = pContest;
+        ((RateUsService)I<IRateUsService>()).NeverShow = pNeverRate;
+        if (pBought) Inventory.RecordPurchase(I<ITallenorStoreConfigData>().GetStoreKey(TallenorStoreID.NoAds));
+
+        I<TallenorPopupClosedSignal>().Dispatch("DanceResultPopup");
+        Player.RunFrames(1);
+
+        Assert.Equal(pNext, GameObject.Find(pNext + "(Clone)") != null ? pNext : SceneManager.LastLoadedScene);
+        Assert.Empty(Player.Errors);
+    }
+}
