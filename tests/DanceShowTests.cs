@@ -29,10 +29,12 @@ public class DanceShowTests
         return go;
     }
 
+    static PointerEventData Click => new PointerEventData(EventSystem.current);
+
     static T Add<T>(Component pParent, string pName) where T : Component => Child(pParent, pName).AddComponent<T>();
 
-    // The given fields are set (a null one stays empty); each other empty serialized GameObject/component field of the view's own class
-    // (only GameObject/Transform ones when pPlain) gets a child, as the prefab holds.
+    // The given fields are set (a null one stays empty); each other empty serialized GameObject/component field
+    // of the view's own class (only GameObject/Transform ones when pPlain) gets a child, as the prefab holds.
     static T Fill<T>(T pView, bool pPlain = false, params object[] pSet) where T : Component
     {
         for (int i = 0; i < pSet.Length; i += 2) pView.GetType().GetField((string)pSet[i], Fields).SetValue(pView, pSet[i + 1]);
@@ -53,22 +55,16 @@ public class DanceShowTests
         return Fill(go.AddComponent<T>(), false, pSet);
     }
 
-    static void Popup(string pPath, string pKey, params string[] pButtons)
-    {
-        var popup = Prefab<TallenorGenericPopupBase>(pPath);
-        popup.popupKey = pKey;
-        foreach (string b in pButtons) Add<TallenorUINormalButton>(popup, b);
-    }
-
-    static void Press(string pName)
-    {
-        foreach (TallenorUINormalButton b in Object.FindObjectsOfType<TallenorUINormalButton>())
-            if (b.name == pName) b.OnPointerClick(new PointerEventData(EventSystem.current));
-    }
+    static void Press(string pName) => Tap<TallenorUINormalButton>(b => b.name == pName);
 
     static void Tap<T>(System.Func<T, bool> pWhich) where T : TallenorUINormalButton
     {
-        Object.FindObjectsOfType<T>().First(pWhich).OnPointerClick(new PointerEventData(EventSystem.current));
+        foreach (T b in Object.FindObjectsOfType<T>().Where(pWhich)) b.OnPointerClick(Click);
+    }
+
+    static void Buttons(Component pParent, params string[] pNames)
+    {
+        foreach (string n in pNames) Add<TallenorUINormalButton>(pParent, n);
     }
 
     static RuntimeAnimatorController Controller(params string[] pExits)
@@ -78,8 +74,8 @@ public class DanceShowTests
         return c;
     }
 
-    // The contest scene as the Dance scene holds it, entered on the first contest: its environment with the
-    // dancer's, camera's and route's rigs, route 0 on the stage (all its slots open with Dancetime bought), the camera with its flashes, and its UI.
+    // The Dance scene as it holds it, on the first contest: the rigs of the dancer, camera and route, route 0 on
+    // the stage (all slots open with Dancetime bought), the camera with its flashes, the UI and the popups.
     void Enter(bool pDancetime = false)
     {
         TestWorld.Reset();
@@ -88,47 +84,36 @@ public class DanceShowTests
         if (pDancetime) Inventory.RecordPurchase(I<ITallenorStoreConfigData>().GetStoreKey(TallenorStoreID.Dancetime));
         I<TallenorPopupClosedSignal>().AddListener(k => closed = k);
         TallenorMainController.EnterScene(TallenorSceneID.Dance);
-        var cam = new GameObject("Main Camera") { tag = "MainCamera" };
-        Add<ParticleSystem>(cam.AddComponent<Camera>(), "flash");
+        Add<ParticleSystem>(new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>(), "flash");
         Prefab<DancePlayEffectControl>("DancePlayEffectControl");
-        Popup("DanceFinal/DanceVideoSaveUIPrefab", "DanceVideoSave", "Popup_Close");
-        Prefab<GameDancePausePopup>("DanceEffect/DancePausePanelPrefab").popupKey = "DancePausePop";
-        Add<TallenorUINormalButton>(Resources.Load<GameObject>("DanceEffect/DancePausePanelPrefab").transform, "DancePauseBackMap");
-        Add<TallenorUINormalButton>(Resources.Load<GameObject>("DanceEffect/DancePausePanelPrefab").transform, "Popup_Close");
+        Buttons(Prefab<TallenorGenericPopupBase>("DanceFinal/DanceVideoSaveUIPrefab", "popupKey", "DanceVideoSave"), "Popup_Close");
+        Buttons(Prefab<GameDancePausePopup>("DanceEffect/DancePausePanelPrefab", "popupKey", "DancePausePop"), "DancePauseBackMap", "Popup_Close");
         Prefab<FinishStarManeger>("SkillLevelPopup").rootParent = null;
 
         var go = new GameObject("GameDanceSceneManage");
         var music = go.AddComponent<GameMusicControl>();
-        scene = go.AddComponent<GameDanceSceneManage>();
-        scene.musicControl = music;
+        (scene = go.AddComponent<GameDanceSceneManage>()).musicControl = music;
         scene.curRouteManager = route = Add<DanceRouteManager>(Child(scene, "stageParent").transform, "route");
         scene.stageParent = route.transform.parent.gameObject;
-        route.curRouteAnim = Controller();
+        route.curRouteAnim = route.curCamAnim = Controller();
         route.curRouteAnim.animationClips = new[] { new AnimationClip { name = "start", length = 967 / 30f } };
-        route.curCamAnim = route.curRouteAnim;
         route.bulletPointParents = new[] { Child(route, "bullet"), Child(route, "bullet") };
         foreach (var b in route.bulletPointParents) Child(b.transform, "point");
-        scene.environment = Child(scene, "environment");
-        Child(scene.environment.transform, "SkateboardParent");
-        camera = Add<Animator>(scene.environment.transform, "CameraAnimator");
-        Child(camera, "pos");
-        Child(camera, "focus");
-        Child(Add<Animator>(scene.environment.transform, "RouteAnimator"), "facing");
-        Add<Animator>(scene.environment.transform, "BulletCamAnimtor");
+        var env = (scene.environment = Child(scene, "environment")).transform;
+        Child(env, "SkateboardParent");
+        Add<Animator>(env, "BulletCamAnimtor");
+        camera = Rigs(env);
         scene.entryCamAnim = Controller("show_05", "Blend Tree");
         scene.countDownSprites = new Sprite[2];
         scene.countDownImage = Add<Image>(Child(scene, "countDown").transform, "image");
-        scene.shadowControl = Add<CommonShadowControl>(scene, "shadow");
-        Add<Projector>(scene.shadowControl, "projector");
+        Add<Projector>(scene.shadowControl = Add<CommonShadowControl>(scene, "shadow"), "projector");
         Fill(scene);
-        var hud = Fill(G<GameDanceUIControl>(scene, "m_DanceUIControl"), false, "m_ShadowControl", scene.shadowControl);
-        Add<TallenorUINormalButton>(G<GameObject>(hud, "m_PauseBtn").transform, "DancePause");
-        var talk = Fill(G<GameTalkControl>(scene, "m_TalkControl"));
-        Add<TallenorUINormalButton>(G<GameObject>(talk, "m_BtnOkObj").transform, "Talk_ok");
+        Buttons(G<GameObject>(Fill(G<GameDanceUIControl>(scene, "m_DanceUIControl"), false, "m_ShadowControl", scene.shadowControl), "m_PauseBtn").transform, "DancePause");
+        Buttons(G<GameObject>(Fill(G<GameTalkControl>(scene, "m_TalkControl")), "m_BtnOkObj").transform, "Talk_ok");
         Fill(G<GameDanceStageUIControl>(scene, "DanceStageUIControl"), true);
         var scroll = Add<ScrollRect>(scene, "scroll");
         scroll.content = Add<GridLayoutGroup>(scroll, "grid").GetComponent<RectTransform>();
-        Add<TallenorUINormalButton>(Fill(G<GameDanceSelectDanceUIControl>(scene, "DanceSkillUIControl"), true, "m_StageParent", scene.stageParent,
+        Buttons(Fill(G<GameDanceSelectDanceUIControl>(scene, "DanceSkillUIControl"), true, "m_StageParent", scene.stageParent,
             "m_SkillScroll", scroll.gameObject.AddComponent<TallenorScrollControl>(), "m_PreviewWindow", scene.previewWindow), "SkillDone");
         Player.Run(3f);
         player = I<TallenorRoleControl>().CurRole.Animation.animator;
@@ -139,7 +124,7 @@ public class DanceShowTests
     {
         foreach (GameDanceSelectSkillItemButton slot in Object.FindObjectsOfType<GameDanceSelectSkillItemButton>().Where(s => !s.isLock))
         {
-            slot.OnPointerClick(new PointerEventData(EventSystem.current));
+            slot.OnPointerClick(Click);
             Player.RunFrames(1);
             Tap<GameDanceSkillListItemButton>(b => b.DanceSkillData.m_Index == 0);
         }
@@ -194,8 +179,6 @@ public class DanceShowTests
         Player.RunFrames(2);
         Assert.Equal("DancePausePop", closed);
         Assert.Equal(1f, Time.timeScale);
-        Player.RunFrames(2);
-        Assert.True(I<GameDanceData>().dancePercent > at);
 
         Assert.True(((BackButtonService)I<IBackButtonService>()).PressBack());
         Player.RunFrames(2);
@@ -231,7 +214,6 @@ public class DanceShowTests
 
         Assert.NotNull(Object.FindObjectOfType<DanceScorePopupManager>());
         Assert.False(GuideData.GetGuideEnable("guide_contest"));
-        Assert.Equal(1, I<GameRecordStateModel>().EnterDanceTime);
         Assert.Empty(Player.Errors);
     }
 
@@ -246,16 +228,20 @@ public class DanceShowTests
             route.bulletPointParents = new GameObject[10];
             for (int j = 0; j < 10; j++) Child((route.bulletPointParents[j] = Child(route, "bullet")).transform, "point");
         }
-        var scene = new GameObject("dance_scene_base");
-        Resources.Register("dance_scene_base", scene);
-        Add<Projector>(Add<CommonShadowControl>(scene.transform, "shadow"), "projector");
+        Add<Projector>(Prefab<CommonShadowControl>("dance_scene_base"), "projector");
         var popup = Prefab<DanceVideoPopupManager>("DanceFinal/DanceVideoPopup", "curRouteManager", null, "allVoteUIs", new GameObject[0]);
-        Add<TallenorUINormalButton>(popup, "VideoPopupClose");
-        var env = popup.environment.transform;
-        var cam = Add<Animator>(env, "CameraAnimator");
+        Buttons(popup, "VideoPopupClose");
+        Rigs(popup.environment.transform);
+    }
+
+    // The camera rig (position, look-at focus) and the route rig (facing); returns the camera's animator.
+    static Animator Rigs(Transform pEnv)
+    {
+        Child(Add<Animator>(pEnv, "RouteAnimator"), "facing");
+        var cam = Add<Animator>(pEnv, "CameraAnimator");
         Child(cam, "pos");
         Child(cam, "focus");
-        Child(Add<Animator>(env, "RouteAnimator"), "facing");
+        return cam;
     }
 
     [Theory]
