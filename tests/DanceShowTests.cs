@@ -86,7 +86,7 @@ public class DanceShowTests
         TallenorMainController.EnterScene(TallenorSceneID.Dance);
         Add<ParticleSystem>(new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>(), "flash");
         Prefab<DancePlayEffectControl>("DancePlayEffectControl");
-        Buttons(Prefab<TallenorGenericPopupBase>("DanceFinal/DanceVideoSaveUIPrefab", "popupKey", "DanceVideoSave"), "Popup_Close");
+        Buttons(Prefab<GameDanceVideoSavePopup>("DanceFinal/DanceVideoSaveUIPrefab", "popupKey", "DanceVideoSave"), "Popup_Close");
         Buttons(Prefab<GameDancePausePopup>("DanceEffect/DancePausePanelPrefab", "popupKey", "DancePausePop"), "DancePauseBackMap", "Popup_Close");
         Prefab<FinishStarManeger>("SkillLevelPopup").rootParent = null;
 
@@ -156,7 +156,8 @@ public class DanceShowTests
         Assert.Equal(6, played.Count);
         Assert.Equal(tricks, played);
         Assert.True(TallenorMainController.isPopupShowing);
-        var tap = I<GameDanceData>().danceEffectRecordList.Single(e => e.m_Index == 1);
+        Player.RunFrames(1);
+        var tap = I<GameVideoRecordModel>().GetLatestPlayerVideoData.m_CurSceneData.danceEffectList.Single(e => e.m_Index == 1);
         Assert.Equal(DanceEffectCategory.DanceEffect_Interactive, tap.m_EffectCategory);
         Assert.InRange(tap.m_Time, 0.1f, 0.43f);
         Assert.Empty(Player.Errors);
