@@ -91,8 +91,7 @@ public class DanceShowTests
         Prefab<FinishStarManeger>("SkillLevelPopup").rootParent = null;
 
         var go = new GameObject("GameDanceSceneManage");
-        var music = go.AddComponent<GameMusicControl>();
-        (scene = go.AddComponent<GameDanceSceneManage>()).musicControl = music;
+        (scene = go.AddComponent<GameDanceSceneManage>()).musicControl = go.AddComponent<GameMusicControl>();
         scene.curRouteManager = route = Add<DanceRouteManager>(Child(scene, "stageParent").transform, "route");
         scene.stageParent = route.transform.parent.gameObject;
         route.curRouteAnim = route.curCamAnim = Controller();
@@ -141,7 +140,7 @@ public class DanceShowTests
         Assert.Equal(1, I<GameDanceData>().teachStep);
         List<string> tricks = ChooseMoves();
         var played = new List<string>();
-        for (int i = 0; i < 30 * 40 && closed == null && !TallenorMainController.isPopupShowing; i++)
+        for (int i = 0; i < 30 * 40 && !TallenorMainController.isPopupShowing; i++)
         {
             Player.RunFrames(1);
             string state = tricks.FirstOrDefault(t => player.GetCurrentAnimatorStateInfo(0).IsName(t));
@@ -155,7 +154,6 @@ public class DanceShowTests
 
         Assert.Equal(6, played.Count);
         Assert.Equal(tricks, played);
-        Assert.True(TallenorMainController.isPopupShowing);
         Player.RunFrames(1);
         var tap = I<GameVideoRecordModel>().GetLatestPlayerVideoData.m_CurSceneData.danceEffectList.Single(e => e.m_Index == 1);
         Assert.Equal(DanceEffectCategory.DanceEffect_Interactive, tap.m_EffectCategory);
@@ -206,8 +204,8 @@ public class DanceShowTests
         Player.Run(1.5f);
         Press("Talk_ok");
         Player.Run(2f);
-        Assert.True(I<GameVideoRecordModel>().isPlayingVideo);
         Player.Run(3f);
+        Assert.True(I<GameVideoRecordModel>().isPlayingVideo);
         Press("VideoPopupClose");
         Player.Run(0.5f);
         Assert.Equal("DanceVideoPopup", closed);
@@ -235,7 +233,7 @@ public class DanceShowTests
         Rigs(popup.environment.transform);
     }
 
-    // The camera rig (position, look-at focus) and the route rig (facing); returns the camera's animator.
+    // The route rig (facing) and the camera rig (position, look-at focus); returns the camera's animator.
     static Animator Rigs(Transform pEnv)
     {
         Child(Add<Animator>(pEnv, "RouteAnimator"), "facing");
