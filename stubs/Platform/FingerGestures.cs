@@ -1,5 +1,5 @@
-// Stand-in for FingerGestures events (DragGesture, FingerDownEvent) and its DragRecognizer: the recognizer follows the first
-// touch of Input on the frame loop and raises OnGesture each frame of a drag (Started, Updated, Ended).
+// Stand-in for FingerGestures events (DragGesture, FingerDownEvent, the global finger event): plain data the game's gesture bridge fills in;
+// and its DragRecognizer: it follows the first touch of Input on the frame loop and raises OnGesture each frame of a drag (Started, Updated, Ended).
 using System;
 using UnityEngine;
 
@@ -18,8 +18,31 @@ public class DragGesture
     public Vector2 DeltaMove { get; set; }
 }
 
-public class FingerDownEvent
+public class FingerEvent
 {
+}
+
+public class FingerDownEvent : FingerEvent
+{
+}
+
+public delegate void FingerEventHandler(FingerEvent eventData);
+
+public static class FingerGestures
+{
+    public static event FingerEventHandler OnFingerEvent;
+
+    static FingerGestures()
+    {
+        Player.OnReset += () => OnFingerEvent = null;
+    }
+
+    // Stand-in only: the host or a test reports a finger event, as the touch screen would.
+    public static void FireEvent(FingerEvent eventData)
+    {
+        if (OnFingerEvent != null)
+            OnFingerEvent(eventData);
+    }
 }
 
 public class DragRecognizer : MonoBehaviour
