@@ -562,3 +562,8 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		return true;
 	}
 }
+public class ReleateSelectSkillItem{
+	public bool isLock;
+	public Game.DanceMoveGroup moveGroup=Game.DanceMoveGroup.Banister;
+	public Vector3 localPos=Vector3.zero;
+}

@@ -235,10 +235,12 @@ public class DanceVideoFullScreenManager : GameView, IBackButtonListener
 		{
 			curRouteManager.SetSelectSkillToRoute (pRecordSkills [i], i);
 
-			// Only the first target animation of each skill is registered as a clip. The clips not
+			// Every target animation of each skill is registered as a clip. The clips not
 			// registered are removed by CleanNoUseAnimClip below.
-			playerAnimControl.SetAnimClip (pRecordSkills [i].m_TargetAnis [0]);
-			skateboardAnimControl.SetAnimClip (pRecordSkills [i].m_TargetAnis [0]);
+			foreach (string pClip in pRecordSkills [i].m_TargetAnis) {
+				playerAnimControl.SetAnimClip (pClip);
+				skateboardAnimControl.SetAnimClip (pClip);
+			}
 		}
 
 		//舞步

@@ -334,8 +334,11 @@ public class DanceVideoPopupManager : GameView,IBackButtonListener
             // The skill index is used as the route slot; only clips registered here and in the
             // next loop survive CleanNoUseAnimClip.
             curRouteManager.SetSelectSkillToRoute(pRecordSkills[i], i);
-            playerAnimControl.SetAnimClip(pRecordSkills[i].m_TargetAnis[0]);
-			skateboardAnimControl.SetAnimClip(pRecordSkills[i].m_TargetAnis[0]);
+            foreach (string pClip in pRecordSkills[i].m_TargetAnis)
+            {
+                playerAnimControl.SetAnimClip(pClip);
+                skateboardAnimControl.SetAnimClip(pClip);
+            }
         }
 
         for (int i = 0; i < sceneVideoData.danceAnimList.Count; i++)

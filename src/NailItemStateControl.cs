@@ -4,8 +4,8 @@ using ZenmeNia;
 
 /// <summary>
 /// The lock state of a nail item: free, bought for good (NailStateModel or the all-items pack) or
-/// unlocked by a rewarded video until the scene is left. Work starts the unlock: it asks for the
-/// video, which unlocks the item once watched.
+/// unlocked by a rewarded video until the scene is left. Work starts the unlock of a video item: it
+/// asks for the video, which unlocks the item once watched.
 /// </summary>
 public class NailItemStateControl : ITallenorLockableStateControl
 {
@@ -30,6 +30,9 @@ public class NailItemStateControl : ITallenorLockableStateControl
 
 	public void Work()
 	{
+		if (m_Data.lockType != TallenorLockType.RV) {
+			return;
+		}
 		TallenorRoot.GetInstance<RewardedAdResultSignal> ().AddListener (OnRvResult);
 		TallenorRoot.GetInstance<RequestRewardedAdsSignal> ().Dispatch (new GameElementData (GameElementType.State, GetRVKey (), 0));
 	}

@@ -219,8 +219,11 @@ namespace Game
             for (int i = 2; i < 4; ++i)
             {
                 curRouteManager.SetSelectSkillToRoute(pRecordSkills[i], i);
-                playerAnimControl.SetAnimClip(pRecordSkills[i].m_TargetAnis[0]);
-                skateboardAnimControl.SetAnimClip( pRecordSkills[i].m_TargetAnis[0]);
+                foreach (string pClip in pRecordSkills[i].m_TargetAnis)
+                {
+                    playerAnimControl.SetAnimClip(pClip);
+                    skateboardAnimControl.SetAnimClip(pClip);
+                }
             }
 
             //set dance anim to animController
