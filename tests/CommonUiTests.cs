@@ -2,25 +2,13 @@ using System;
 using System.IO;
 using Game;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class CommonUiTests
 {
-    static void Boot()
-    {
-        TestWorld.Reset();
-        new GameObject("Main").AddComponent<TallenorMainController>();
-        Player.RunFrames(2);
-    }
-
-    static PointerEventData Tap()
-    {
-        return new PointerEventData(EventSystem.current);
-    }
-
     [Fact]
     public void ClickSoundPlaysOnAPointerClick()
     {
@@ -46,8 +34,7 @@ public class CommonUiTests
         Text chinese = new GameObject("Title").AddComponent<Text>();
         chinese.gameObject.AddComponent<TallenorTitleView>();
         GameObject gift = new GameObject("GiftButton");
-        GameObject badge = new GameObject("gift_symbol");
-        badge.transform.SetParent(gift.transform, false);
+        GameObject badge = Child(gift, "gift_symbol");
         gift.AddComponent<GiftSymbolControl>();
         Player.RunFrames(1);
 
@@ -84,8 +71,8 @@ public class CommonUiTests
     {
         Boot();
         GameObject prefab = new GameObject("TalkGuideControl");
-        new GameObject("Line").AddComponent<Text>().transform.SetParent(prefab.transform, false);
-        new GameObject("TalkGuide_Go").AddComponent<TallenorUINormalButton>().transform.SetParent(prefab.transform, false);
+        Add<Text>(prefab, "Line");
+        Buttons(prefab.transform, "TalkGuide_Go");
         Resources.Register("TalkGuideControl", prefab);
 
         TalkGuideControl talk = TalkGuideControl.Create();
@@ -116,15 +103,14 @@ public class CommonUiTests
     {
         TestWorld.Reset();
         ScrollRect scroll = new GameObject("List").AddComponent<ScrollRect>();
-        GridLayoutGroup grid = new GameObject("Grid").AddComponent<GridLayoutGroup>();
-        grid.transform.SetParent(scroll.transform, false);
+        GridLayoutGroup grid = Add<GridLayoutGroup>(scroll, "Grid");
         grid.transform.localPosition = new Vector3(0f, 40f, 0f);
         scroll.content = grid.GetComponent<RectTransform>();
         TallenorScrollControl list = scroll.gameObject.AddComponent<TallenorScrollControl>();
         list.GridGroup.SetInfo(new GridInfo { padding = new RectOffset(0, 0, 10, 10), cellSize = new Vector2(200f, 140f), spacing = new Vector2(0f, 20f) });
         for (int i = 0; i < 3; i++)
         {
-            new GameObject("Item").transform.SetParent(grid.transform, false);
+            Child(grid, "Item");
         }
 
         list.InitSize();

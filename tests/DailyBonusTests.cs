@@ -1,27 +1,24 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Game;
 using TabTale;
 using TabTale.Plugins.Ads;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class DailyBonusTests
 {
     [Fact]
     public void ANewPlayerPicksTheFirstGiftFromTheMapButtonAndTheGiftIsNotDueAgainToday()
     {
-        Boot();
+        BootWithPrefabs();
         GuideData.SetGuideFinished("guide_skatestore");
         GameObject map = new GameObject("DailyBonusButton");
-        GameObject body = Node(map, "Body");
+        GameObject body = Child(map, "Body");
         Set(map.AddComponent<GameMapUIDailyBonusButton>(), "m_BodyGo", body);
-        string closed = null;
-        TallenorRoot.GetInstance<TallenorPopupClosedSignal>().AddListener(key => closed = key);
         Player.Run(1.5f);
         Assert.True(body.activeSelf);
 
@@ -33,7 +30,7 @@ public class DailyBonusTests
         Box(popup, 0).OnPointerClick(Tap());
         Player.Run(5f);
 
-        Assert.Equal("DailyBonus", closed);
+        Assert.Equal("DailyBonus", ClosedPopup);
         Assert.False(TallenorMainController.isPopupShowing);
         Assert.Equal(500, new GameGLDRoleProfileUnit().MainRoleCurrencyAmount);
         Assert.Equal(2, DailyBonusData.Instance.CurDailyProgress);
@@ -46,7 +43,7 @@ public class DailyBonusTests
     [Fact]
     public void AMissedDayRestartsTheStreakAndDayFiveOpensEveryBoxFromTheEndTable()
     {
-        Boot();
+        BootWithPrefabs();
         GuideData.SetGuideFinished("guide_dailybonus");
         DailyBonusData data = DailyBonusData.Instance;
         data.CurDailyProgress = 5;
@@ -64,7 +61,7 @@ public class DailyBonusTests
         popup = Open();
         Assert.True(Find(popup, "BackGround/Day4/haveCompletePanel").activeSelf);
         DailyRewardItemView[] boxes = popup.GetComponentsInChildren<DailyRewardItemView>();
-        Click(popup, "BackGround/OpenAllItem");
+        Press("OpenAllItem", popup);
         Player.Run(6f);
 
         int gold = 0;
@@ -87,7 +84,7 @@ public class DailyBonusTests
     [Fact]
     public void AWonDressIsUnlockedAndNotDrawnAgain()
     {
-        Boot();
+        BootWithPrefabs();
         GuideData.SetGuideFinished("guide_dailybonus");
         DailyBonusData data = DailyBonusData.Instance;
         DailyBonusPopupView popup = Open();
@@ -105,39 +102,30 @@ public class DailyBonusTests
     [Fact]
     public void TheExtraPickIsOfferedOnlyWithAReadyVideoAndNotToBuyers()
     {
-        Boot();
+        BootWithPrefabs();
         GuideData.SetGuideFinished("guide_dailybonus");
         DailyBonusPopupView popup = PickFirst();
         Assert.False(Find(popup, "BackGround/MoreAward").activeSelf);
         Assert.True(Find(popup, "BackGround/HaveDone").activeSelf);
 
         RewardedAds.Ready = true;
-        try
-        {
-            popup = PickFirst();
-            Assert.True(Find(popup, "BackGround/MoreAward").activeSelf);
-            Click(popup, "BackGround/MoreAward");
-            Player.Run(1f);
-            Box(popup, 1).OnPointerClick(Tap());
-            Assert.True(Box(popup, 1).HaveOpenGift);
+        popup = PickFirst();
+        Assert.True(Find(popup, "BackGround/MoreAward").activeSelf);
+        Press("MoreAward", popup);
+        Player.Run(1f);
+        Box(popup, 1).OnPointerClick(Tap());
+        Assert.True(Box(popup, 1).HaveOpenGift);
 
-            Inventory.RecordPurchase("com.zenmenia.skategirl.noads");
-            popup = PickFirst();
-            TallenorRoot.GetInstance<UpdateRvStatusSignal>().Dispatch();
-            Assert.False(Find(popup, "BackGround/MoreAward").activeSelf);
-            Assert.Empty(Player.Errors);
-        }
-        finally
-        {
-            RewardedAds.Ready = false;
-        }
+        Inventory.RecordPurchase("com.zenmenia.skategirl.noads");
+        popup = PickFirst();
+        TallenorRoot.GetInstance<UpdateRvStatusSignal>().Dispatch();
+        Assert.False(Find(popup, "BackGround/MoreAward").activeSelf);
+        Assert.Empty(Player.Errors);
     }
 
-    static void Boot()
+    static void BootWithPrefabs()
     {
-        TestWorld.Reset();
-        new GameObject("Main").AddComponent<TallenorMainController>();
-        Player.RunFrames(2);
+        Boot();
         RegisterPrefabs();
     }
 
@@ -166,11 +154,6 @@ public class DailyBonusTests
         PlayerPrefs.SetString("DailyBonus_ClaimTime", DateTime.Now.AddHours(-pHours).Ticks.ToString());
     }
 
-    static PointerEventData Tap()
-    {
-        return new PointerEventData(EventSystem.current);
-    }
-
     static GameObject Find(Component pRoot, string pPath)
     {
         return pRoot.transform.Find(pPath).gameObject;
@@ -181,36 +164,6 @@ public class DailyBonusTests
         return Find(pPopup, "BackGround/Box" + pIndex).GetComponent<DailyRewardItemView>();
     }
 
-    static void Click(Component pRoot, string pPath)
-    {
-        Find(pRoot, pPath).GetComponent<TallenorUINormalButton>().OnPointerClick(Tap());
-    }
-
-    static void Set(object pTarget, string pField, object pValue)
-    {
-        for (Type type = pTarget.GetType(); ; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(pField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (field != null)
-            {
-                field.SetValue(pTarget, pValue);
-                return;
-            }
-        }
-    }
-
-    static GameObject Node(GameObject pParent, string pName)
-    {
-        GameObject node = new GameObject(pName);
-        node.transform.SetParent(pParent.transform, false);
-        return node;
-    }
-
-    static T Add<T>(GameObject pParent, string pName) where T : Component
-    {
-        return Node(pParent, pName).AddComponent<T>();
-    }
-
     /// The popup prefab with its boxes and day markers, and the coin group, as the game's prefabs hold them.
     static void RegisterPrefabs()
     {
@@ -218,42 +171,35 @@ public class DailyBonusTests
         Resources.Register("DailyBonusPopup", root);
         DailyBonusPopupView view = root.AddComponent<DailyBonusPopupView>();
         view.popupKey = "DailyBonus";
-        GameObject bg = Node(root, "BackGround");
-        Set(view, "mHelpTextPanel", Add<RectTransform>(bg, "HelpPanel").gameObject);
-        Set(view, "mHelpText", Add<Text>(bg, "HelpText"));
-        Set(view, "mShowRvButton", Add<TallenorUITweenScaleButton>(bg, "MoreAward"));
-        Set(view, "mHaveDoneButton", Add<TallenorUITweenScaleButton>(bg, "HaveDone"));
-        Set(view, "mOpenAllBoxButton", Add<TallenorUITweenScaleButton>(bg, "OpenAllItem").gameObject);
-        Set(view, "closeBtn", Add<TallenorUINormalButton>(bg, "Popup_Close").gameObject);
-        Set(view, "CoinMoveTarget", Node(bg, "CoinIcon").transform);
-        Set(view, "AnchorObj", Node(root, "Anchor").transform);
-        view.guideHandObj = Node(bg, "Hand");
+        GameObject bg = Child(root, "BackGround");
+        Set(view, "mHelpTextPanel", Add<RectTransform>(bg, "HelpPanel").gameObject, "mHelpText", Add<Text>(bg, "HelpText"), "mShowRvButton", Add<TallenorUITweenScaleButton>(bg, "MoreAward"),
+            "mHaveDoneButton", Add<TallenorUITweenScaleButton>(bg, "HaveDone"), "mOpenAllBoxButton", Add<TallenorUITweenScaleButton>(bg, "OpenAllItem").gameObject,
+            "closeBtn", Add<TallenorUINormalButton>(bg, "Popup_Close").gameObject, "CoinMoveTarget", Child(bg, "CoinIcon").transform, "AnchorObj", Child(root, "Anchor").transform);
+        view.guideHandObj = Child(bg, "Hand");
         List<DailyRewardItemView> boxes = new List<DailyRewardItemView>();
         for (int i = 0; i < 4; i++)
         {
             DailyRewardItemView box = Add<DailyRewardItemView>(bg, "Box" + i);
             box.gameObject.AddComponent<Image>();
-            Add<Animation>(box.gameObject, "gifticon").clip = new AnimationClip();
-            Node(box.gameObject, "Awardeffect");
-            Add<Text>(Add<Image>(box.gameObject, "AwardIcon").gameObject, "coinNum");
+            Add<Animation>(box, "gifticon").clip = new AnimationClip();
+            Child(box, "Awardeffect");
+            Add<Text>(Add<Image>(box, "AwardIcon"), "coinNum");
             boxes.Add(box);
         }
         Set(view, "giftItems", boxes);
         for (int day = 1; day <= 5; day++)
         {
-            DailyBonusProgressView marker = Add<DailyBonusProgressView>(bg, "Day" + day);
-            Set(marker, "DayIndex", day);
+            DailyBonusProgressView marker = Add<DailyBonusProgressView>(bg, "Day" + day, "DayIndex", day);
             foreach (string panel in new[] { "haveCompletePanel", "ActivePanel", "willshowPanel" })
-                Set(marker, panel, Add<Image>(marker.gameObject, panel));
-            Set(marker, "textTitle", Add<Text>(marker.gameObject, "Title"));
-            Set(marker, "completeSymbol", Add<Image>(marker.gameObject, "Tick").gameObject);
+                Set(marker, panel, Add<Image>(marker, panel));
+            Set(marker, "textTitle", Add<Text>(marker, "Title"), "completeSymbol", Add<Image>(marker, "Tick").gameObject);
         }
 
         GameObject coins = new GameObject("CoinGround");
         Resources.Register("CoinGround", coins);
         GameObject[] flying = new GameObject[5];
         for (int i = 0; i < flying.Length; i++)
-            flying[i] = Node(coins, "coin" + i);
+            flying[i] = Child(coins, "coin" + i);
         Set(coins.AddComponent<DailyRewardCoinView>(), "Allcoins", flying);
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -7,6 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class HairSalonTests
 {
@@ -16,21 +16,6 @@ public class HairSalonTests
     Transform grid;
     Camera cam;
     HairSalonCategoryButton[] tabs;
-
-    static T Add<T>(string name, Transform parent, params object[] fields) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        T c = go.AddComponent<T>();
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            FieldInfo f = null;
-            for (System.Type t = typeof(T); f == null; t = t.BaseType)
-                f = t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            f.SetValue(c, fields[i + 1]);
-        }
-        return c;
-    }
 
     static Texture2D Tex(Color c)
     {
@@ -51,9 +36,9 @@ public class HairSalonTests
         Player.RunFrames(1);
     }
 
-    static void Tap(Component button)
+    static void TapButton(Component button)
     {
-        ((TallenorUINormalButton)button).OnPointerClick(new PointerEventData(EventSystem.current));
+        ((TallenorUINormalButton)button).OnPointerClick(Tap());
     }
 
     Vector3 OnHair(float u, float v)
@@ -64,64 +49,50 @@ public class HairSalonTests
     // The Hairsalon scene and the star popup prefab, as the scene would hold them.
     void OpenSalon()
     {
-        TestWorld.Reset();
-        new GameObject("Main").AddComponent<TallenorMainController>();
-        Player.RunFrames(2);
+        Boot();
         Resources.Register("test/hair_brush_01", Texture2D.whiteTexture);
         for (int i = 1; i <= 4; i++)
             Resources.Register(string.Format("role/hair/common/textures/girl_hair_{0:D3}", i), Tex(new Color(0.6f, 0.4f, 0.2f, 1f)));
-        GameObject popup = new GameObject("SkillLevelPopup");
-        FinishStarManeger star = popup.AddComponent<FinishStarManeger>();
-        foreach (FieldInfo f in typeof(FinishStarManeger).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-        {
-            if (f.Name == "rootParent" || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
-            GameObject go = new GameObject(f.Name);
-            go.transform.SetParent(popup.transform, false);
-            f.SetValue(star, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? (object)go.transform : go.AddComponent(f.FieldType));
-        }
-        Resources.Register("SkillLevelPopup", popup);
+        SkillLevelPopup();
         TallenorMainController.EnterScene(TallenorSceneID.Hairsalon);
 
         root = new GameObject("Hairsalon");
         root.SetActive(false);
         Transform r = root.transform;
-        Add<EventSystem>("EventSystem", r);
-        cam = Add<Camera>("MainCamera", r);
+        Add<EventSystem>(r, "EventSystem");
+        cam = MainCamera();
+        cam.transform.SetParent(r, false);
         cam.orthographic = true;
-        cam.gameObject.tag = "MainCamera";
         cam.transform.position = new Vector3(0f, 0f, -10f);
-        Collider head = Add<CapsuleCollider>("Head", r), body = Add<CapsuleCollider>("Body", r);
+        Collider head = Add<CapsuleCollider>(r, "Head"), body = Add<CapsuleCollider>(r, "Body");
         head.transform.position = new Vector3(0f, 2.5f, 0f);
         body.transform.position = new Vector3(0f, -2.5f, 0f);
-        role = Add<HairSalonRoleControl>("HairRole", r, "m_HeadCollider", head, "m_BodyCollider", body);
+        role = Add<HairSalonRoleControl>(r, "HairRole", "m_HeadCollider", head, "m_BodyCollider", body);
         HairPaintColorControl paint = role.gameObject.AddComponent<HairPaintColorControl>();
-        Camera mirror = Add<Camera>("MirrorCamera", r);
-        Collider rotate = Add<CapsuleCollider>("RotateArea", r);
+        Camera mirror = Add<Camera>(r, "MirrorCamera");
+        Collider rotate = Add<CapsuleCollider>(r, "RotateArea");
         rotate.gameObject.AddComponent<Image>();
         rotate.transform.position = new Vector3(-2f, 0f, 5f);
-        GameObject mid = new GameObject("MidRight");
+        GameObject mid = Child(r, "MidRight");
         mid.SetActive(false);
-        mid.transform.SetParent(r, false);
-        ScrollRect scroll = Add<ScrollRect>("Scroll", mid.transform);
-        scroll.content = Add<GridLayoutGroup>("Grid", scroll.transform).GetComponent<RectTransform>();
-        grid = scroll.content;
-        HairSalonUIControl ui = Add<HairSalonUIControl>("UI", mid.transform, "m_ItemScroll", scroll.gameObject.AddComponent<TallenorScrollControl>(), "m_RoleControl", role, "m_PaintColorControl", paint, "m_MainCam", cam, "m_MirrorCam", mirror,
-            "m_PaintGuide", Add<HairPaintGuide>("Guide", r, "m_From", r, "m_To", r));
+        TallenorScrollControl scroll = Scroll(mid.transform);
+        grid = scroll.GetComponent<ScrollRect>().content;
+        HairSalonUIControl ui = Add<HairSalonUIControl>(mid, "UI", "m_ItemScroll", scroll, "m_RoleControl", role, "m_PaintColorControl", paint, "m_MainCam", cam, "m_MirrorCam", mirror,
+            "m_PaintGuide", Add<HairPaintGuide>(r, "Guide", "m_From", r, "m_To", r));
         tabs = new[] { HairsalonCategory.HairDress, HairsalonCategory.HairColor, HairsalonCategory.HairColorAuto }
-            .Select(c => Add<HairSalonCategoryButton>(c.ToString(), ui.transform, "m_stepType", c)).ToArray();
-        HairSalonRotateControl rot = Add<HairSalonRotateControl>("Rotate", r, "m_RoleControl", role, "m_UIControl", ui, "m_PaintControl", paint, "m_RotateCollider", rotate,
+            .Select(c => Add<HairSalonCategoryButton>(ui.transform, c.ToString(), "m_stepType", c)).ToArray();
+        HairSalonRotateControl rot = Add<HairSalonRotateControl>(r, "Rotate", "m_RoleControl", role, "m_UIControl", ui, "m_PaintControl", paint, "m_RotateCollider", rotate,
             "m_ColorPlate", new GameObject("Plate"), "m_Guide_Left", new GameObject("L"), "m_Guide_Right", new GameObject("R"));
-        ui.GetType().GetField("m_RotateControl", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ui, rot);
-        bar = Add<Image>("Process", r);
-        HairSalonAllItemView tools = Add<HairSalonAllItemView>("Tools", r, "midRightRect", mid.AddComponent<RectTransform>(), "process", bar.gameObject,
+        Set(ui, "m_RotateControl", rot);
+        bar = Add<Image>(r, "Process");
+        HairSalonAllItemView tools = Add<HairSalonAllItemView>(r, "Tools", "midRightRect", mid.AddComponent<RectTransform>(), "process", bar.gameObject,
             "m_Mask", new GameObject("Mask"), "m_RoleControl", role, "m_UIControl", ui);
         foreach (HairsalonCategory c in new[] { HairsalonCategory.Scissors, HairsalonCategory.Shampoo, HairsalonCategory.Shower, HairsalonCategory.Direr, HairsalonCategory.Curler })
-            Add<HairsalonCategoryTag>(c.ToString(), tools.transform, "category", c, "m_RoleControl", role).gameObject.SetActive(false);
-        next = new GameObject("Next");
-        next.transform.SetParent(r, false);
+            Add<HairsalonCategoryTag>(tools.transform, c.ToString(), "category", c, "m_RoleControl", role).gameObject.SetActive(false);
+        next = Child(r, "Next");
         next.SetActive(false);
-        Add<GameHairSalonScenceManager>("Manager", r, "hairRoleControl", role, "m_RoleID", GameRoleID.Ballet, "m_NextButton", next.AddComponent<TallenorUITweenScaleButton>(),
-            "m_MirCam", mirror, "m_MirImage", Add<RawImage>("Mirror", r), "m_ProcessBar", bar);
+        Add<GameHairSalonScenceManager>(r, "Manager", "hairRoleControl", role, "m_RoleID", GameRoleID.Ballet, "m_NextButton", next.AddComponent<TallenorUITweenScaleButton>(),
+            "m_MirCam", mirror, "m_MirImage", Add<RawImage>(r, "Mirror"), "m_ProcessBar", bar);
         root.SetActive(true);
         Player.Run(1f);
     }
@@ -133,7 +104,7 @@ public class HairSalonTests
 
     void ShowStyling(HairSalonCategoryButton tab)
     {
-        if (tab != tabs[0]) Tap(tab);
+        if (tab != tabs[0]) TapButton(tab);
         Player.Run(1f);
     }
 
@@ -154,9 +125,9 @@ public class HairSalonTests
         Assert.Equal(0.75f, bar.fillAmount, 3);
         ShowStyling(tabs[0]);
 
-        Tap(Item<HairSalonItemButton>(b => b.texture_index == 2));
+        TapButton(Item<HairSalonItemButton>(b => b.texture_index == 2));
         ShowStyling(tabs[2]);
-        Tap(Item<HairSalonColorAutoButton>(b => b.texture_index == 10));
+        TapButton(Item<HairSalonColorAutoButton>(b => b.texture_index == 10));
         Player.Run(1f);
         GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
         Assert.Equal(10, data.curRoleInfos.hairColorIndex);
@@ -166,7 +137,7 @@ public class HairSalonTests
 
         Player.Run(10f);
         Assert.True(next.activeSelf);
-        Tap(next.GetComponent<TallenorUITweenScaleButton>());
+        TapButton(next.GetComponent<TallenorUITweenScaleButton>());
         TallenorDressItemModelSet hair = role.Role.Dress.GetDressItemsByCategory("hair")[0];
         Assert.Equal("girl_hair_002", hair.ItemHolder.id);
         Assert.True(hair.IsActive);
@@ -189,7 +160,7 @@ public class HairSalonTests
 
         // A locked hairstyle is not put on while unpaid.
         SkinnedMeshRenderer before = role.HairRenderer;
-        Tap(Item<HairSalonItemButton>(b => b.texture_index == 3));
+        TapButton(Item<HairSalonItemButton>(b => b.texture_index == 3));
         Player.RunFrames(2);
         Assert.Same(before, role.HairRenderer);
         Assert.Equal(1, TallenorRoot.GetInstance<GameGlobalData>().CharacterHairData.m_Index);

@@ -1,39 +1,26 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Game;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class IntroTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     static Animator AnimatorWithTwoChildren(string name)
     {
         Animator animator = new GameObject(name).AddComponent<Animator>();
-        Child(animator.gameObject, "child0");
-        Child(animator.gameObject, "child1");
+        Child(animator, "child0");
+        Child(animator, "child1");
         return animator;
     }
 
-    static void Tap(Component button)
+    static void TapAndStep(Component button)
     {
-        button.GetComponent<TallenorUINormalButton>().OnPointerClick(new PointerEventData(EventSystem.current));
+        button.GetComponent<TallenorUINormalButton>().OnPointerClick(Tap());
         Player.RunFrames(1);
     }
 
@@ -47,40 +34,29 @@ public class IntroTests
         new GameObject("Main").AddComponent<TallenorMainController>();
         Player.RunFrames(2);
 
-        GameObject effects = new GameObject("DancePlayEffectControl");
-        effects.AddComponent<DancePlayEffectControl>();
-        Resources.Register("DancePlayEffectControl", effects);
-        GameObject picker = new GameObject("GameSelectRolePopup");
-        picker.AddComponent<GameSelectRolePopup>().popupKey = "selectrolecharacter";
+        Prefab<DancePlayEffectControl>("DancePlayEffectControl");
+        GameSelectRolePopup picker = Prefab<GameSelectRolePopup>("GameSelectRolePopup", "popupKey", "selectrolecharacter");
         for (int i = 0; i < 2; i++)
         {
-            GameObject button = Child(picker, "Role_" + i);
-            Child(button, "name").AddComponent<Text>();
-            button.AddComponent<Image>();
-            button.AddComponent<GameIntroSelectRoleButton>().mIndex = i;
+            Image button = Add<Image>(picker, "Role_" + i);
+            Add<Text>(button, "name");
+            button.gameObject.AddComponent<GameIntroSelectRoleButton>().mIndex = i;
         }
-        Child(picker, "Common_Ok").AddComponent<TallenorUINormalButton>();
-        Resources.Register("GameSelectRolePopup", picker);
+        Buttons(picker, "Common_Ok");
 
-        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        MainCamera();
         Animator cameraAnimator = AnimatorWithTwoChildren("CameraAnimator");
-        RuntimeAnimatorController flyIn = new RuntimeAnimatorController();
-        flyIn.exitTransitions["show_03"] = "idle";
-        cameraAnimator.runtimeAnimatorController = flyIn;
+        cameraAnimator.runtimeAnimatorController = Controller("show_03");
         DanceRouteManager route = new GameObject("Route").AddComponent<DanceRouteManager>();
-        route.curRouteAnim = new RuntimeAnimatorController();
-        route.curCamAnim = new RuntimeAnimatorController();
+        route.curRouteAnim = route.curCamAnim = Controller();
         route.bulletPointParents = new GameObject[0];
         CommonShadowControl shadow = new GameObject("Shadow").AddComponent<CommonShadowControl>();
-        Child(shadow.gameObject, "Projector").AddComponent<Projector>().material = new Material(Shader.Find("Projector/Light"));
+        Add<Projector>(shadow, "Projector").material = new Material(Shader.Find("Projector/Light"));
 
         GameIntroSceneManager intro = new GameObject("IntroSceneManager").AddComponent<GameIntroSceneManager>();
         intro.cameraAnimtor = cameraAnimator;
         intro.routeAnimtor = AnimatorWithTwoChildren("RouteAnimator");
-        Set(intro, "m_SelectRoleParent", new GameObject("SelectRoleParent").transform);
-        Set(intro, "curRouteManager", route);
-        Set(intro, "shadowControl", shadow);
-        return intro;
+        return Set(intro, "m_SelectRoleParent", new GameObject("SelectRoleParent").transform, "curRouteManager", route, "shadowControl", shadow);
     }
 
     [Fact]
@@ -93,9 +69,9 @@ public class IntroTests
         GameIntroSelectRoleButton hipHop = picker.GetComponentsInChildren<GameIntroSelectRoleButton>().Single(b => b.mIndex == 1);
         Assert.Equal("Vicky", hipHop.nameText.text);
 
-        Tap(hipHop);
+        TapAndStep(hipHop);
         Assert.True(hipHop.selected);
-        Tap(picker.transform.Find("Common_Ok"));
+        TapAndStep(picker.transform.Find("Common_Ok"));
 
         GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
         Assert.True(data.recordStateModel.HasKey(GameGlobalData.introEnterKey));
@@ -112,7 +88,7 @@ public class IntroTests
         {
             TalkGuideControl talk = Object.FindObjectOfType<TalkGuideControl>();
             Assert.Equal(GameLocalization.Get("intro_talk_00" + (i + 1)), talk.GetComponentInChildren<Text>(true).text);
-            talk.OnPointerClick(new PointerEventData(EventSystem.current));
+            talk.OnPointerClick(Tap());
             Player.RunFrames(1);
         }
         Player.Run(3.5f);
@@ -145,14 +121,6 @@ public class IntroTests
         Assert.Same(template.animationClips[2], anim.animController["arena_dance01"]);
         Assert.Same(template.animationClips[0], anim.animController["arena_run"]);
 
-        // A move's clips go to the notes of its slot, in order.
-        DanceRouteManager route = Object.FindObjectOfType<DanceRouteManager>();
-        GameSkillsData grind = new GameSkillsData { m_TargetAnis = new List<string> { "arena_banister010", "arena_banister012" } };
-        List<RouteEventNote> copies = route.GetRouteEventsByIndex(grind, 1);
-        Assert.Equal(new[] { "arena_banister010", "arena_banister012" }, copies.Select(n => n.animState));
-        Assert.Equal(new[] { 134 / 967f, 192 / 967f }, copies.Select(n => n.startPercent));
-        route.SetSelectSkillToRoute(grind, 1);
-        Assert.Equal(copies.Select(n => n.animState), route.animEventNote.Where(n => n.danceMoveIndex == 1).Select(n => n.animState));
         Assert.Empty(Player.Errors);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Game;
 using TabTale;
 using UnityEngine;
@@ -10,6 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
 using Id = Game.TallenorSceneID;
+using static TestWorld;
 
 public class MapTests
 {
@@ -27,9 +27,7 @@ public class MapTests
 
     static void Boot(bool pGuidesDone)
     {
-        TestWorld.Reset();
-        new GameObject("Main").AddComponent<TallenorMainController>();
-        Player.RunFrames(2);
+        TestWorld.Boot();
         if (pGuidesDone)
         {
             GuideData.SetGuideFinished("guide_dressup");
@@ -37,47 +35,21 @@ public class MapTests
         }
     }
 
-    static void Set(object pTarget, string pField, object pValue)
-    {
-        for (Type t = pTarget.GetType(); ; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(pField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) { f.SetValue(pTarget, pValue); return; }
-        }
-    }
-
-    static T Fill<T>(T pView, params object[] pFields)
-    {
-        for (int i = 0; i < pFields.Length; i += 2) Set(pView, (string)pFields[i], pFields[i + 1]);
-        return pView;
-    }
-
-    static T Part<T>(Transform pParent, string pName, params object[] pFields) where T : Component
-    {
-        GameObject go = new GameObject(pName);
-        go.transform.SetParent(pParent, false);
-        return Fill(go.GetComponent<T>() ?? go.AddComponent<T>(), pFields);
-    }
-
-    static GameObject Obj(Transform pParent, string pName) { return Part<Transform>(pParent, pName).gameObject; }
-
-    static GameObject Off(Transform pParent, string pName) { GameObject go = Obj(pParent, pName); go.SetActive(false); return go; }
-
-    static PointerEventData Tap() { return new PointerEventData(EventSystem.current); }
+    static GameObject Off(Transform pParent, string pName) { GameObject go = Child(pParent, pName); go.SetActive(false); return go; }
 
     // The three rows of a mini leaderboard; each row holds its item view, medals, rank number and name.
     static Transform[] MiniRank(Transform pParent)
     {
         Transform[] rows = new Transform[3];
-        object[] f = { 0, 0, 0, 0, 0, 0, "m_legs", Obj(pParent, "legs") };
+        object[] f = { 0, 0, 0, 0, 0, 0, "m_legs", Child(pParent, "legs") };
         for (int i = 0; i < 3; i++)
         {
-            Transform row = rows[i] = Obj(pParent, "row").transform;
+            Transform row = rows[i] = Child(pParent, "row").transform;
             f[i * 2] = "Item_00" + (i + 1);
-            f[i * 2 + 1] = Part<GameMiniRankItemView>(row, "item", "m_MainRoleBg", Part<Image>(row, "bg"), "m_FirstNum", Off(row, "1"),
-                "m_SecondNum", Off(row, "2"), "m_ThirdNum", Off(row, "3"), "m_RankText", Part<Text>(row, "rank"), "m_PlayerName", Part<Text>(row, "name"));
+            f[i * 2 + 1] = Add<GameMiniRankItemView>(row, "item", "m_MainRoleBg", Add<Image>(row, "bg"), "m_FirstNum", Off(row, "1"),
+                "m_SecondNum", Off(row, "2"), "m_ThirdNum", Off(row, "3"), "m_RankText", Add<Text>(row, "rank"), "m_PlayerName", Add<Text>(row, "name"));
         }
-        Part<GameMiniRankControl>(pParent, "MiniRank", f);
+        Add<GameMiniRankControl>(pParent, "MiniRank", f);
         return rows;
     }
 
@@ -89,12 +61,12 @@ public class MapTests
 
     static GameMapGlobalResultsControl Results(Transform pParent, GameRoleID pRole)
     {
-        Transform t = Obj(pParent, "Results" + pRole).transform;
-        Image vs = Part<Image>(t, "vs");
-        Obj(vs.transform, "fx").AddComponent<ParticleSystem>();
-        return Part<GameMapGlobalResultsControl>(t, "view", "m_BalletScore", Part<Text>(t, "b"), "m_HipHopScore", Part<Text>(t, "h"),
-            "m_BalletCrown", Obj(t, "bc"), "m_HiphopCrown", Obj(t, "hc"), "m_BalletImage", Part<Image>(t, "bi"),
-            "m_HiphopImage", Part<Image>(t, "hi"), "m_VSImage", vs, "m_RoleID", pRole);
+        Transform t = Child(pParent, "Results" + pRole).transform;
+        Image vs = Add<Image>(t, "vs");
+        Add<ParticleSystem>(vs.transform, "fx");
+        return Add<GameMapGlobalResultsControl>(t, "view", "m_BalletScore", Add<Text>(t, "b"), "m_HipHopScore", Add<Text>(t, "h"),
+            "m_BalletCrown", Child(t, "bc"), "m_HiphopCrown", Child(t, "hc"), "m_BalletImage", Add<Image>(t, "bi"),
+            "m_HiphopImage", Add<Image>(t, "hi"), "m_VSImage", vs, "m_RoleID", pRole);
     }
 
     static bool On(Component pView, string pPart) { return pView.transform.parent.Find(pPart).gameObject.activeSelf; }
@@ -105,39 +77,39 @@ public class MapTests
         map = new GameObject("Map");
         map.SetActive(false);
         Transform t = map.transform;
-        bgCamera = Obj(t, "BGCamera").AddComponent<Camera>();
+        bgCamera = Add<Camera>(t, "BGCamera");
         bgCamera.transform.position = new Vector3(0, 0, -10);
-        manage = Fill(map.AddComponent<GameMapSceneManage>(), "m_BGCamera", bgCamera);
-        roleButton = Part<TallenorUINormalButton>(t, "Map_Role");
-        Part<MapGuideControl>(t, "Guide", "m_GuideCanvas", t, "m_Mask", Obj(t, "mask"), "m_RolePosition", roleButton.transform,
-            "m_ContestPosition", t, "m_DanceTransform", Obj(t, "dance").transform, "m_DailyBonusButton", Obj(t, "daily").transform,
+        manage = Set(map.AddComponent<GameMapSceneManage>(), "m_BGCamera", bgCamera);
+        roleButton = Add<TallenorUINormalButton>(t, "Map_Role");
+        Add<MapGuideControl>(t, "Guide", "m_GuideCanvas", t, "m_Mask", Child(t, "mask"), "m_RolePosition", roleButton.transform,
+            "m_ContestPosition", t, "m_DanceTransform", Child(t, "dance").transform, "m_DailyBonusButton", Child(t, "daily").transform,
             "m_DanceRoot", t, "m_MapUIs", new List<Transform>(), "m_StartBtns", new List<GameObject>());
-        flyTarget = Obj(t, "barStar").transform;
+        flyTarget = Child(t, "barStar").transform;
         GameObject flyStar = new GameObject("FlyStar");
         foreach (Id id in new[] { Id.Dressup, Id.Spa, Id.Makeup })
         {
-            Transform b = Obj(t, id.ToString()).transform;
-            Part<Image>(b, "line");
-            Image icon = Part<Image>(b, "icon");
+            Transform b = Child(t, id.ToString()).transform;
+            Add<Image>(b, "line");
+            Image icon = Add<Image>(b, "icon");
             icon.gameObject.AddComponent<TallenorUINormalButton>();
-            Obj(icon.transform, "star"); Obj(icon.transform, "multistar"); Obj(icon.transform, "lock");
-            Part<Image>(b, "name_img");
-            buttons[id] = Fill(b.gameObject.AddComponent<GameSceneEnterBtnControl>(), "targetSceneId", id,
+            Child(icon.transform, "star"); Child(icon.transform, "multistar"); Child(icon.transform, "lock");
+            Add<Image>(b, "name_img");
+            buttons[id] = Set(b.gameObject.AddComponent<GameSceneEnterBtnControl>(), "targetSceneId", id,
                 "m_SpriteMaping", new List<SceneEnterSpriteMaping>(), "m_FlyStarPrefabs", flyStar, "m_FlyStarTargetTrans", flyTarget);
         }
-        progress = Part<Text>(t, "progress");
-        Part<GameMapProgressBarControl>(t, "Bar", "progressNum", progress, "fullEffect", Obj(t, "full"), "m_StarObject", flyTarget.gameObject, "ProgressMainImage", Part<Image>(t, "fill"));
-        doorOpen = Part<TallenorUINormalButton>(t, "Map_Contest").gameObject;
-        doorClose = Obj(t, "close");
-        Part<GameMapDoorControl>(t, "Door", "m_DoorOpenButton", doorOpen, "m_DoorCloseButton", doorClose, "m_Door", Obj(t, "door"));
-        coins = Part<Text>(t, "coins");
-        Part<GameMapCoinsCtrl>(t, "Coins", "m_CoinsText", coins);
+        progress = Add<Text>(t, "progress");
+        Add<GameMapProgressBarControl>(t, "Bar", "progressNum", progress, "fullEffect", Child(t, "full"), "m_StarObject", flyTarget.gameObject, "ProgressMainImage", Add<Image>(t, "fill"));
+        doorOpen = Add<TallenorUINormalButton>(t, "Map_Contest").gameObject;
+        doorClose = Child(t, "close");
+        Add<GameMapDoorControl>(t, "Door", "m_DoorOpenButton", doorOpen, "m_DoorCloseButton", doorClose, "m_Door", Child(t, "door"));
+        coins = Add<Text>(t, "coins");
+        Add<GameMapCoinsCtrl>(t, "Coins", "m_CoinsText", coins);
         balletBar = Results(t, GameRoleID.Ballet);
         hiphopBar = Results(t, GameRoleID.HipHop);
-        ranks = Obj(t, "ranks");
-        building = Obj(t, "building").transform;
+        ranks = Child(t, "ranks");
+        building = Child(t, "building").transform;
         building.position = new Vector3(2, 1, 0);
-        marker = Part<GameMapEnterBtnPointCtrl>(t, "marker", "m_BGCamera", bgCamera, "m_BuildTrans", building).transform;
+        marker = Add<GameMapEnterBtnPointCtrl>(t, "marker", "m_BGCamera", bgCamera, "m_BuildTrans", building).transform;
         map.SetActive(true);
         Player.RunFrames(3);
     }
@@ -238,7 +210,7 @@ public class MapTests
         Assert.Equal(new[] { "1st " + me, "2nd " + rivals[0].name, "3rd " + rivals[1].name }, Array.ConvertAll(top, Row));
         Assert.Equal(new[] { "4 " + rivals[4].name, "5 " + me, "6 " + rivals[5].name }, Array.ConvertAll(middle, Row));
         Resources.Register("GameRankPopup", new GameObject("GameRankPopup"));
-        Part<TallenorUINormalButton>(map.transform, "Map_Rank").OnPointerClick(Tap());
+        Add<TallenorUINormalButton>(map.transform, "Map_Rank").OnPointerClick(Tap());
         Assert.True(TallenorMainController.isPopupShowing);
         Assert.Empty(Player.Errors);
     }

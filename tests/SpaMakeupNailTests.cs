@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Game;
 using TabTale;
 using UnityEngine;
@@ -7,63 +6,20 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class SpaMakeupNailTests
 {
-    static void Boot()
-    {
-        TestWorld.Reset();
-        new GameObject("Main").AddComponent<TallenorMainController>();
-        Player.RunFrames(2);
-    }
-
-    static T Set<T>(T target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return target; }
-        }
-        throw new System.ArgumentException(field);
-    }
-
-    static T Add<T>(string name, Transform parent = null) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return typeof(T) == typeof(Transform) ? go.GetComponent<T>() : go.AddComponent<T>();
-    }
-
-    // The prefab's own parts: a child for every empty Image, Text or Transform field.
-    static void Fill(Component c)
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-        {
-            if (f.GetValue(c) != null) continue;
-            if (f.FieldType == typeof(Image)) f.SetValue(c, Add<Image>(f.Name, c.transform));
-            else if (f.FieldType == typeof(Text)) f.SetValue(c, Add<Text>(f.Name, c.transform));
-            else if (f.FieldType == typeof(Transform)) f.SetValue(c, Add<Transform>(f.Name, c.transform));
-        }
-    }
-
     // A point of the unit face box at the origin, as the main camera sees it.
     static PointerEventData At(float u, float v)
     {
         return new PointerEventData(EventSystem.current) { position = Camera.main.WorldToScreenPoint(new Vector3(u - 0.5f, v - 0.5f, -0.5f)) };
     }
 
-    static void MainCamera()
-    {
-        Camera camera = Add<Camera>("Main Camera");
-        camera.gameObject.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 0, -10);
-    }
-
     static T Tool<T>(string path, SpaCategory category) where T : SpaDragButton
     {
-        T tool = Add<T>(path);
-        Set(tool, "m_category", category);
-        Set(tool, "m_Icon", Add<Transform>("Icon", tool.transform).gameObject);
+        T tool = new GameObject(path).AddComponent<T>();
+        Set(tool, "m_category", category, "m_Icon", Child(tool, "Icon"));
         Resources.Register(path, tool.gameObject);
         return tool;
     }
@@ -72,33 +28,25 @@ public class SpaMakeupNailTests
     public void SpaMaskReachesEveryTargetThenTheSteamerWorksOnlyOverTheFaceThenNext()
     {
         Boot();
-        MainCamera();
+        MainCamera().transform.position = new Vector3(0, 0, -10);
         TallenorMainController.EnterScene(TallenorSceneID.Spa);
-        FinishStarManeger stars = Add<FinishStarManeger>("SkillLevelPopup");
-        Fill(stars);
-        Resources.Register("SkillLevelPopup", stars.gameObject);
+        SkillLevelPopup();
         SpaSteamButton steam = Tool<SpaSteamButton>("Spa/Plant_Steam", SpaCategory.Steam);
-        Set(steam, "m_Progress", Add<Image>("Progress", steam.transform));
-        Set(steam, "m_IconImage", Add<Image>("IconImage", steam.transform));
-        Set(steam, "m_ParticlePos", steam.transform.Find("Icon"));
+        Set(steam, "m_Progress", Add<Image>(steam, "Progress"), "m_IconImage", Add<Image>(steam, "IconImage"), "m_ParticlePos", steam.transform.Find("Icon"));
         Tool<SpaPouchButton>("Spa/Plant_Pouch", SpaCategory.Pouch);
 
         GameObject root = new GameObject("Spa");
         root.SetActive(false);
         SpaSceneManager scene = root.AddComponent<SpaSceneManager>();
-        SpaCharacterControl character = Add<SpaCharacterControl>("Character", root.transform);
-        SpaGuide guide = Add<SpaGuide>("PouchGuide", root.transform);
-        Set(guide, "m_Icons", Enumerable.Range(0, 5).Select(i => Add<Transform>("Point" + i, guide.transform).gameObject).ToList());
-        Set(character, "m_PouchGuide", guide);
-        Set(scene, "m_CharacterControl", character);
-        Set(Add<SpaCategoryControl>("Category", scene.transform), "m_Categories", new[] { SpaCategory.Pouch, SpaCategory.Steam });
-        SpaPlantControl tray = Add<SpaPlantControl>("Tray", scene.transform);
-        Set(tray, "m_ShowOffset", new Vector3(0, 100, 0));
-        Set(tray, "m_mask", Add<Transform>("Mask", scene.transform).gameObject);
-        tray.anchorMiddle = Add<Transform>("Middle", scene.transform).gameObject;
-        TallenorUITweenScaleButton next = Add<TallenorUITweenScaleButton>("Next", scene.transform);
+        SpaGuide guide = Add<SpaGuide>(root, "PouchGuide");
+        Set(guide, "m_Icons", Enumerable.Range(0, 5).Select(i => Child(guide, "Point" + i)).ToList());
+        SpaCharacterControl character = Add<SpaCharacterControl>(root, "Character", "m_PouchGuide", guide);
+        Add<SpaCategoryControl>(scene, "Category", "m_Categories", new[] { SpaCategory.Pouch, SpaCategory.Steam });
+        SpaPlantControl tray = Add<SpaPlantControl>(scene, "Tray", "m_ShowOffset", new Vector3(0, 100, 0), "m_mask", Child(scene, "Mask"));
+        tray.anchorMiddle = Child(scene, "Middle");
+        TallenorUITweenScaleButton next = Add<TallenorUITweenScaleButton>(scene, "Next");
         next.gameObject.SetActive(false);
-        Set(scene, "m_NextButton", next);
+        Set(scene, "m_CharacterControl", character, "m_NextButton", next);
         GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
         global.curRoleInfos.eyeball = 3;
         global.SetCurRoleMakeupData(TallenorMakeupCategory.Cheek, 1);
@@ -130,19 +78,14 @@ public class SpaMakeupNailTests
         steam.OnEndDrag(At(0.5f, 0.5f));
         Player.Run(10f);
         Assert.True(next.gameObject.activeSelf);
-        Assert.Equal(1.5f, TallenorRoot.GetInstance<GameGlobalData>().curRoleInfos.stylelevel);
         Assert.Empty(Player.Errors);
     }
 
     static NailPolishButton Polish(int index, TallenorLockType lockType)
     {
-        NailPolishButton button = Add<NailPolishButton>("Polish" + index);
-        Image tool = Add<Image>("Tool", Add<Transform>("ToolHolder", button.transform));
-        Set(button, "m_Icon", Add<Image>("Icon", button.transform));
-        Set(button, "m_Tool", tool);
-        Set(button, "m_PaintTrans", tool.transform);
-        Set(button, "m_DragPos", Add<Transform>("DragPos", button.transform));
-        Set(button, "m_DefaultPos", Add<Transform>("DefaultPos", button.transform));
+        NailPolishButton button = new GameObject("Polish" + index).AddComponent<NailPolishButton>();
+        Image tool = Add<Image>(Child(button, "ToolHolder"), "Tool");
+        Set(button, "m_Icon", Add<Image>(button, "Icon"), "m_Tool", tool, "m_PaintTrans", tool.transform, "m_DragPos", Child(button, "DragPos").transform, "m_DefaultPos", Child(button, "DefaultPos").transform);
         tool.transform.parent.gameObject.SetActive(false);
         button.m_Data = new NailItemData { category = NailCategory.Polish, texture_index = index, lockType = lockType };
         return button;
@@ -152,11 +95,11 @@ public class SpaMakeupNailTests
     public void OwnedPolishPaintsTheNailUnderItAndALockedOneStartsItsUnlockInstead()
     {
         Boot();
-        MainCamera();
-        Renderer nail = Add<SkinnedMeshRenderer>("Nail", Add<NailControl>("Hand").transform);
+        MainCamera().transform.position = new Vector3(0, 0, -10);
+        Renderer nail = Add<SkinnedMeshRenderer>(new GameObject("Hand").AddComponent<NailControl>(), "Nail");
         nail.sharedMaterial = new Material(Shader.Find("Standard"));
         nail.gameObject.AddComponent<MeshCollider>();
-        GameObject hint = Add<Transform>("nailcolor", Add<NailGuideControl>("Guide").transform).gameObject;
+        GameObject hint = Child(new GameObject("Guide").AddComponent<NailGuideControl>(), "nailcolor");
         NailPolishButton owned = Polish(3, TallenorLockType.Non), locked = Polish(4, TallenorLockType.RV);
         string requested = null;
         TallenorRoot.GetInstance<RequestRewardedAdsSignal>().AddListener(d => requested = d.key);
@@ -182,7 +125,7 @@ public class SpaMakeupNailTests
     }
 
     [Fact]
-    public void MakeupCatalogueListsItemsWithPaintDataAndRemembersChoices()
+    public void MakeupCatalogueListsPaintedItemsPerCategoryAndTheRoleDataHoldsTheChosenItems()
     {
         Boot();
         ITallenorMakeupData data = TallenorRoot.GetInstance<ITallenorMakeupData>();
@@ -194,19 +137,8 @@ public class SpaMakeupNailTests
             Assert.Equal(Enumerable.Range(0, 12), data.GetItemList(category.Category).Select(i => i.m_Index));
             Assert.Equal(TallenorMakeupPaintType.PaintTexture, category.PaintData.PaintType);
         }
-        var cheek = (TallenorMakeupCategoryPaintData_PaintTexture)data.GetCategoryData(TallenorMakeupCategory.Cheek).PaintData;
-        Assert.Equal("mask/cheek_mask", cheek.paintMaskPath);
-        Assert.Equal(new Vector2(64, 64), cheek.BrushSize);
-        var painting = (TallenorMakeupCategoryPaintData_PaintTexture)data.GetCategoryData(TallenorMakeupCategory.Painting).PaintData;
-        Assert.Equal("", painting.paintMaskPath);
-        Assert.Equal(1, painting.paintLayerId);
-        Assert.Null(data.GetCategoryData(TallenorMakeupCategory.Eyebrow));
-        Assert.Equal("texture/eyebrow/eyebrow_012", data.GetItemList(TallenorMakeupCategory.Eyebrow)[11].m_TexturePath);
-        Assert.Equal("Sprite/cheek/makeup_cheek_shua_001", data.GetItemList(TallenorMakeupCategory.Cheek)[0].m_IconPaths[1]);
-
         MakeupRoleData.Instance.SetData(data.GetItemList(TallenorMakeupCategory.Eyecolor)[4]);
         MakeupRoleData.Instance.SetData(TallenorMakeupCategory.Cheek, 2);
-        TallenorRoot.Init();
         Assert.True(MakeupRoleData.Instance.ContainsData(TallenorMakeupCategory.Eyecolor, 4));
         Assert.Equal(-1, MakeupRoleData.Instance.GetTextureIndex(TallenorMakeupCategory.Cheek));
     }

@@ -1,10 +1,10 @@
 using Game;
 using TabTale;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class StartTests
 {
@@ -30,32 +30,26 @@ public class StartTests
     [Fact]
     public void APopupOpensFromItsPrefabAndItsCloseButtonOrTheBackKeySendsItsKey()
     {
-        TestWorld.Reset();
-        new GameObject("Main").AddComponent<TallenorMainController>();
-        Player.RunFrames(1);
+        Boot();
         GameObject prefab = new GameObject("DailyBonusPopup");
         Resources.Register("DailyBonusPopup", prefab);
         prefab.AddComponent<TallenorGenericPopupBase>().popupKey = "DailyBonus";
-        GameObject close = new GameObject("Popup_Close");
-        close.transform.SetParent(prefab.transform, false);
-        close.AddComponent<TallenorUINormalButton>();
-        string closed = null;
-        TallenorRoot.GetInstance<TallenorPopupClosedSignal>().AddListener(key => closed = key);
+        Buttons(prefab.transform, "Popup_Close");
 
         Assert.Null(TallenorMainController.ShowPopup("NoSuchPopup", IModalMaskType.Masked));
         TallenorGenericPopupBase popup = TallenorMainController.ShowPopup<TallenorGenericPopupBase>("DailyBonusPopup", IModalMaskType.NonMasked);
         Player.RunFrames(2);
         Assert.True(TallenorMainController.isPopupShowing);
-        popup.GetComponentInChildren<TallenorUINormalButton>().OnPointerClick(new PointerEventData(EventSystem.current));
+        Press("Popup_Close", popup);
         Player.RunFrames(1);
 
-        Assert.Equal("DailyBonus", closed);
+        Assert.Equal("DailyBonus", ClosedPopup);
         Assert.False(TallenorMainController.isPopupShowing);
 
-        closed = null;
+        ClosedPopup = null;
         TallenorMainController.ShowPopup("DailyBonusPopup", IModalMaskType.Masked);
         Player.RunFrames(2);
         Assert.True(((BackButtonService)TallenorRoot.GetInstance<IBackButtonService>()).PressBack());
-        Assert.Equal("DailyBonus", closed);
+        Assert.Equal("DailyBonus", ClosedPopup);
     }
 }

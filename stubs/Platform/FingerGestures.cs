@@ -1,5 +1,6 @@
-// Stand-in for FingerGestures events (DragGesture, FingerDownEvent, the global finger event): plain data the game's gesture bridge fills in;
-// and its DragRecognizer: it follows the first touch of Input on the frame loop and raises OnGesture each frame of a drag (Started, Updated, Ended).
+// Stand-in for FingerGestures (DragGesture, FingerDownEvent, the global finger event, DragRecognizer): the recognizer follows the first
+// touch of Input on the frame loop; when a touch starts it raises the global OnFingerEvent with a FingerDownEvent, and it raises
+// OnGesture each frame of a drag (Started, Updated, Ended).
 using System;
 using UnityEngine;
 
@@ -37,8 +38,7 @@ public static class FingerGestures
         Player.OnReset += () => OnFingerEvent = null;
     }
 
-    // Stand-in only: the host or a test reports a finger event, as the touch screen would.
-    public static void FireEvent(FingerEvent eventData)
+    internal static void Raise(FingerEvent eventData)
     {
         if (OnFingerEvent != null)
             OnFingerEvent(eventData);
@@ -57,7 +57,10 @@ public class DragRecognizer : MonoBehaviour
         {
             Vector2 position = Input.GetTouch(0).position;
             if (gesture == null)
+            {
+                FingerGestures.Raise(new FingerDownEvent());
                 gesture = new DragGesture { Phase = ContinuousGesturePhase.Started, Position = position, DeltaMove = new Vector2(0f, 0f) };
+            }
             else
             {
                 gesture.Phase = ContinuousGesturePhase.Updated;

@@ -11,6 +11,11 @@ namespace TabTale
 
         public static event Action<string> purchaseSucceededEvent;
 
+        static Inventory()
+        {
+            Player.OnReset += () => purchaseSucceededEvent = null;
+        }
+
         public static void RecordPurchase(string productId)
         {
             List<string> owned = Owned();

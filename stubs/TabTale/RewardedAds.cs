@@ -9,6 +9,11 @@ namespace TabTale.Plugins.Ads
     {
         // Only a test's own call may set this.
         public static bool Ready { get; set; }
+
+        static RewardedAds()
+        {
+            Player.OnReset += () => Ready = false;
+        }
     }
 }
 

@@ -23,12 +23,11 @@ namespace UnityEngine
         RuntimeAnimatorController baseController;
         readonly Dictionary<string, AnimationClip> overrides = new Dictionary<string, AnimationClip>();
 
-        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
-
-        public RuntimeAnimatorController runtimeAnimatorController
+        public AnimatorOverrideController(RuntimeAnimatorController controller)
         {
-            get { return baseController; }
-            set { baseController = value; exitTransitions = value != null ? value.exitTransitions : new Dictionary<string, string>(); Refresh(); }
+            baseController = controller;
+            exitTransitions = controller != null ? controller.exitTransitions : new Dictionary<string, string>();
+            Refresh();
         }
 
         // The clip standing for the base controller's clip of that name: the override when set, else the original;

@@ -50,6 +50,7 @@ namespace UnityEngine
             Input.Reset();
             PlayerPrefs.Forget();
             Application.platform = RuntimePlatform.WindowsPlayer;
+            Random.InitState(0);
             if (OnReset != null) OnReset();
         }
 
