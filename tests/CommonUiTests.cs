@@ -18,7 +18,7 @@ public class CommonUiTests
         button.OnPointerClick(Tap());
 
         AudioSource source = button.GetComponent<AudioSource>();
-        string path = TallenorRoot.GetInstance<TallenorAudioBaseData>().GetAudioName(TallenorAudioID.Button_Click_01);
+        string path = Instance<TallenorAudioBaseData>().GetAudioName(TallenorAudioID.Button_Click_01);
         Assert.True(source.isPlaying);
         Assert.Equal(Path.GetFileName(path), source.clip.name);
     }

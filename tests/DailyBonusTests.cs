@@ -93,7 +93,7 @@ public class DailyBonusTests
         Player.Run(2f);
 
         string id = Box(popup, 0).mItemData.itemData.id;
-        Assert.True(TallenorRoot.GetInstance<TallenorDressStateModel>().IsItemPurchased(id));
+        Assert.True(Instance<TallenorDressStateModel>().IsItemPurchased(id));
         for (int i = 0; i < 100; i++)
             Assert.NotEqual(id, data.GetRandomReward().itemData.id);
         Assert.Empty(Player.Errors);
@@ -118,7 +118,7 @@ public class DailyBonusTests
 
         Inventory.RecordPurchase("com.zenmenia.skategirl.noads");
         popup = PickFirst();
-        TallenorRoot.GetInstance<UpdateRvStatusSignal>().Dispatch();
+        Instance<UpdateRvStatusSignal>().Dispatch();
         Assert.False(Find(popup, "BackGround/MoreAward").activeSelf);
         Assert.Empty(Player.Errors);
     }

@@ -36,11 +36,6 @@ public class HairSalonTests
         Player.RunFrames(1);
     }
 
-    static void TapButton(Component button)
-    {
-        ((TallenorUINormalButton)button).OnPointerClick(Tap());
-    }
-
     Vector3 OnHair(float u, float v)
     {
         return cam.WorldToScreenPoint(role.HairRenderer.transform.TransformPoint(new Vector3(u - 0.5f, v - 0.5f, -0.5f)));
@@ -104,7 +99,7 @@ public class HairSalonTests
 
     void ShowStyling(HairSalonCategoryButton tab)
     {
-        if (tab != tabs[0]) TapButton(tab);
+        if (tab != tabs[0]) tab.OnPointerClick(Tap());
         Player.Run(1f);
     }
 
@@ -113,7 +108,7 @@ public class HairSalonTests
     {
         OpenSalon();
         var done = new System.Collections.Generic.List<HairsalonCategory>();
-        TallenorRoot.GetInstance<HairSalonPlayCompletePSSignal>().AddListener(done.Add);
+        Instance<HairSalonPlayCompletePSSignal>().AddListener(done.Add);
         for (int i = 0; i < 5; i++)
         {
             Touch(cam.WorldToScreenPoint(role.HeadCollider.transform.position));
@@ -125,11 +120,11 @@ public class HairSalonTests
         Assert.Equal(0.75f, bar.fillAmount, 3);
         ShowStyling(tabs[0]);
 
-        TapButton(Item<HairSalonItemButton>(b => b.texture_index == 2));
+        Item<HairSalonItemButton>(b => b.texture_index == 2).OnPointerClick(Tap());
         ShowStyling(tabs[2]);
-        TapButton(Item<HairSalonColorAutoButton>(b => b.texture_index == 10));
+        Item<HairSalonColorAutoButton>(b => b.texture_index == 10).OnPointerClick(Tap());
         Player.Run(1f);
-        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        GameGlobalData data = Instance<GameGlobalData>();
         Assert.Equal(10, data.curRoleInfos.hairColorIndex);
         Assert.Equal(2, data.CharacterHairData.m_Index);
         Assert.True(role.HairRenderer.material.GetTexture("_LayerTex0") is Texture2D);
@@ -137,16 +132,16 @@ public class HairSalonTests
 
         Player.Run(10f);
         Assert.True(next.activeSelf);
-        TapButton(next.GetComponent<TallenorUITweenScaleButton>());
+        next.GetComponent<TallenorUITweenScaleButton>().OnPointerClick(Tap());
         TallenorDressItemModelSet hair = role.Role.Dress.GetDressItemsByCategory("hair")[0];
         Assert.Equal("girl_hair_002", hair.ItemHolder.id);
         Assert.True(hair.IsActive);
         Assert.Equal("Map", SceneManager.LastLoadedScene);
-        Assert.Equal(10, TallenorRoot.GetInstance<GameRecordStateModel>().roleDB.First(d => d.roleID == GameRoleID.Ballet).hairColorIndex);
+        Assert.Equal(10, Instance<GameRecordStateModel>().roleDB.First(d => d.roleID == GameRoleID.Ballet).hairColorIndex);
 
         new GameObject("Map").AddComponent<GameGenericSceneBase>();
         Player.RunFrames(2);
-        Material rebuilt = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.Dress.GetDressItemsByCategory("hair")[0].ItemRenderers[0].material;
+        Material rebuilt = Instance<TallenorRoleControl>().CurRole.Dress.GetDressItemsByCategory("hair")[0].ItemRenderers[0].material;
         Assert.Equal(Color.HSVToRGB(214f / 359, 1, 1), rebuilt.GetColor("_Hue"));
         Assert.Empty(Player.Errors);
     }
@@ -155,15 +150,15 @@ public class HairSalonTests
     public void SalonRules()
     {
         OpenSalon();
-        TallenorRoot.GetInstance<HairSalonToNextStepSignal>().Dispatch(HairsalonCategory.Curler);
+        Instance<HairSalonToNextStepSignal>().Dispatch(HairsalonCategory.Curler);
         Player.Run(1.5f);
 
         // A locked hairstyle is not put on while unpaid.
         SkinnedMeshRenderer before = role.HairRenderer;
-        TapButton(Item<HairSalonItemButton>(b => b.texture_index == 3));
+        Item<HairSalonItemButton>(b => b.texture_index == 3).OnPointerClick(Tap());
         Player.RunFrames(2);
         Assert.Same(before, role.HairRenderer);
-        Assert.Equal(1, TallenorRoot.GetInstance<GameGlobalData>().CharacterHairData.m_Index);
+        Assert.Equal(1, Instance<GameGlobalData>().CharacterHairData.m_Index);
 
         // The colours are listed in their sort order.
         ShowStyling(tabs[1]);

@@ -30,7 +30,7 @@ public class IntroTests
         TestWorld.Reset();
         TallenorRoot.Init();
         if (later)
-            TallenorRoot.GetInstance<GameRecordStateModel>().SetData(GameGlobalData.introEnterKey, true);
+            Instance<GameRecordStateModel>().SetData(GameGlobalData.introEnterKey, true);
         new GameObject("Main").AddComponent<TallenorMainController>();
         Player.RunFrames(2);
 
@@ -73,7 +73,7 @@ public class IntroTests
         Assert.True(hipHop.selected);
         TapAndStep(picker.transform.Find("Common_Ok"));
 
-        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        GameGlobalData data = Instance<GameGlobalData>();
         Assert.True(data.recordStateModel.HasKey(GameGlobalData.introEnterKey));
         Assert.Equal(GameRoleID.HipHop, data.curRole);
         Assert.Equal("Vicky", data.curRoleInfos.name);

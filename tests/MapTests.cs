@@ -23,7 +23,7 @@ public class MapTests
     GameMapGlobalResultsControl balletBar, hiphopBar;
     Dictionary<Id, GameSceneEnterBtnControl> buttons = new Dictionary<Id, GameSceneEnterBtnControl>();
 
-    static GameGlobalData Data { get { return TallenorRoot.GetInstance<GameGlobalData>(); } }
+    static GameGlobalData Data { get { return Instance<GameGlobalData>(); } }
 
     static void Boot(bool pGuidesDone)
     {
@@ -168,7 +168,7 @@ public class MapTests
         Boot(true);
         BuildMap();
         Assert.True(doorClose.activeSelf);
-        Inventory.RecordPurchase(TallenorRoot.GetInstance<ITallenorStoreConfigData>().GetStoreKey(TallenorStoreID.Dancepack));
+        Inventory.RecordPurchase(Instance<ITallenorStoreConfigData>().GetStoreKey(TallenorStoreID.Dancepack));
         Assert.True(doorOpen.activeSelf);
         Assert.Equal("3/3", progress.text);
         Assert.Empty(Player.Errors);
@@ -189,8 +189,8 @@ public class MapTests
         Transform[] middle = MiniRank(ranks.transform);
         Player.RunFrames(1);
         int before = int.Parse(coins.text);
-        TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit.IncreaseMainRoleCurrency(50);
-        TallenorRoot.GetInstance<GoldUpdateSignal>().Dispatch(50, false);
+        Instance<GameGLDControl>().RoleProfileUnit.IncreaseMainRoleCurrency(50);
+        Instance<GoldUpdateSignal>().Dispatch(50, false);
         Assert.Equal((before + 50).ToString(), coins.text);
 
         Assert.Equal(0.75f, balletBar.transform.parent.Find("bi").GetComponent<Image>().fillAmount);

@@ -4,13 +4,14 @@ using Game;
 using LitJson;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class RecordTests
 {
     static GameGlobalData Start()
     {
         TallenorRoot.Init();
-        return TallenorRoot.GetInstance<GameGlobalData>();
+        return Instance<GameGlobalData>();
     }
 
     [Fact]
@@ -96,9 +97,9 @@ public class RecordTests
         GameGlobalData data = Start();
         data.InitVideoData();
 
-        GameVideoRecordModel videos = TallenorRoot.GetInstance<GameVideoRecordModel>();
+        GameVideoRecordModel videos = Instance<GameVideoRecordModel>();
         Start().InitVideoData();
-        GameVideoRecordModel reloaded = TallenorRoot.GetInstance<GameVideoRecordModel>();
+        GameVideoRecordModel reloaded = Instance<GameVideoRecordModel>();
         Assert.NotSame(videos, reloaded);
         Assert.Equal(videos.BalletRankVideoList, reloaded.BalletRankVideoList);
         GameVideoData rival = JsonMapper.ToObject<GameVideoData>(reloaded.BalletRankVideoList[5]);
@@ -113,12 +114,12 @@ public class RecordTests
     {
         TestWorld.Reset();
         Start();
-        GameGLDRoleProfileUnit wallet = TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit;
+        GameGLDRoleProfileUnit wallet = Instance<GameGLDControl>().RoleProfileUnit;
         wallet.IncreaseMainRoleCurrency(500, true, "test");
         wallet.DecreaseMainRoleCurrency(200);
 
         GameGlobalData again = Start();
-        Assert.Equal(300, TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit.MainRoleProfile.Currency.Value);
+        Assert.Equal(300, Instance<GameGLDControl>().RoleProfileUnit.MainRoleProfile.Currency.Value);
         Assert.Equal(300, again.curRoleInfos.coins);
     }
 
@@ -127,15 +128,15 @@ public class RecordTests
     {
         TestWorld.Reset();
         Start();
-        ITallenorTimerData timer = TallenorRoot.GetInstance<GameGLDControl>().TimerUnit.GetTimerData(GameGLDTimerID.DailyGift);
+        ITallenorTimerData timer = Instance<GameGLDControl>().TimerUnit.GetTimerData(GameGLDTimerID.DailyGift);
         Assert.True(timer.IsTargetReached);
         timer.ChangeInterval(TimeSpan.FromDays(1), true);
 
         Start();
-        ITallenorTimerData again = TallenorRoot.GetInstance<GameGLDControl>().TimerUnit.GetTimerData(GameGLDTimerID.DailyGift);
+        ITallenorTimerData again = Instance<GameGLDControl>().TimerUnit.GetTimerData(GameGLDTimerID.DailyGift);
         Assert.False(again.IsTargetReached);
         Assert.Equal(1, again.FinishCount);
-        Assert.Null(TallenorRoot.GetInstance<GameGLDControl>().TimerUnit.GetTimerData(GameGLDTimerID.PersonalStylist));
+        Assert.Null(Instance<GameGLDControl>().TimerUnit.GetTimerData(GameGLDTimerID.PersonalStylist));
     }
 
     [Fact]

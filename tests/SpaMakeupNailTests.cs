@@ -47,7 +47,7 @@ public class SpaMakeupNailTests
         TallenorUITweenScaleButton next = Add<TallenorUITweenScaleButton>(scene, "Next");
         next.gameObject.SetActive(false);
         Set(scene, "m_CharacterControl", character, "m_NextButton", next);
-        GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
+        GameGlobalData global = Instance<GameGlobalData>();
         global.curRoleInfos.eyeball = 3;
         global.SetCurRoleMakeupData(TallenorMakeupCategory.Cheek, 1);
         root.SetActive(true);
@@ -102,7 +102,7 @@ public class SpaMakeupNailTests
         GameObject hint = Child(new GameObject("Guide").AddComponent<NailGuideControl>(), "nailcolor");
         NailPolishButton owned = Polish(3, TallenorLockType.Non), locked = Polish(4, TallenorLockType.RV);
         string requested = null;
-        TallenorRoot.GetInstance<RequestRewardedAdsSignal>().AddListener(d => requested = d.key);
+        Instance<RequestRewardedAdsSignal>().AddListener(d => requested = d.key);
         Player.RunFrames(1);
 
         owned.OnBeginDrag(At(0.5f, 0.5f));
@@ -120,7 +120,7 @@ public class SpaMakeupNailTests
         Assert.Equal("nailcolor_004", requested);
         Assert.Equal("nailcolor_003", nail.material.mainTexture.name);
         Assert.False(locked.m_IsUsed);
-        Assert.False(TallenorRoot.GetInstance<NailStateModel>().IsTempUnlocked("nailcolor_004"));
+        Assert.False(Instance<NailStateModel>().IsTempUnlocked("nailcolor_004"));
         Assert.Empty(Player.Errors);
     }
 
@@ -128,7 +128,7 @@ public class SpaMakeupNailTests
     public void MakeupCatalogueListsPaintedItemsPerCategoryAndTheRoleDataHoldsTheChosenItems()
     {
         Boot();
-        ITallenorMakeupData data = TallenorRoot.GetInstance<ITallenorMakeupData>();
+        ITallenorMakeupData data = Instance<ITallenorMakeupData>();
 
         Assert.Equal(new[] { TallenorMakeupCategory.Eyeshadow, TallenorMakeupCategory.Eyeline, TallenorMakeupCategory.Eyelash, TallenorMakeupCategory.Lipstick, TallenorMakeupCategory.Lipgloss, TallenorMakeupCategory.Cheek, TallenorMakeupCategory.Painting },
             data.GetCategoryList().Select(c => c.Category));

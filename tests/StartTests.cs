@@ -13,13 +13,13 @@ public class StartTests
     {
         TestWorld.Reset();
         TallenorRoot.Init();
-        TallenorRoot.GetInstance<GameRecordStateModel>().SetData(GameGlobalData.introEnterKey, true);
+        Instance<GameRecordStateModel>().SetData(GameGlobalData.introEnterKey, true);
 
         TallenorMainController main = new GameObject("Main").AddComponent<TallenorMainController>();
         Player.RunFrames(3);
 
-        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
-        Assert.Same(main, TallenorRoot.GetInstance<TallenorMainController>());
+        GameGlobalData data = Instance<GameGlobalData>();
+        Assert.Same(main, Instance<TallenorMainController>());
         Assert.True(data.recordStateModel.HasKey(GameGlobalData.introEnterKey));
         Assert.NotEmpty(data.recordVideoModel.BalletRankVideoList);
         Assert.Equal(TallenorSceneID.Intro, data.CurSceneID);
@@ -49,7 +49,7 @@ public class StartTests
         ClosedPopup = null;
         TallenorMainController.ShowPopup("DailyBonusPopup", IModalMaskType.Masked);
         Player.RunFrames(2);
-        Assert.True(((BackButtonService)TallenorRoot.GetInstance<IBackButtonService>()).PressBack());
+        Assert.True(((BackButtonService)Instance<IBackButtonService>()).PressBack());
         Assert.Equal("DailyBonus", ClosedPopup);
     }
 }

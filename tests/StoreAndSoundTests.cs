@@ -6,6 +6,7 @@ using LitJson;
 using TabTale;
 using Xunit;
 using ZenmeNia;
+using static TestWorld;
 
 public class StoreAndSoundTests
 {
@@ -14,9 +15,9 @@ public class StoreAndSoundTests
     {
         TestWorld.Reset();
         TallenorRoot.Init();
-        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        GameGlobalData data = Instance<GameGlobalData>();
         int updates = 0;
-        TallenorRoot.GetInstance<TallenorStoreUpdateStateSignal>().AddListener(() => updates++);
+        Instance<TallenorStoreUpdateStateSignal>().AddListener(() => updates++);
 
         Assert.False(data.IsPurchased(TallenorStoreID.Allmoves));
         Assert.True(data.IsSceneLock(TallenorSceneID.Spa));
@@ -40,20 +41,20 @@ public class StoreAndSoundTests
     {
         TestWorld.Reset();
         TallenorRoot.Init();
-        GameItemStateModel items = TallenorRoot.GetInstance<GameItemStateModel>();
-        TallenorDressStateModel dress = TallenorRoot.GetInstance<TallenorDressStateModel>();
+        GameItemStateModel items = Instance<GameItemStateModel>();
+        TallenorDressStateModel dress = Instance<TallenorDressStateModel>();
         items.PurchaseItem("skatepark_track_003");
         items.TempUnlockItem("skatepark_track_002");
         dress.TempUnlockItem("girl_top_003");
         Assert.True(items.IsTempUnlocked("skatepark_track_002"));
 
-        TallenorRoot.GetInstance<GameGlobalData>().ClearRvRelease();
+        Instance<GameGlobalData>().ClearRvRelease();
         Assert.False(items.IsTempUnlocked("skatepark_track_002"));
         Assert.False(dress.IsTempUnlocked("girl_top_003"));
 
         TallenorRoot.Init();
-        Assert.True(TallenorRoot.GetInstance<GameItemStateModel>().IsItemPurchased("skatepark_track_003"));
-        Assert.False(TallenorRoot.GetInstance<NailStateModel>().IsItemPurchased("skatepark_track_003"));
+        Assert.True(Instance<GameItemStateModel>().IsItemPurchased("skatepark_track_003"));
+        Assert.False(Instance<NailStateModel>().IsItemPurchased("skatepark_track_003"));
     }
 
     [Fact]
@@ -61,7 +62,7 @@ public class StoreAndSoundTests
     {
         TestWorld.Reset();
         TallenorRoot.Init();
-        TallenorAudioBaseData audio = TallenorRoot.GetInstance<TallenorAudioBaseData>();
+        TallenorAudioBaseData audio = Instance<TallenorAudioBaseData>();
 
         foreach (TallenorAudioID id in Enum.GetValues(typeof(TallenorAudioID)).Cast<TallenorAudioID>().Where(id => id != TallenorAudioID.None))
         {
@@ -76,7 +77,7 @@ public class StoreAndSoundTests
     {
         TestWorld.Reset();
         TallenorRoot.Init();
-        GameGlobalData data = TallenorRoot.GetInstance<GameGlobalData>();
+        GameGlobalData data = Instance<GameGlobalData>();
 
         GameVideoData video = JsonMapper.ToObject<GameVideoData>(JsonMapper.ToJson(data.CreateRandomVideoData("Amy")));
         TallenorRoleEntity role = data.GetRoleByVideoData(video);

@@ -1,4 +1,4 @@
-// Stand-in for TabTale's rewarded-video plugin (publisher SDK): a video is never ready unless a test sets RewardedAds.Ready; a request is answered at once.
+// Stand-in for TabTale's rewarded-video plugin (publisher SDK): a video is never ready unless a test sets RewardedAds.Ready (cleared by Player.Reset); a request is answered at once.
 using strange.extensions.signal.impl;
 using TabTale.Plugins.Ads;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop (Unity engine), stand-in only: the host and tests drive frames with Tick/RunFrames/Run.
+// Stand-in for the Unity player loop (Unity engine), stand-in only: the host and tests drive frames with Tick/RunFrames/Run; Reset empties the world and seeds Random.
 using System;
 using System.Collections;
 using System.Collections.Generic;
