@@ -12,6 +12,11 @@ public class HairSalonColorButton : TallenorUINormalButton
 {
 	const string PrefabName = "HairSalonColorButton";
 
+	/// <summary>
+	/// The colour index (HairPaintingData.index), 1 to 21.
+	/// </summary>
+	public int texture_index;
+
 	public Action<HairSalonColorButton> onHairColorClick;
 
 	public HairPaintingData PaintData { get; private set; }
@@ -26,6 +31,7 @@ public class HairSalonColorButton : TallenorUINormalButton
 	/// </summary>
 	public void InitInfo(int pTextureIndex, int pSortIndex)
 	{
+		texture_index = pTextureIndex;
 		PaintData = HairColorData.Instance.GetPaintData(pTextureIndex);
 		Color _color;
 		ColorUtility.TryParseHtmlString("#" + HairColorData.Instance.ParticleColors[pTextureIndex - 1], out _color);
