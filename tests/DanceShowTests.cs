@@ -90,11 +90,16 @@ public class DanceShowTests
         Player.RunFrames(2);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("Map", SceneManager.LastLoadedScene);
+        // The left run is gone with its scene: it is not counted, saves no video and opens nothing over the Map.
+        Player.Run(40f);
+        Assert.Equal(0, Instance<GameRecordStateModel>().EnterDanceTime);
+        Assert.Null(Instance<GameVideoRecordModel>().GetLatestPlayerVideoData);
+        Assert.False(TallenorMainController.isPopupShowing);
         Assert.Empty(Player.Errors);
     }
 
     [Fact]
-    public void AfterTheShowTheSavePopupTheVoteVideoAndTheResultTalkLeadToTheResultPopup()
+    public void AfterTheShowTheSavePopupTheVoteVideoAndTheResultTalkLeadToTheResultPopupAndTheFirstContestLeavesThreeHundredCoins()
     {
         Enter();
         Buttons(ReplayPrefab<DanceVideoPopupManager>("DanceFinal/DanceVideoPopup", "allVoteUIs", new GameObject[0]), "VideoPopupClose");
@@ -118,6 +123,11 @@ public class DanceShowTests
         Assert.NotNull(Object.FindObjectOfType<DanceScorePopupManager>());
         Assert.False(GuideData.GetGuideEnable("guide_contest"));
         Assert.Empty(Player.Errors);
+        // Leaving for the Map after the first contest (the result prefab here is bare, so only the coins count).
+        Instance<TallenorPopupClosedSignal>().Dispatch("Rateus");
+        Player.RunFrames(1);
+        Assert.Equal("Map", SceneManager.LastLoadedScene);
+        Assert.Equal(300, Instance<GameGLDControl>().RoleProfileUnit.MainRoleCurrencyAmount);
     }
 
     [Fact]

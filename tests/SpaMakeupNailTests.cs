@@ -28,8 +28,8 @@ public class SpaMakeupNailTests
     public void SpaMaskReachesEveryTargetThenTheSteamerWorksOnlyOverTheFaceThenNext()
     {
         Boot();
-        MainCamera().transform.position = new Vector3(0, 0, -10);
         TallenorMainController.EnterScene(TallenorSceneID.Spa);
+        MainCamera().transform.position = new Vector3(0, 0, -10);
         SkillLevelPopup();
         SpaSteamButton steam = Tool<SpaSteamButton>("Spa/Plant_Steam", SpaCategory.Steam);
         Set(steam, "m_Progress", Add<Image>(steam, "Progress"), "m_IconImage", Add<Image>(steam, "IconImage"), "m_ParticlePos", steam.transform.Find("Icon"));

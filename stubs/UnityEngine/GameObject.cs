@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
-        internal bool isAsset, selfActive = true;
+        internal bool isAsset, keptOnLoad, selfActive = true;
 
         public GameObject(string name)
         {

@@ -39,7 +39,7 @@ namespace UnityEngine
             if (t > 0f) Player.DestroyAt(obj, Time.time + t);
             else Player.DestroyAt(obj, float.MinValue);
         }
-        public static void DontDestroyOnLoad(Object target) { }
+        public static void DontDestroyOnLoad(Object target) { (target as GameObject ?? ((Component)target).gameObject).keptOnLoad = true; }
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
