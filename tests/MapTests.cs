@@ -119,7 +119,7 @@ public class MapTests
     GameObject Icon(Id pId) { return buttons[pId].transform.Find("icon").gameObject; }
 
     [Fact]
-    public void CharacterTapShowsTheSceneButtonsInTurnWithLocksAndAButtonEntersItsScene()
+    public void CharacterTapShowsTheSceneButtonsInTurnWithLocksAndAButtonEntersItsSceneOnceBought()
     {
         Boot(true);
         BuildMap();
@@ -141,19 +141,21 @@ public class MapTests
         roleButton.OnPointerClick(Tap());
         Player.Run(1f);
         Icon(Id.Spa).GetComponent<TallenorUINormalButton>().OnPointerClick(Tap());
+        Assert.NotEqual("Spa", SceneManager.LastLoadedScene);
+        Inventory.RecordPurchase(Instance<ITallenorStoreConfigData>().GetStoreKey(TallenorStoreID.SPA));
+        Icon(Id.Spa).GetComponent<TallenorUINormalButton>().OnPointerClick(Tap());
         Assert.Equal("Spa", SceneManager.LastLoadedScene);
         Assert.Empty(Player.Errors);
     }
 
     [Fact]
-    public void StarsFlyToTheBarAndTheDoorOpensAtTheMaximumOrWithTheDancepack()
+    public void PendingStarsFlyToTheBarWithNoTapAndTheDoorOpensAtTheMaximumOrWithTheDancepack()
     {
         Boot(true);
         for (int i = 0; i < 3; i++) Data.curRoleInfos.AddSceneStar(Id.Spa);
         BuildMap();
         Assert.Equal("0/3", progress.text);
         Assert.True(doorClose.activeSelf);
-        roleButton.OnPointerClick(Tap());
         Player.Run(4f);
         Assert.True(Icon(Id.Spa).transform.Find("multistar").gameObject.activeSelf);
         Assert.Equal("3/3", progress.text);

@@ -51,7 +51,8 @@ namespace Game
 
 		/// <summary>
 		/// Taps are on unless the guide's step turns them off; without a guide step the hint hand
-		/// starts, and it starts again when a story talk ends.
+		/// starts, and it starts again when a story talk ends. Pending new stars bring the scene
+		/// buttons up, so the stars fly to the bar without a tap.
 		/// </summary>
 		protected override void OnLoadingFinished()
 		{
@@ -61,6 +62,9 @@ namespace Game
 			m_MapGuide.HideUI ();
 			if (!m_MapGuide.PlayGuide ()) {
 				m_MapGuide.StartAutoTip ();
+			}
+			if (GlobalData.haveNewStar) {
+				StartCoroutine (ShowSceneEnter ());
 			}
 		}
 

@@ -175,11 +175,11 @@ namespace Game
         }
 
         /// <summary>
-        /// Ignores clicks from any other button that shares the signal.
+        /// Ignores clicks from any other button that shares the signal, and on a locked scene.
         /// </summary>
         private void OnButtonClick(TallenorUINormalButton pBtn)
         {
-            if (mClickBtn != pBtn)
+            if (mClickBtn != pBtn || mGlobalData.IsSceneLock(targetSceneId))
             {
                 return;
             }
