@@ -17,10 +17,11 @@ public class HairSalonTests
     Camera cam;
     HairSalonCategoryButton[] tabs;
 
-    static Texture2D Tex(Color c)
+    // Brown hair of strands alternately bright and dark, column by column.
+    static Texture2D Strands()
     {
         Texture2D t = new Texture2D(4, 4);
-        t.SetPixels(Enumerable.Repeat(c, 16).ToArray());
+        t.SetPixels(Enumerable.Range(0, 16).Select(i => Color.HSVToRGB(0.08f, 0.7f, i % 2 == 0 ? 0.8f : 0.35f)).ToArray());
         return t;
     }
 
@@ -47,7 +48,7 @@ public class HairSalonTests
         Boot();
         Resources.Register("test/hair_brush_01", Texture2D.whiteTexture);
         for (int i = 1; i <= 4; i++)
-            Resources.Register(string.Format("role/hair/common/textures/girl_hair_{0:D3}", i), Tex(new Color(0.6f, 0.4f, 0.2f, 1f)));
+            Resources.Register(string.Format("role/hair/common/textures/girl_hair_{0:D3}", i), Strands());
         SkillLevelPopup();
         TallenorMainController.EnterScene(TallenorSceneID.Hairsalon);
 
@@ -160,23 +161,33 @@ public class HairSalonTests
         Assert.Same(before, role.HairRenderer);
         Assert.Equal(1, Instance<GameGlobalData>().CharacterHairData.m_Index);
 
-        // The colours are listed in their sort order.
+        // After a one-tap dye, the colours are listed in their sort order.
+        ShowStyling(tabs[2]);
+        Item<HairSalonColorAutoButton>(b => b.texture_index == 10).OnPointerClick(Tap());
+        Player.Run(1f);
         ShowStyling(tabs[1]);
         int[] order = grid.GetComponentsInChildren<HairSalonColorButton>().Select(b => b.PaintData.index).ToArray();
         Assert.Equal(new[] { 21, 20, 1, 4, 18, 19, 2, 3, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17 }, order);
 
-        // A brush stroke colours the hair's texture under the stroke only.
+        // A brush stroke colours the hair's texture under the stroke only, in colour 12's hue
+        // (default fixes) with the darker strand kept darker.
+        Item<HairSalonColorButton>(b => b.PaintData.index == 12).OnPointerClick(Tap());
+        Texture2D layer = (Texture2D)role.HairRenderer.material.GetTexture("_LayerTex0");
+        Color32[] dyed = layer.GetPixels32();
         for (float u = 0.3f; u <= 0.6f; u += 0.02f)
         {
-            Touch(OnHair(u, 0.5f));
+            Touch(OnHair(u, 0.3f));
             Player.RunFrames(1);
         }
         Release();
-        Texture2D layer = (Texture2D)role.HairRenderer.material.GetTexture("_LayerTex0");
         Color32[] pixels = layer.GetPixels32();
-        Assert.True(pixels[256 * 512 + 230].a > 0);
-        Assert.Equal(0, pixels[460 * 512 + 230].a);
-        Assert.Equal(0, pixels[256 * 512 + 450].a);
+        float hue, sat, dark, bright;
+        Color.RGBToHSV(pixels[154 * 512 + 230], out hue, out sat, out dark);
+        Color.RGBToHSV(pixels[154 * 512 + 280], out hue, out sat, out bright);
+        Assert.True(dark < bright);
+        Assert.Equal(259f / 359, hue, 2);
+        Assert.Equal(dyed[200 * 512 + 200], pixels[200 * 512 + 200]);
+        Assert.Equal(dyed[154 * 512 + 450], pixels[154 * 512 + 450]);
         Assert.Empty(Player.Errors);
     }
 }

@@ -7,8 +7,9 @@ namespace ZenmeNia
 	/// Paints on a material's layer textures. Each canvas layer is a texture set on the target
 	/// material ("_LayerTex0", "_LayerTex1"... or the makeup data's property for that layer); a layer
 	/// already on the material is painted on further. Paint stamps the current brush at a texture
-	/// coordinate, joined to the previous stamp until PaintEnd ends the stroke; every canvas pixel
-	/// under the brush gets PaintPixelFunc(layer, mask alpha, brush alpha, brush colour, pattern colour).
+	/// coordinate, joined to the previous stamp until PaintEnd or setting CurrentBrush ends the
+	/// stroke; every canvas pixel under the brush gets PaintPixelFunc(layer, mask alpha, brush alpha,
+	/// brush colour, pattern colour).
 	/// </summary>
 	public class TallenorMakeupPaintKit
 	{
@@ -19,7 +20,9 @@ namespace ZenmeNia
 		/// </summary>
 		const int CanvasSize = 512;
 
-		public TallenorMakeupBrush CurrentBrush{ get; set; }
+		public TallenorMakeupBrush CurrentBrush{ get{ return m_Brush; } set{ m_Brush = value; m_InStroke = false; } }
+
+		TallenorMakeupBrush m_Brush;
 
 		public TallenorMakeupPattern CurrentPattern{ get; set; }
 
