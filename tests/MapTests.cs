@@ -86,7 +86,7 @@ public class MapTests
             "m_DanceRoot", t, "m_MapUIs", new List<Transform>(), "m_StartBtns", new List<GameObject>());
         flyTarget = Child(t, "barStar").transform;
         GameObject flyStar = new GameObject("FlyStar");
-        foreach (Id id in new[] { Id.Dressup, Id.Spa, Id.Makeup })
+        foreach (Id id in new[] { Id.Dressup, Id.Spa, Id.Makeup, Id.Hairsalon, Id.SkateShop })
         {
             Transform b = Child(t, id.ToString()).transform;
             Add<Image>(b, "line");
@@ -173,6 +173,27 @@ public class MapTests
         Inventory.RecordPurchase(Instance<ITallenorStoreConfigData>().GetStoreKey(TallenorStoreID.Dancepack));
         Assert.True(doorOpen.activeSelf);
         Assert.Equal("3/3", progress.text);
+        Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void AStarPendingDuringTheSkateStoreGuideWaitsForItsCharacterTap()
+    {
+        Boot(true);
+        Instance<GameRecordStateModel>().EnterDanceTime = 1;
+        Data.curRoleInfos.AddSceneStar(Id.Hairsalon);
+        BuildMap();
+        Player.Run(2f);
+        Assert.False(manage.mSceneEnterShowed);
+        UnityEngine.Object.FindObjectOfType<TalkGuideControl>().OnPointerClick(Tap());
+        roleButton.OnPointerClick(Tap());
+        Player.Run(3f);
+        Assert.False(map.transform.Find("mask").gameObject.activeSelf);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<CCGuideManager>());
+        Assert.NotNull(buttons[Id.SkateShop].GetComponentInChildren<CCGuideManager>());
+        Assert.False(Icon(Id.Hairsalon).GetComponent<TallenorUINormalButton>().enabled);
+        Assert.Empty(Data.curRoleInfos.hadNewStarList);
+        Assert.Equal("1/3", progress.text);
         Assert.Empty(Player.Errors);
     }
 

@@ -23,10 +23,11 @@ public static class TestWorld
 
     public static string Reset()
     {
+        // The last test's objects are destroyed (and save) before the data folder changes.
+        Player.Reset();
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        Player.Reset();
         return dir;
     }
 

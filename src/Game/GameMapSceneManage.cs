@@ -52,7 +52,8 @@ namespace Game
 		/// <summary>
 		/// Taps are on unless the guide's step turns them off; without a guide step the hint hand
 		/// starts, and it starts again when a story talk ends. Pending new stars bring the scene
-		/// buttons up, so the stars fly to the bar without a tap.
+		/// buttons up, so the stars fly to the bar without a tap, unless a guide step points at a
+		/// scene button: then they wait for that guide's character tap.
 		/// </summary>
 		protected override void OnLoadingFinished()
 		{
@@ -63,7 +64,7 @@ namespace Game
 			if (!m_MapGuide.PlayGuide ()) {
 				m_MapGuide.StartAutoTip ();
 			}
-			if (GlobalData.haveNewStar) {
+			if (GlobalData.haveNewStar && m_MapGuide.GuideSceneID == TallenorSceneID.None) {
 				StartCoroutine (ShowSceneEnter ());
 			}
 		}
