@@ -115,11 +115,11 @@ public class DailyRewardItemView : GameView,IPointerDownHandler,IPointerUpHandle
 
     /// <summary>
     /// Returns how long the caller should wait before the next step: 0.4 seconds when an open
-    /// starts, and 0 when this box is already open.
+    /// starts, and 0 when this box is already open or revealed by ShowGift.
     /// </summary>
     public float OpenAuto()
     {
-        if (HaveOpenGift)
+        if (HaveOpenGift || AutoOpenOnFinish)
         {
             return 0;
         }

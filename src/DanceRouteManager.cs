@@ -1420,11 +1420,11 @@ public class DanceRouteManager : TabTale.GameView
         if (controlPoints == null || controlPoints.Length < 3)
             return;
         Vector3[] m_PathPoints = new Vector3[pathPointsNum];
-        // The parameter i / pathPointsNum runs from 0 up to (n-1)/n and never reaches 1. With 100
-        // points the last sample is at 0.99, so the final control point is not reached exactly.
+        // The parameter i / (pathPointsNum - 1) runs from 0 to 1, so the line ends on the final
+        // control point.
         for (int i = 0; i < pathPointsNum; i++)
         {
-            m_PathPoints[i] = TallenorBezierPath.InterpPoint(controlPoints, (float)i / (float)pathPointsNum);
+            m_PathPoints[i] = TallenorBezierPath.InterpPoint(controlPoints, (float)i / (float)(pathPointsNum - 1));
         }
         // SetPositions only fills as many points as the LineRenderer's positionCount. If that
         // count differs from pathPointsNum, the drawn line is cut short or keeps stale points.

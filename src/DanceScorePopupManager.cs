@@ -96,6 +96,11 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 	
 	protected override void OnUnRegister()
 	{
+		// Gold of the coins still flying when the popup closes is credited now.
+		if (uncreditedGold > 0) {
+			gldControl.RoleProfileUnit.IncreaseMainRoleCurrency (uncreditedGold, true, string.Empty);
+			goldUpdateSignal.Dispatch (uncreditedGold, false);
+		}
 		scaleParent=null;
 		styleBar=null;
 		styleScoreText=null;
@@ -370,8 +375,8 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		}
 		pHeart.SetActive(false);
 		curTotalHeartNum--;
-		// The last heart to land closes the popup. Coins are not waited for, so coin coroutines
-		// may still be running when the object is destroyed.
+		// The last heart to land closes the popup. Coins are not waited for; the gold of any coin
+		// still flying when the object is destroyed is credited in OnUnRegister.
 		if(curTotalHeartNum<1){
 			flyHeartParent.SetActive(false);
 			
@@ -463,6 +468,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 			// gold beyond 21*25 is never paid.
 			int pCreaseValue = Mathf.Clamp(pTotalGold, 0, 25);
 			pTotalGold -= 25;
+			uncreditedGold += pCreaseValue;
 			StartCoroutine(StartFlyCointEffect(pObj,pCreaseValue));
 		}
 	}
@@ -488,6 +494,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		// Gold is credited per coin as it lands, not up front.
 		goldUpdateSignal.Dispatch(pCreaseValue,false);
 		gldControl.RoleProfileUnit.IncreaseMainRoleCurrency (pCreaseValue, true, string.Empty);
+		uncreditedGold -= pCreaseValue;
 		curTotalCoinNum--;
 		if(curTotalCoinNum<1){
 			flyCoinsParent.SetActive(false);
@@ -495,6 +502,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 	}
 	
 	private int curTotalCoinNum;
+	private int uncreditedGold;
 	private int curTotalHeartNum;
 	
 	private IEnumerator ShowStarsEffect()

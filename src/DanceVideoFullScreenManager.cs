@@ -767,9 +767,9 @@ public class DanceVideoFullScreenManager : GameView, IBackButtonListener
 			// The focus moves to the pelvis during the first half of timeStay and back during the
 			// second. For timeStay 2, that is 1 second each way.
 			float pTweenTime = pNote.timeStay / 2f;
-			// The temporary focus object is never destroyed here, so each freeze leaves one behind
-			// in the scene.
+			// The temporary focus object is kept under this view and destroyed after the sweep.
 			GameObject pFocus = new GameObject ("TempFocus");
+			pFocus.transform.SetParent (transform);
 			pFocus.transform.position = camFocus.transform.position;
 
 			LeanTween.move (pFocus, pBodyTrans.transform.position, pTweenTime);
@@ -783,6 +783,7 @@ public class DanceVideoFullScreenManager : GameView, IBackButtonListener
 
 			LeanTween.move (pFocus, camFocus.transform.position, pTweenTime);
 			yield return new WaitForSeconds (pTweenTime);
+			Destroy (pFocus);
 
 			needSetCamerTrans = true;
 		}

@@ -263,10 +263,10 @@ public class FinishStarManeger : GameView
     {
 		float lv = Mathf.Floor (curLevel);
 		// Example: at level 3, effect = 0.5 - 2 * 0.05 = 0.4; at normal difficulty curLevel rises
-		// by 0.4 and the bar animates for 0.8 s. From level 8 the clamp keeps the gain at 0.15,
-		// but levelDuration uses the unclamped effect and goes to zero or below.
-		float effect = maxProgress - (lv - 1) * 0.05f;
-        curLevel += Mathf.Clamp(effect, minProgress, maxProgress) * difficultyFactor;
+		// by 0.4 and the bar animates for 0.8 s. From level 8 the clamp keeps the gain at 0.15
+		// and the animation at 0.3 s.
+		float effect = Mathf.Clamp(maxProgress - (lv - 1) * 0.05f, minProgress, maxProgress);
+        curLevel += effect * difficultyFactor;
         levelDuration = effect * 2;
 		int laststar = curStar;
         ///star

@@ -16,17 +16,19 @@ public class AfterTests
         return Instance<GameGlobalData>();
     }
 
-    [Fact]
-    public void SpaActivityRaisesTheStyleLevelByTheGainRuleAndAddsASpaStar()
+    [Theory]
+    [InlineData(TallenorSceneID.Spa)]
+    [InlineData(TallenorSceneID.NailSalon)]
+    public void AStyleActivityRaisesTheStyleLevelByTheGainRuleAndAddsTheScenesStar(TallenorSceneID pScene)
     {
         var data = BootData();
-        TallenorMainController.EnterScene(TallenorSceneID.Spa);
+        TallenorMainController.EnterScene(pScene);
         data.curRoleInfos.stylelevel = 3.2f;
         SkillLevelPopup();
         var finished = false;
         Instance<ProcessBarFinishedSignal>().AddListener(() => finished = true);
 
-        new GameObject("SpaScene").AddComponent<GameGenericSceneBase>();
+        new GameObject(pScene + "Scene").AddComponent<GameGenericSceneBase>();
         Player.RunFrames(2);
 
         Instance<ProcessBarAddSignal>().Dispatch(60);
@@ -42,7 +44,7 @@ public class AfterTests
         TallenorRoot.Init();
         var saved = Instance<GameGlobalData>().curRoleInfos;
         Assert.Equal(3.6f, saved.stylelevel, 3);
-        Assert.Equal(1, saved.GetSceneStar(TallenorSceneID.Spa));
+        Assert.Equal(1, saved.GetSceneStar(pScene));
         Assert.Equal(1, saved.curStarNum);
     }
 
@@ -72,19 +74,20 @@ public class AfterTests
         Assert.Equal(0.5f, Get<Image>(hiphop, "m_HiphopImage").fillAmount);
     }
 
-    [Fact]
-    public void LeaderboardMovesThePlayersRowToTheNewRankAndSavesItAsSeen()
+    // The leaderboard popup with its row as the prefabs hold them (medals off) and the info bar's avatar, opened
+    // for a player who last saw rank pSeen and now has pFans fans; returns the grid once the player's row moved.
+    static Transform Leaderboard(int pSeen, int pFans)
     {
         var data = BootData();
         var role = data.curRoleInfos;
-        role.cacheLevel = 90;
-        role.fans = 2019;
+        role.cacheLevel = pSeen;
+        role.fans = pFans;
         role.level = data.GetRoleRank();
         data.SaveRoleInfos();
         var avatar = Get<Image>(Fill(new GameObject("InfoBar").AddComponent<CharacterInfoBarHeadImageControl>()), "m_SmallAvatar");
         avatar.sprite = Resources.Load<Sprite>("head_ballet");
         var row = Prefab<GameRankItemView>("RankItem");
-        Get<GameObject>(row, "m_first").SetActive(false);
+        foreach (var medal in new[] { "m_first", "m_second", "m_third" }) Get<GameObject>(row, medal).SetActive(false);
         Child(Get<Image>(row, "m_Head"), "name");
         var prefab = Prefab<GameRankPopup>("GameRankPopup");
         prefab.popupKey = "GameRankPopup";
@@ -94,19 +97,37 @@ public class AfterTests
         Player.Run(1f);
         Assert.False(TallenorMainController.Instance.TouchEnable);
         Player.Run(3f);
+        return Get<GridLayoutGroup>(popup, "m_Grid").transform;
+    }
 
-        var grid = Get<GridLayoutGroup>(popup, "m_Grid").transform;
+    static bool Medal(Transform pGrid, int pRow, string pMedal) => Get<GameObject>(pGrid.GetChild(pRow).GetComponent<GameRankItemView>(), pMedal).activeSelf;
+
+    [Fact]
+    public void LeaderboardMovesThePlayersRowToTheNewRankAndSavesItAsSeen()
+    {
+        var grid = Leaderboard(90, 2019);
+        var role = Instance<GameGlobalData>().curRoleInfos;
         var mine = grid.GetChild(70).GetComponent<GameRankItemView>();
         Assert.Equal(100, grid.childCount);
         Assert.Equal(role.name, Get<Text>(mine, "m_NPCName").text);
         Assert.Equal("71", Get<Text>(mine, "m_RankNum").text);
-        Assert.Same(avatar.sprite, Get<Image>(mine, "m_Head").sprite);
+        Assert.Same(Get<Image>(Object.FindObjectOfType<CharacterInfoBarHeadImageControl>(), "m_SmallAvatar").sprite, Get<Image>(mine, "m_Head").sprite);
         Assert.Equal(70 * 59f, grid.localPosition.y);
-        Assert.True(Get<GameObject>(grid.GetChild(0).GetComponent<GameRankItemView>(), "m_first").activeSelf);
+        Assert.True(Medal(grid, 0, "m_first"));
         Assert.True(TallenorMainController.Instance.TouchEnable);
         Assert.Empty(Player.Errors);
         TallenorRoot.Init();
         Assert.Equal(71, Instance<GameGlobalData>().curRoleInfos.cacheLevel);
+    }
+
+    [Fact]
+    public void APlayerFallingFromSecondToLastMovesToTheLastRowAndTheMedalsMoveUp()
+    {
+        var grid = Leaderboard(2, 0);
+        Assert.True(Get<GameRankItemData>(grid.GetChild(99).GetComponent<GameRankItemView>(), "mRankItemData").mainRole);
+        Assert.True(Medal(grid, 1, "m_second") && !Medal(grid, 1, "m_third"));
+        Assert.True(Medal(grid, 2, "m_third") && !Get<Text>(grid.GetChild(2).GetComponent<GameRankItemView>(), "m_RankNum").enabled);
+        Assert.Empty(Player.Errors);
     }
 
     [Fact]
@@ -222,6 +243,26 @@ public class AfterTests
         Assert.Equal(48, saved.curRoleInfos.level);
         Assert.Equal(48, saved.GetRoleRank());
         Assert.Equal(gold + 298, Instance<GameGLDControl>().RoleProfileUnit.MainRoleProfile.Currency.Value);
+    }
+
+    [Fact]
+    public void ClosingTheResultWhileCoinsFlyStillPaysTheRoundsGold()
+    {
+        var data = BootData();
+        var wallet = Instance<GameGLDControl>().RoleProfileUnit.MainRoleProfile.Currency;
+        var gold = wallet.Value;
+        var coins = new List<int>();
+        var popup = ShowResult(data, 1, coins, new List<string>());
+        Buttons(popup, "DanceResultClose");
+        // Closed once the first of its eight coins has landed.
+        for (int i = 0; i < 80 && coins.Count == 0; i++) Player.Run(0.25f);
+        Assert.InRange(coins.Count, 1, 7);
+        Press("DanceResultClose", popup);
+        Player.Run(1f);
+
+        Assert.Equal("DanceResultPopup", ClosedPopup);
+        Assert.Equal(gold + 180, wallet.Value);
+        Assert.Empty(Player.Errors);
     }
 
     // Tables: fans set, gain shown, stars. Thresholds (above 200, above 130): grade and animation. Coin split:

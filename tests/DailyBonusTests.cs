@@ -123,6 +123,19 @@ public class DailyBonusTests
         Assert.Empty(Player.Errors);
     }
 
+    [Fact]
+    public void ABoxRevealedWhenDoneIsNotOpenedAgain()
+    {
+        BootWithPrefabs();
+        GuideData.SetGuideFinished("guide_dailybonus");
+        DailyBonusPopupView popup = PickFirst();
+        Press("HaveDone", popup);
+
+        Assert.Equal(0f, Box(popup, 1).OpenAuto());
+        Assert.False(Box(popup, 1).HaveOpenGift);
+        Assert.Empty(Player.Errors);
+    }
+
     static void BootWithPrefabs()
     {
         Boot();

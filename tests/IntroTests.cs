@@ -68,6 +68,9 @@ public class IntroTests
         Assert.NotNull(picker);
         GameIntroSelectRoleButton hipHop = picker.GetComponentsInChildren<GameIntroSelectRoleButton>().Single(b => b.mIndex == 1);
         Assert.Equal("Vicky", hipHop.nameText.text);
+        // Lily's brown hair keeps its own hue: no hue is pushed to its material.
+        GameIntroSelectRoleButton ballet = picker.GetComponentsInChildren<GameIntroSelectRoleButton>().Single(b => b.mIndex == 0);
+        Assert.NotEqual(Color.HSVToRGB(0f, 1f, 1f), ballet.roleEntity.Dress.GetDressItemsByCategory("hair")[0].ItemRenderers[0].material.GetColor("_Hue"));
 
         TapAndStep(hipHop);
         Assert.True(hipHop.selected);

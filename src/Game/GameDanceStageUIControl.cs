@@ -505,12 +505,14 @@ namespace Game
             Transform pPathParent = curRouteManager.pathParentTrans;
 
             int pCurPointIndex = 0;
+            GameObject pPointsParent = curPointsParent;
 
             LeanTween.moveLocal(mainCamera.gameObject , CSPos , 0.3f).setEase(LeanTweenType.easeOutQuad);
              // The spots are placed in the completion callback because screen positions depend on
              // the camera's final pose; computing them before the 0.3 s tween ends would project
-             // from the old pose.
+             // from the old pose. Spots hidden or shown anew in the meantime are left alone.
              LeanTween.rotateLocal(mainCamera.gameObject , CSAR , 0.3f).setEase(LeanTweenType.easeOutQuad).setOnComplete(delegate () {
+                if (!ReferenceEquals(curPointsParent, pPointsParent)) return;
                 Vector3[] pointsPos = new Vector3[pPathParent.childCount];
                 
                 for (int i = 0; i < pPathParent.childCount; i++)

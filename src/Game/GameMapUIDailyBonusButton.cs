@@ -89,6 +89,7 @@ namespace Game
             if(key == "DailyBonus" && m_TimerData != null)
             {
                 //走到这里 说明引导结束
+                if (WaitDailyBonusCoroutine != null) StopCoroutine(WaitDailyBonusCoroutine);
                 WaitDailyBonusCoroutine = StartCoroutine(WaitDailyBonus());
             }
         }

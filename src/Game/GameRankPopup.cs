@@ -148,8 +148,9 @@ namespace Game
                     TallenorMainController.Instance.TouchEnable = true;
                     return;
                 }
-                m_Grid.enabled = true;
-                // The player's row is taken out of the grid so it can slide over the other rows.
+                // The player's row is taken out of the grid so it can slide over the other rows;
+                // the grid stops laying out meanwhile, so they keep their places.
+                m_Grid.enabled = false;
                 // The target is the row currently sitting at the new rank; when moving down it is
                 // one child earlier, since the player's row above it has left the grid.
                 var mCurParent = mCurRankView.transform.parent;
@@ -169,6 +170,7 @@ namespace Game
                     // medal, number and stripe.
                     mCurRankView.transform.SetParent(mCurParent);
                     mCurRankView.transform.SetSiblingIndex(tLevel - 1);
+                    m_Grid.enabled = true;
 
                     mRankItemView.ForEach(item =>
                     {

@@ -252,7 +252,9 @@ namespace Game
         public void SetHairMaterial(Material pMat, int pIndex)
         {
             HairPaintingData data = paintingDatas.Find(d => { return d.index == pIndex; });
-            if (data == null) return;
+            // A colour that keeps the hair's own hue (brown) leaves the material as it is, as the
+            // paint kit leaves such a stroke's pattern.
+            if (data == null || !data.replaceHue) return;
 
             Color color = Color.HSVToRGB(data.hue / 359, 1, 1);
             color.a = 1;
