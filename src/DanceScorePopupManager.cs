@@ -96,7 +96,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 	
 	protected override void OnUnRegister()
 	{
-		// Gold of the coins still flying when the popup closes is credited now.
+		// Gold of coins not landed yet when the popup closes is credited now.
 		if (uncreditedGold > 0) {
 			gldControl.RoleProfileUnit.IncreaseMainRoleCurrency (uncreditedGold, true, string.Empty);
 			goldUpdateSignal.Dispatch (uncreditedGold, false);
@@ -159,6 +159,9 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		// Each of the three scores fills a bar out of 100, so totalScore runs from 0 to 300. The
 		// grade and star thresholds below rely on this range.
 		totalScore=pStyleValue+pFitnessValue+pDanceValue;
+		// The round's gold (see ShowFlyCointEffect) is owed from here: each coin pays its part as
+		// it lands, and OnUnRegister pays what is left when the popup closes early.
+		uncreditedGold=Mathf.Max((int)totalScore*2-100,0);
 		
 		fansText.text=globalData.curRoleInfos.fans.ToString();
 		fromFans=globalData.curRoleInfos.fans;
@@ -376,7 +379,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		pHeart.SetActive(false);
 		curTotalHeartNum--;
 		// The last heart to land closes the popup. Coins are not waited for; the gold of any coin
-		// still flying when the object is destroyed is credited in OnUnRegister.
+		// not landed when the object is destroyed is credited in OnUnRegister.
 		if(curTotalHeartNum<1){
 			flyHeartParent.SetActive(false);
 			
@@ -468,7 +471,6 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 			// gold beyond 21*25 is never paid.
 			int pCreaseValue = Mathf.Clamp(pTotalGold, 0, 25);
 			pTotalGold -= 25;
-			uncreditedGold += pCreaseValue;
 			StartCoroutine(StartFlyCointEffect(pObj,pCreaseValue));
 		}
 	}
