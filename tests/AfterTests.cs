@@ -75,8 +75,8 @@ public class AfterTests
     }
 
     // The leaderboard popup with its row as the prefabs hold them (medals off) and the info bar's avatar, opened
-    // for a player who last saw rank pSeen and now has pFans fans; returns the grid once the player's row moved.
-    static Transform Leaderboard(int pSeen, int pFans)
+    // for a player who last saw rank pSeen and now has pFans fans.
+    static GameRankPopup Leaderboard(int pSeen, int pFans)
     {
         var data = BootData();
         var role = data.curRoleInfos;
@@ -96,8 +96,14 @@ public class AfterTests
         var popup = TallenorMainController.ShowPopup<GameRankPopup>("GameRankPopup", TabTale.IModalMaskType.Masked);
         Player.Run(1f);
         Assert.False(TallenorMainController.Instance.TouchEnable);
+        return popup;
+    }
+
+    // The grid once the player's row has moved.
+    static Transform MovedRows(GameRankPopup pPopup)
+    {
         Player.Run(3f);
-        return Get<GridLayoutGroup>(popup, "m_Grid").transform;
+        return Get<GridLayoutGroup>(pPopup, "m_Grid").transform;
     }
 
     static bool Medal(Transform pGrid, int pRow, string pMedal) => Get<GameObject>(pGrid.GetChild(pRow).GetComponent<GameRankItemView>(), pMedal).activeSelf;
@@ -105,7 +111,7 @@ public class AfterTests
     [Fact]
     public void LeaderboardMovesThePlayersRowToTheNewRankAndSavesItAsSeen()
     {
-        var grid = Leaderboard(90, 2019);
+        var grid = MovedRows(Leaderboard(90, 2019));
         var role = Instance<GameGlobalData>().curRoleInfos;
         var mine = grid.GetChild(70).GetComponent<GameRankItemView>();
         Assert.Equal(100, grid.childCount);
@@ -123,11 +129,23 @@ public class AfterTests
     [Fact]
     public void APlayerFallingFromSecondToLastMovesToTheLastRowAndTheMedalsMoveUp()
     {
-        var grid = Leaderboard(2, 0);
+        var grid = MovedRows(Leaderboard(2, 0));
         Assert.True(Get<GameRankItemData>(grid.GetChild(99).GetComponent<GameRankItemView>(), "mRankItemData").mainRole);
         Assert.True(Medal(grid, 1, "m_second") && !Medal(grid, 1, "m_third"));
         Assert.True(Medal(grid, 2, "m_third") && !Get<Text>(grid.GetChild(2).GetComponent<GameRankItemView>(), "m_RankNum").enabled);
         Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void BackWhileTheLeaderboardLoadsClosesItAndGivesTouchBack()
+    {
+        Leaderboard(90, 2019);
+        Assert.True(((TabTale.BackButtonService)Instance<TabTale.IBackButtonService>()).PressBack());
+        Player.Run(1f);
+
+        Assert.Equal("GameRankPopup", ClosedPopup);
+        Assert.True(TallenorMainController.Instance.TouchEnable);
+        Assert.Equal(90, Instance<GameGlobalData>().curRoleInfos.cacheLevel);
     }
 
     [Fact]

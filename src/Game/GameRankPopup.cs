@@ -60,6 +60,15 @@ namespace Game
             GameFlurry.Instance.SceneEntryEvent(flurryEventName);
             GameFlurry.Instance.SendSceneEntry(flurryEventName);
         }
+        /// <summary>
+        /// A popup closed before the rank move ends (Back) gives touch back too.
+        /// </summary>
+        protected override void Clean()
+        {
+            base.Clean();
+            TallenorMainController.Instance.TouchEnable = true;
+        }
+
         protected override void RemoveListeners()
         {
             GameFlurry.Instance.flurryEventName = string.Empty;
