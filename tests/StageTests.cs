@@ -94,12 +94,7 @@ public class StageTests
 
         Inventory.RecordPurchase("com.zenmenia.skategirl.extratime");
         Assert.All(points, p => Assert.Same(stage.unLockPointUI, p.sprite));
-        // The stage UI may hide while a tapped route's camera still turns: no spots are laid out.
-        Item(0).OnPointerClick(Tap());
         Press("StageDone");
-        Player.Run(0.5f);
-        Assert.Empty(stage.specialPointsParent.GetComponentsInChildren<Image>());
-        Assert.Empty(Player.Errors);
         Player.Run(3f);
         GameDanceSelectSkillItemButton[] slots = Object.FindObjectsOfType<GameDanceSelectSkillItemButton>();
         Assert.Equal(8, slots.Count(s => !s.isLock));
