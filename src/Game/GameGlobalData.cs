@@ -59,7 +59,7 @@ namespace Game
 		Dictionary<TallenorSceneID, TallenorStoreID> m_SceneStoreData;
 
 		public int[] PlayerFTUEDUScore = new int[]{ 80, 90, 70, 55, 85 };
-		public int[] PlayerFTUEFitnessScore = new int[]{ ShowFactor, ShowFactor, 55, 50, 65 };
+		public int[] PlayerFTUEFitnessScore = new int[]{ 20, 20, 55, 50, 65 };
 		public int[] PlayerFTUEShowScore = new int[]{ 40, 45, 55, 25, 60 };
 		public int[] PlayerFTUEFans = new int[]{ 337, 1049, 2019, 2144, 3644 };
 		public int[] PlayerFTUEFansGained = new int[]{ 337, 712, 970, 125, 1500 };
@@ -1164,7 +1164,7 @@ namespace Game
 		}
 
 		/// <summary>
-		/// A completed mission gives a base of 40..69, otherwise ShowFactor. Bonuses are added and
+		/// A completed mission gives a base of 40..69, otherwise 20. Bonuses are added and
 		/// the total is capped at 100. Example: 50 + 15 RV + 25 IAP + style 20 = 110, which becomes
 		/// 100.
 		/// </summary>
@@ -1175,7 +1175,7 @@ namespace Game
 				if (DuMessionCompleted) {
 					_score = Random.Range (40, 70);
 				} else {
-					_score = ShowFactor;
+					_score = 20;
 				}
 
 				if (DURVUsed) {
@@ -1200,7 +1200,7 @@ namespace Game
 				if (FitnessRVUsed) {
 					_score = Random.Range(50,80);
 				}else{
-					_score = ShowFactor;
+					_score = 20;
 				}
 
 				if (StoreControl.IsPurchased(TallenorStoreID.Doctor)) {
