@@ -671,9 +671,7 @@ namespace Game
 		/// step.
 		/// </summary>
 		List<GameCharacterMakeupData> GetRandomMakeupData(){
-			List<GameCharacterMakeupData> _srcMakeupData = null;
-
-			return _srcMakeupData;
+			return null;
 		}
 
         /// <summary>
