@@ -78,8 +78,8 @@ namespace Game
 			GameRoleDB BalletDB = globalData.roleInfos(GameRoleID.Ballet);
 			GameRoleDB HiPHopDB = globalData.roleInfos(GameRoleID.HipHop);
 
-			float bScore = (float)BalletDB.fans;
-			float hhScore = (float)HiPHopDB.fans;
+			float bScore = BalletDB.fans;
+			float hhScore = HiPHopDB.fans;
 
 			m_BalletScore.text = bScore.ToString();
 			m_HipHopScore.text = hhScore.ToString();

@@ -11,7 +11,7 @@ namespace Game
 			mRenderer = transform.GetComponent<Renderer> ();
 			if (mRenderer != null)
 			{
-				Color32 colorStart = (Color32)mRenderer.material.GetColor("_TintColor");
+				Color32 colorStart = mRenderer.material.GetColor("_TintColor");
 				Color32 colorEnd = colorStart;
 				colorEnd.a = 0;
 				// Sibling index mod 3 gives delays of 0, 0.33 or 0.66 seconds, so neighbouring
