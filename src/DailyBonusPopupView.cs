@@ -451,7 +451,7 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
 
         // The coin group is parented to the picked box and kept in recordCoin so RewardFly can
         // destroy any still in flight.
-        DailyRewardCoinView dailyRewardCoin = TallenorLoad.InstantiateOrCreateInChildren<DailyRewardCoinView>("CoinGround", this.transform, TallenorLoad.TransStayOption.Non, false);
+        DailyRewardCoinView dailyRewardCoin = TallenorLoad.InstantiateOrCreateInChildren<DailyRewardCoinView>("CoinGround", transform, TallenorLoad.TransStayOption.Non, false);
         dailyRewardCoin.transform.SetParent(parent);
         dailyRewardCoin.transform.localPosition = Vector3.zero;
         dailyRewardCoin.InitUi(CoinMoveTarget, num);
@@ -473,7 +473,7 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
         {
             if (item.HaveOpenGift && item.awardItemIcon != null && item.mItemData.type == DailyRewardType.Dress)
             {
-                item.AwardEffect.transform.SetParent(this.transform);
+                item.AwardEffect.transform.SetParent(transform);
             }
         }
     }
@@ -521,7 +521,7 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
     protected override void ShowPopup()
     {
         Vector3 localPos = mainPanel.transform.localPosition;
-        this.transform.localScale = Vector3.one;
+        transform.localScale = Vector3.one;
         mainPanel.transform.position = AnchorObj.position;
         mainPanel.transform.localScale = Vector3.zero;
         mainPanel.SetActive(true);
@@ -542,7 +542,7 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
 
     private void CloseAnim()
     {
-        this.transform.localScale = Vector3.one;
+        transform.localScale = Vector3.one;
         TallenorMainController.Instance.TouchEnable = false;
         LeanTween.move(mainPanel, AnchorObj.position, 0.4f).setEase(LeanTweenType.easeInOutSine);
         LeanTween.scale(mainPanel, Vector3.zero, 0.4f).setEase(LeanTweenType.easeInOutSine).setOnComplete(() =>

@@ -79,6 +79,6 @@ public class DailyRewardCoinView : GameView {
         yield return new WaitForSeconds(0.6f);
         LeanTween.cancel(moveTarget.gameObject);
         LeanTween.scale(moveTarget.gameObject, Vector3.one, 0.1f);
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 }

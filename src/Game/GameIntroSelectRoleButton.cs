@@ -57,7 +57,7 @@ namespace Game
             base.Start();
             // Read in Start after base setup, so the sprites are stored before the selection is
             // changed.
-            mOriginSprite = base.MainImage.sprite;
+            mOriginSprite = MainImage.sprite;
             mClickSprite = pressSprite.Value;
         }
     }

@@ -184,7 +184,7 @@ namespace Game
             // it is never tapped.
             GuideData.SetGuideFinished("guide_dailybonus_button");
             // The hand and the raised button are removed automatically after 5 seconds.
-            LeanTween.value(this.gameObject, 0.0f, 1.0f, 5.0f).onComplete = StopGuide;
+            LeanTween.value(gameObject, 0.0f, 1.0f, 5.0f).onComplete = StopGuide;
             TallenorFlurry.LogEvent("FirstTimeFlow_18_Daily_Reward_Impression");
             return true;
         }
