@@ -442,7 +442,7 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
         }
     }
 
-    private void GenerCoinReward(Transform parent,int num)
+    private void GenerCoinReward(Transform parent,int coinNum)
     {
         if (recordCoin == null)
         {
@@ -454,7 +454,7 @@ public class DailyBonusPopupView : TallenorGenericPopupBase {
         DailyRewardCoinView dailyRewardCoin = TallenorLoad.InstantiateOrCreateInChildren<DailyRewardCoinView>("CoinGround", transform, TallenorLoad.TransStayOption.Non, false);
         dailyRewardCoin.transform.SetParent(parent);
         dailyRewardCoin.transform.localPosition = Vector3.zero;
-        dailyRewardCoin.InitUi(CoinMoveTarget, num);
+        dailyRewardCoin.InitUi(CoinMoveTarget, coinNum);
         recordCoin.Add(dailyRewardCoin.gameObject);
     }
 

@@ -136,9 +136,9 @@ namespace Game
             if (BalletDB.hadNewStarList.Count > 0)
             {
                 int tStar = 0;
-                BalletDB.hadNewStarList.ForEach(action =>
+                BalletDB.hadNewStarList.ForEach(sceneStar =>
                 {
-                    tStar += action.starcount;
+                    tStar += sceneStar.starcount;
                 });
                 // 计算
                 BalletDB.hadNewStarList.Clear();
@@ -148,9 +148,9 @@ namespace Game
             if (HiPHopDB.hadNewStarList.Count > 0)
             {
                 int tStar = 0;
-                HiPHopDB.hadNewStarList.ForEach(action =>
+                HiPHopDB.hadNewStarList.ForEach(sceneStar =>
                 {
-                    tStar += action.starcount;
+                    tStar += sceneStar.starcount;
                 });
                 // 计算
                 HiPHopDB.hadNewStarList.Clear();
