@@ -193,7 +193,7 @@ public class DailyRewardItemView : GameView,IPointerDownHandler,IPointerUpHandle
         // The flag is set before any animation starts, so a second tap or an OpenAuto call during
         // the animation does nothing.
         HaveOpenGift = true;
-        TallenorAudio.PlaySound("sound_effect/box_open", false);
+        TallenorAudio.PlaySound(AudioKey.Box_Open, false);
 
         //开启礼盒动画协程
         StartCoroutine(OpenGiftAnim());
@@ -262,7 +262,7 @@ public class DailyRewardItemView : GameView,IPointerDownHandler,IPointerUpHandle
         awardEffect.SetActive(true);
         if (type == DailyRewardType.Dress)
         {
-            TallenorAudio.PlaySound("sound_effect/open_items", false);
+            TallenorAudio.PlaySound(AudioKey.Open_Items, false);
             coinNumText.gameObject.SetActive(false);
             Image icon = awardItemIcon.GetComponent<Image>();
             mItemData.itemData.LoadIconImage(icon, true);
@@ -274,7 +274,7 @@ public class DailyRewardItemView : GameView,IPointerDownHandler,IPointerUpHandle
         }
         else
         {
-            TallenorAudio.PlaySound("sound_effect/open_coins", false);
+            TallenorAudio.PlaySound(AudioKey.Open_Coins, false);
             // The N0 format adds group separators and no decimals, so 1500 is shown as "1,500"
             // under the current culture.
             coinNumText.text = string.Format("{0:N0}", this.mItemData.CoinNum);

@@ -66,7 +66,7 @@ namespace Game
 
             // The key is written only when the role picker closes, so the entry shot and picker
             // run until a role has been chosen once.
-            if (!recordStateModel.HasKey("introEnterKey"))
+            if (!recordStateModel.HasKey(GameGlobalData.introEnterKey))
             {
                 StartCoroutine(PlayEnterAnim());
             }
@@ -177,7 +177,7 @@ namespace Game
         {
             if (key == "selectrolecharacter")
             {
-                recordStateModel.SetData("introEnterKey",true);
+                recordStateModel.SetData(GameGlobalData.introEnterKey,true);
                 StartCoroutine(ShowAllDance());
             }
             else
@@ -188,7 +188,7 @@ namespace Game
 
         protected override bool OnBackButtonPress()
         {
-            if (recordStateModel.HasKey("introEnterKey"))
+            if (recordStateModel.HasKey(GameGlobalData.introEnterKey))
             {
                 return base.OnBackButtonPress();
             }
