@@ -582,8 +582,7 @@ namespace Game
         private void CreateMetor()
         {
             // The mentor always uses the Boy role's base info, whichever role the player picked.
-            string tInfoStr = GlobalData.m_RoleBaseInfoDic[GameRoleID.Boy];
-            mMetorRole = roleControl.CreateTempRole(tInfoStr,"metor",m_SelectRoleParent,false);
+            mMetorRole = roleControl.CreateTempRole(GlobalData.m_RoleBaseInfoDic[GameRoleID.Boy],"metor",m_SelectRoleParent,false);
             mMetorRole.transform.localPosition = new Vector3(6.045f, 1.263f, -6.111f);
             mMetorRole.transform.localEulerAngles = new Vector3(0f, -130, 0f);
             mMetorRole.Animation.SetAnimatorController("IntroBoyAnimController");
@@ -652,8 +651,7 @@ namespace Game
                 // the dialogue ends.
                 m_TalkGuideControl.SetAutoDestory(false);
             }
-            string pTalkID = m_IntroTaklData[m_TalkIndex];
-            m_TalkGuideControl.PlayTalk(pTalkID, ShowDialog);
+            m_TalkGuideControl.PlayTalk(m_IntroTaklData[m_TalkIndex], ShowDialog);
             m_TalkIndex++;
         }
     }

@@ -46,8 +46,7 @@ namespace Game
                 Vector3 tPos = m_BGCamera.WorldToViewportPoint(m_BuildTrans.transform.position);
                 tPos.z = 0;
 
-                Vector3 tNewPos = TallenorMainController.UICamera.ViewportToWorldPoint(tPos);
-                transform.position = tNewPos;
+                transform.position = TallenorMainController.UICamera.ViewportToWorldPoint(tPos);
 
                 Vector3 tLocalPosition = transform.localPosition;
                 tLocalPosition.z = 0;
