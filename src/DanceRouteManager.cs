@@ -1424,7 +1424,7 @@ public class DanceRouteManager : TabTale.GameView
         // control point.
         for (int i = 0; i < pathPointsNum; i++)
         {
-            m_PathPoints[i] = TallenorBezierPath.InterpPoint(controlPoints, (float)i / (float)(pathPointsNum - 1));
+            m_PathPoints[i] = TallenorBezierPath.InterpPoint(controlPoints, (float)i / (pathPointsNum - 1));
         }
         // SetPositions only fills as many points as the LineRenderer's positionCount. If that
         // count differs from pathPointsNum, the drawn line is cut short or keeps stale points.

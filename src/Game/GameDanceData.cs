@@ -170,7 +170,7 @@ namespace Game
             dataList = new List<GameDanceEffectItemData>();
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)0;
+            itemData.m_Index = 0;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Dance;
             itemData.m_IconPath = "item/effect_dance_01";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -187,7 +187,7 @@ namespace Game
 
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)2;
+            itemData.m_Index = 2;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Dance;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -195,7 +195,7 @@ namespace Game
             dataList.Add(itemData);
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)3;
+            itemData.m_Index = 3;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Dance;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -207,7 +207,7 @@ namespace Game
 
             dataList = new List<GameDanceEffectItemData>();
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)0;
+            itemData.m_Index = 0;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Interactive;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -215,7 +215,7 @@ namespace Game
             dataList.Add(itemData);
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)1;
+            itemData.m_Index = 1;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Interactive;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -224,7 +224,7 @@ namespace Game
 
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)2;
+            itemData.m_Index = 2;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Interactive;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -232,7 +232,7 @@ namespace Game
             dataList.Add(itemData);
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)3;
+            itemData.m_Index = 3;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Interactive;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -242,7 +242,7 @@ namespace Game
 
             dataList = new List<GameDanceEffectItemData>();
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)0;
+            itemData.m_Index = 0;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Light;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -250,7 +250,7 @@ namespace Game
             dataList.Add(itemData);
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)1;
+            itemData.m_Index = 1;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Light;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -259,7 +259,7 @@ namespace Game
 
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)2;
+            itemData.m_Index = 2;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Light;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -267,7 +267,7 @@ namespace Game
             dataList.Add(itemData);
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)3;
+            itemData.m_Index = 3;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Light;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -277,7 +277,7 @@ namespace Game
 
             dataList = new List<GameDanceEffectItemData>();
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)0;
+            itemData.m_Index = 0;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Stage;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -285,7 +285,7 @@ namespace Game
             dataList.Add(itemData);
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)1;
+            itemData.m_Index = 1;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Stage;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -294,7 +294,7 @@ namespace Game
 
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)2;
+            itemData.m_Index = 2;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Stage;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";
@@ -302,7 +302,7 @@ namespace Game
             dataList.Add(itemData);
 
             itemData = new GameDanceEffectItemData();
-            itemData.m_Index = (int)3;
+            itemData.m_Index = 3;
             itemData.CategoryID = DanceEffectCategory.DanceEffect_Stage;
             itemData.m_IconPath = "item/dance_01_ornament";
             itemData.m_TargetObjPath = "dance_decoration_01";

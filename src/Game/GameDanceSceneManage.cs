@@ -105,8 +105,8 @@ namespace Game
                         {
                             int pRan = UnityEngine.Random.Range(0, 2);
 
-                            playerAnimtor.SetFloat("pos_blend", (float)pRan);
-                            skateboardAnimtor.SetFloat("pos_blend", (float)pRan);
+                            playerAnimtor.SetFloat("pos_blend", pRan);
+                            skateboardAnimtor.SetFloat("pos_blend", pRan);
 
                             playerAnimtor.Play("ComPos", 0, 0f);
                             skateboardAnimtor.Play("ComPos", 0, 0f);
