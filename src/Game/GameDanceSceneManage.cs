@@ -222,7 +222,7 @@ namespace Game
             // The player is created hidden. The show step makes it visible.
             ShowOrHidePlayer(false);
 
-            musicControl = this.gameObject.GetComponent<GameMusicControl>();
+            musicControl = gameObject.GetComponent<GameMusicControl>();
 
             shadowControl.followTransParent = playerAnimtor.transform;
             shadowControl.InitFollowTrans();
@@ -406,7 +406,7 @@ namespace Game
             if (selectMoveGuide != null)
             {
                 selectMoveGuide.PlayNext();
-                this.fingerDownSignal.RemoveListener(ProcessDownEvent);
+                fingerDownSignal.RemoveListener(ProcessDownEvent);
                 danceData.teachStep = 1;
                 DanceSkillUIControl.ShowHandTipEffect();
             }
@@ -467,7 +467,7 @@ namespace Game
             // removes this listener again.
             if (recordStateModel.EnterDanceTime == 0)
             {
-                this.fingerDownSignal.AddListener(ProcessDownEvent);
+                fingerDownSignal.AddListener(ProcessDownEvent);
             }
 
             InitSelectDance();
@@ -561,7 +561,7 @@ namespace Game
             yield return new WaitForEndOfFrame();
             Resources.UnloadUnusedAssets();
             SetPlayerTrans();
-            TallenorAudio.PlayOnTarget(this.gameObject, TallenorAudioID.Dance_CheerLoop, false);
+            TallenorAudio.PlayOnTarget(gameObject, TallenorAudioID.Dance_CheerLoop, false);
             cameraAnimtor.runtimeAnimatorController = entryCamAnim;
             cameraAnimtor.SetFloat("Blend", curRouteManager.curRouteIndex);
             cameraAnimtor.Play("show_05", 0, 0f);
@@ -991,7 +991,7 @@ namespace Game
                                     effectData.m_Index = 2;
                                     effectData.m_EffectCategory = DanceEffectCategory.DanceEffect_Interactive;
                                     danceData.danceEffectRecordList.Add(effectData);
-                                    this.m_DanceUIControl.playEffectControl.PlayCheerEffectByIndex(effectData.m_Index);
+                                    m_DanceUIControl.playEffectControl.PlayCheerEffectByIndex(effectData.m_Index);
                                 }
                                 else
                                 {
@@ -1005,7 +1005,7 @@ namespace Game
                                         effectData.m_Index = pAudioIndex[UnityEngine.Random.Range(0, pAudioIndex.Length)];
                                         effectData.m_EffectCategory = DanceEffectCategory.DanceEffect_Interactive;
                                         danceData.danceEffectRecordList.Add(effectData);
-                                        this.m_DanceUIControl.playEffectControl.PlayCheerEffectByIndex(effectData.m_Index);
+                                        m_DanceUIControl.playEffectControl.PlayCheerEffectByIndex(effectData.m_Index);
                                     }
                                 }
                                 pAnimIndex++;
@@ -1106,7 +1106,7 @@ namespace Game
             EndStepDurationFlurry();
             musicControl.StopSceneMusic();
             TallenorAudio.PlayBgMusic(TallenorAudioID.ballet_activities_music);
-            TallenorAudio.PlayOnTarget(this.gameObject, TallenorAudioID.Dance_CheerLoop, true);
+            TallenorAudio.PlayOnTarget(gameObject, TallenorAudioID.Dance_CheerLoop, true);
 
             if (recordStateModel.EnterDanceTime == 0)
             {
@@ -1146,7 +1146,7 @@ namespace Game
             // Animation speed is ramped from 1 to the note's timeScale over totalTime seconds.
             // Changes apply only while danceData.canChangeTimeScale is set. Audio is then paused,
             // and canUnPauseAudio is cleared so nothing else can resume it during the hold.
-            LeanTween.value(this.gameObject, 1.0f, pNote.timeScale, pNote.totalTime).setOnUpdate((float f) => {
+            LeanTween.value(gameObject, 1.0f, pNote.timeScale, pNote.totalTime).setOnUpdate((float f) => {
                 if (danceData.canChangeTimeScale)
                 {
                     SetAnimSpeed(f);
@@ -1169,7 +1169,7 @@ namespace Game
                 // Over 0.5 s, a particle under the camera is fired at a random offset about every
                 // 0.15 of the tween value. That gives roughly 4 bursts, at 0, 0.15, 0.30 and 0.45.
                 // The clamp reuses the last particle once the array runs out.
-                LeanTween.value(this.gameObject, 0, 0.5f, 0.5f).setOnUpdate((float f) => {
+                LeanTween.value(gameObject, 0, 0.5f, 0.5f).setOnUpdate((float f) => {
                     if (f > pParticlePoint) {
                         pChildParticles[pParIndex].transform.localPosition = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-0.6f, 0.6f), 3f);
                         pChildParticles[pParIndex].Play();
@@ -1220,7 +1220,7 @@ namespace Game
                 pFocus.transform.position = camFocus.transform.position;
                 LeanTween.move(pFocus, pBodyTrans.transform.position, pTweenTime);
 
-                LeanTween.value(this.gameObject, 0, 1, pNote.timeStay).setEase(LeanTweenType.easeInOutQuad).setOnUpdate((float f) => {
+                LeanTween.value(gameObject, 0, 1, pNote.timeStay).setEase(LeanTweenType.easeInOutQuad).setOnUpdate((float f) => {
                     Vector3 pTempPo = TallenorBezierPath.InterpPoint(pTempPoits, f);
                     // The orbit circle gives the horizontal position, while the height follows the
                     // authored bullet path at the same progress.
@@ -1245,7 +1245,7 @@ namespace Game
             audioControl.canUnPauseAudio = true;
             audioControl.PauseAudio(false);
 
-            LeanTween.value(this.gameObject, 0f, 1.0f, pNote.endPercent).setOnUpdate((float f) => {
+            LeanTween.value(gameObject, 0f, 1.0f, pNote.endPercent).setOnUpdate((float f) => {
                 if (danceData.canChangeTimeScale)
                 {
                     SetAnimSpeed(f);
@@ -1465,7 +1465,7 @@ namespace Game
                         GlobalData.bgAudioID = string.Empty;
                         StartCoroutine(ShowResultDilog());
                     }
-                    TallenorAudio.PlayOnTarget(this.gameObject, TallenorAudioID.Dance_CheerLoop, true);
+                    TallenorAudio.PlayOnTarget(gameObject, TallenorAudioID.Dance_CheerLoop, true);
                     break;
                 case "SpecialOffer":
                     GameFlurry.m_SpecialSceneEntryFrom = SceneEntryFrom.From_Other;
@@ -1524,7 +1524,7 @@ namespace Game
             TallenorLoadingControl.ShowLoadingUI();
             // This 0.2 s value tween acts only as a timer, so the loading UI can appear before the
             // video popup opens.
-            LeanTween.value(base.gameObject, 0f, 1f, 0.2f).setOnComplete(delegate {
+            LeanTween.value(gameObject, 0f, 1f, 0.2f).setOnComplete(delegate {
                 recordVideoModel.ShowVideoPopup(pVideoJson);
             });
         }
