@@ -1389,8 +1389,7 @@ public class DanceRouteManager : TabTale.GameView
         float k = pFrameRate / pTime;//直线的斜率
         // Algebraically this is pFrameRate*pTime - pFrameRate*pTime, which is always zero for a
         // nonzero pTime. For example, a rate of 30 and a time of 2 gives 60 - 15*4 = 0.
-        float y = pFrameRate * pTime - k * pTime * pTime;//加速度运动时的距离，如果匀速运动的话，超出的距离
-        return y;
+        return pFrameRate * pTime - k * pTime * pTime;//加速度运动时的距离，如果匀速运动的话，超出的距离
     }
     public void ShowOrHidePath(bool pShow)
     {

@@ -25,7 +25,6 @@ public class DanceUnlockSkateboardPopup : GameView
 		skateboardImage.sprite = Resources.Load<Sprite>("UI/category/" + pImageName);
 		skateboardImage.SetNativeSize ();
 		
-		string pMatPath="UI/materials/"+pSkateBoardId;
-		skateboardImage.material=Resources.Load<Material>(pMatPath);
+		skateboardImage.material=Resources.Load<Material>("UI/materials/"+pSkateBoardId);
 	}
 }

@@ -116,8 +116,7 @@ namespace Game
             }
             if (Input.GetKeyDown(KeyCode.R))
             {
-                string pVideoJson = recordVideoModel.BalletRankVideoList[UnityEngine.Random.Range(0, recordVideoModel.BalletRankVideoList.Count)];
-                recordVideoModel.ShowVideoPopup(pVideoJson);
+                recordVideoModel.ShowVideoPopup(recordVideoModel.BalletRankVideoList[UnityEngine.Random.Range(0, recordVideoModel.BalletRankVideoList.Count)]);
             }
 
             if (Input.GetKeyDown(KeyCode.T))
@@ -132,8 +131,7 @@ namespace Game
             if (Input.GetKeyDown(KeyCode.Y))
             {
                 ShowOrHidePlayer(false);
-                GameObject gameObject = Resources.Load<GameObject>("DanceFinal/DanceResultPopup");
-                gameObject = UnityEngine.Object.Instantiate(gameObject);
+                UnityEngine.Object.Instantiate(Resources.Load<GameObject>("DanceFinal/DanceResultPopup"));
             }
         }
 
@@ -549,8 +547,7 @@ namespace Game
 
             if (recordStateModel.EnterDanceTime == 0)
             {
-                string pEventName = "FirstTimeFlow_9_Skating_Start";
-                TallenorFlurry.LogEvent(pEventName);
+                TallenorFlurry.LogEvent("FirstTimeFlow_9_Skating_Start");
             }
 
             shadowControl.gameObject.SetActive(true);
@@ -820,8 +817,7 @@ namespace Game
         {
             HideTalkGuideControl();
 
-            List<RouteEventNote> routeEvents = curRouteManager.GetRouteEventsByIndex(skillData, pIndex);
-            previewWindow.curRouteEventList = routeEvents;
+            previewWindow.curRouteEventList = curRouteManager.GetRouteEventsByIndex(skillData, pIndex);
 
             shadowControl.gameObject.SetActive(true);
             previewWindow.StartPreviewDanceMove();
@@ -1110,8 +1106,7 @@ namespace Game
 
             if (recordStateModel.EnterDanceTime == 0)
             {
-                string pEventName = "FirstTimeFlow_10_Skating_Completed";
-                TallenorFlurry.LogEvent(pEventName);
+                TallenorFlurry.LogEvent("FirstTimeFlow_10_Skating_Completed");
             }
             // The finish state is entered only after the camera's closing clip has completed.
             ChangeDanceSceneStatus(DanceSceneStatus.DanceScene_Finish);
@@ -1364,14 +1359,12 @@ namespace Game
             // first completed performance.
             if (recordStateModel.EnterDanceTime == 1)
             {
-                string pEventName = "FirstTimeFlow_12_Results";
-                TallenorFlurry.LogEvent(pEventName);
+                TallenorFlurry.LogEvent("FirstTimeFlow_12_Results");
             }
 
             ShowOrHidePlayer(false);
             resultPopupShowed = true;
-            GameObject gameObject = Resources.Load<GameObject>("DanceFinal/DanceResultPopup");
-            gameObject = UnityEngine.Object.Instantiate(gameObject);
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("DanceFinal/DanceResultPopup"));
         }
 
         private bool resultPopupShowed = false;
@@ -1498,8 +1491,7 @@ namespace Game
 
         private void ShowSpecialOff() {
             if (recordStateModel.EnterDanceTime == 1) {
-                string pEventName = "FirstTimeFlow_13_SpecialOffer_Impressions";
-                TallenorFlurry.LogEvent(pEventName);
+                TallenorFlurry.LogEvent("FirstTimeFlow_13_SpecialOffer_Impressions");
             }
             TallenorMainController.ShowPopup("Panel_SpecialOffer", IModalMaskType.Masked, TallenorAudioID.None);
         }
@@ -1515,8 +1507,7 @@ namespace Game
             StartStepDurationFlurry(danceResultFlurry);
             if (recordStateModel.EnterDanceTime == 1)
             {
-                string pEventName = "FirstTimeFlow_11_Voting_Start";
-                TallenorFlurry.LogEvent(pEventName);
+                TallenorFlurry.LogEvent("FirstTimeFlow_11_Voting_Start");
             }
 
             string pVideoJson = recordVideoModel.BalletRankVideoList[UnityEngine.Random.Range(0, recordVideoModel.BalletRankVideoList.Count)];

@@ -307,7 +307,6 @@ namespace Game
                 LeanTween.rotate(Camera.main.gameObject, data.m_CameraEulerAngles, 0.5f).setEase(LeanTweenType.easeOutQuad);
             }
             m_ItemScroll.ScrollRect.enabled = false;
-            RectTransform rectTrans = m_ItemScroll.GridGroup.GetComponent<RectTransform>();
             ShowOrHidePath(false);
             // The old items slide 768 units down over 0.3 s; the 0.5 s wait lets that finish
             // before the list is cleared.
