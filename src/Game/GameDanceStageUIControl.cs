@@ -453,40 +453,40 @@ namespace Game
             // out.
             pPathImage.color = new Color(1,1,1,0);
 
-            Vector3 CSPos = Vector3.zero;
-            Vector3 CSAR = Vector3.zero;
+            Vector3 camTargetPos = Vector3.zero;
+            Vector3 camTargetAngles = Vector3.zero;
             // Every route uses the same camera pose; only the route image's scale and offset
             // differ per route index. An index outside 0 to 4 leaves the camera target at the
             // origin.
             switch (curRouteManager.curRouteIndex)
             {
                 case 0:
-                    CSPos = new Vector3(-8.7f ,  63.7f , 56.2f);
-                    CSAR = new Vector3(48.3139f, -180 , 0f);
+                    camTargetPos = new Vector3(-8.7f ,  63.7f , 56.2f);
+                    camTargetAngles = new Vector3(48.3139f, -180 , 0f);
                     pPathImage.transform.localScale = Vector3.one*0.73f;
                     pPathImage.transform.localPosition = new Vector3(-105.875f , -17.8f , 0);
                     break;
                 case 1:
-                    CSPos = new Vector3(-8.7f, 63.7f, 56.2f);
-                    CSAR = new Vector3(48.3139f, -180, 0f);
+                    camTargetPos = new Vector3(-8.7f, 63.7f, 56.2f);
+                    camTargetAngles = new Vector3(48.3139f, -180, 0f);
                     pPathImage.transform.localScale = Vector3.one*0.738f;
                     pPathImage.transform.localPosition = new Vector3(-258.275f, -11.6f, 0);
                     break;
                 case 2:
-                    CSPos = new Vector3(-8.7f, 63.7f, 56.2f);
-                    CSAR = new Vector3(48.3139f, -180, 0f);
+                    camTargetPos = new Vector3(-8.7f, 63.7f, 56.2f);
+                    camTargetAngles = new Vector3(48.3139f, -180, 0f);
                     pPathImage.transform.localScale = Vector3.one * 0.76f;
                     pPathImage.transform.localPosition = new Vector3(-101 , -48f, 0);
                     break;
                 case 3:
-                    CSPos = new Vector3(-8.7f, 63.7f, 56.2f);
-                    CSAR = new Vector3(48.3139f, -180, 0f);
+                    camTargetPos = new Vector3(-8.7f, 63.7f, 56.2f);
+                    camTargetAngles = new Vector3(48.3139f, -180, 0f);
                     pPathImage.transform.localScale = Vector3.one * 0.75f;
                     pPathImage.transform.localPosition = new Vector3(-69 , 52, 0);
                     break;
                 case 4:
-                    CSPos = new Vector3(-8.7f, 63.7f, 56.2f);
-                    CSAR = new Vector3(48.3139f, -180, 0f);
+                    camTargetPos = new Vector3(-8.7f, 63.7f, 56.2f);
+                    camTargetAngles = new Vector3(48.3139f, -180, 0f);
                     pPathImage.transform.localScale = new Vector3(0.72f , 0.75f , 1f);
                     pPathImage.transform.localPosition = new Vector3(-179 , -27, 0);
                     break;
@@ -506,11 +506,11 @@ namespace Game
             int pCurPointIndex = 0;
             GameObject pPointsParent = curPointsParent;
 
-            LeanTween.moveLocal(mainCamera.gameObject , CSPos , 0.3f).setEase(LeanTweenType.easeOutQuad);
+            LeanTween.moveLocal(mainCamera.gameObject , camTargetPos , 0.3f).setEase(LeanTweenType.easeOutQuad);
              // The spots are placed in the completion callback because screen positions depend on
              // the camera's final pose; computing them before the 0.3 s tween ends would project
              // from the old pose. Spots hidden or shown anew in the meantime are left alone.
-             LeanTween.rotateLocal(mainCamera.gameObject , CSAR , 0.3f).setEase(LeanTweenType.easeOutQuad).setOnComplete(delegate () {
+             LeanTween.rotateLocal(mainCamera.gameObject , camTargetAngles , 0.3f).setEase(LeanTweenType.easeOutQuad).setOnComplete(delegate () {
                 if (!ReferenceEquals(curPointsParent, pPointsParent)) return;
                 Vector3[] pointsPos = new Vector3[pPathParent.childCount];
                 
