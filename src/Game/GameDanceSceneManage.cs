@@ -1600,10 +1600,6 @@ namespace Game
             GameFlurry.Instance.flurryEventName = string.Empty;
             GameFlurry.Instance.EndEventDuration(curflurryEventName);
         }
-
-        private static Dictionary<string, int> bqc;
-
-        private static Dictionary<string, int> bqd;
         #endregion
 
     }
