@@ -175,7 +175,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		{
 			// Example: scores 60+70+80 = 210 give 1800*210/300 = 1260, plus 20*EnterDanceTime (6
 			// gives 120), for 1380 fans.
-			totalFansGained=(int)(1800 * (pStyleValue + pFitnessValue + pDanceValue) / 300f) + 20 * recordStateModel.EnterDanceTime;
+			totalFansGained=(int)(GameGlobalData.BaseFansGain * (pStyleValue + pFitnessValue + pDanceValue) / 300f) + GameGlobalData.ShowFactor * recordStateModel.EnterDanceTime;
 			globalData.curRoleInfos.fans += (int)totalFansGained;
 		}
 
@@ -309,7 +309,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 	}
 	
 	private float GetFansGainedByScore(float pScore){
-		return 1800 * pScore / 300f + 20 * recordStateModel.EnterDanceTime;
+		return GameGlobalData.BaseFansGain * pScore / 300f + GameGlobalData.ShowFactor * recordStateModel.EnterDanceTime;
 	}
 	
 	private void HidePopup()
