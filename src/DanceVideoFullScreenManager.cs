@@ -275,7 +275,7 @@ public class DanceVideoFullScreenManager : GameView, IBackButtonListener
 		// The intro swaps in the entry camera controller, whose Blend parameter picks the show
 		// variant for the current route.
 		cameraAnimtor.runtimeAnimatorController = entryCamAnim;
-		cameraAnimtor.SetFloat ("Blend",(float)curRouteManager.curRouteIndex);
+		cameraAnimtor.SetFloat ("Blend",curRouteManager.curRouteIndex);
 		cameraAnimtor.Play ("show_01", 0, 0);
 
 		yield return new WaitForEndOfFrame ();
@@ -628,7 +628,7 @@ public class DanceVideoFullScreenManager : GameView, IBackButtonListener
 		if (pLongDanceTime) 
 		{
 			cameraAnimtor.runtimeAnimatorController = entryCamAnim;
-			cameraAnimtor.SetFloat ("Blend",(float)curRouteManager.curRouteIndex);
+			cameraAnimtor.SetFloat ("Blend",curRouteManager.curRouteIndex);
 			cameraAnimtor.Play ("End", 0, 0);
 
 			yield return new WaitForEndOfFrame ();

@@ -150,7 +150,7 @@ public class FinishStarManeger : GameView
     {
         // Picks the bar, label and end point for the scene; for a scene not listed here
         // EndPosition stays null and PlayEffect will throw when it reads it.
-        switch ((TallenorSceneID)gameData.CurSceneID)
+        switch (gameData.CurSceneID)
         {
             case TallenorSceneID.Dressup:
             case TallenorSceneID.Makeup:
@@ -211,13 +211,13 @@ public class FinishStarManeger : GameView
                 curStar = gameData.getMaxStar;
             }
             m_StarText.text = string.Format ("{0}/{1}", curStar, gameData.getMaxStar);
-            m_StarFillImage.fillAmount = ((float)curStar * 1.0f / (float)gameData.getMaxStar);
+            m_StarFillImage.fillAmount = (curStar * 1.0f / gameData.getMaxStar);
         }
     }
 
     private void GetCurLevel()
     {
-        switch ((TallenorSceneID)gameData.CurSceneID)
+        switch (gameData.CurSceneID)
         {
             case TallenorSceneID.Dressup:
             case TallenorSceneID.Makeup:
@@ -239,7 +239,7 @@ public class FinishStarManeger : GameView
 
     private void SetCurLevel()
     {
-        switch ((TallenorSceneID)gameData.CurSceneID)
+        switch (gameData.CurSceneID)
         {
             case TallenorSceneID.Dressup:
             case TallenorSceneID.Makeup:
@@ -360,7 +360,7 @@ public class FinishStarManeger : GameView
             yield return new WaitForSeconds(0.4f);
 
             m_StarText.text = string.Format("{0}/{1}", curStar, gameData.getMaxStar);
-            float ftStarProcess = (float)curStar * 1.0f / (float)gameData.getMaxStar;
+            float ftStarProcess = curStar * 1.0f / gameData.getMaxStar;
 
             // The callback clamps the tweened value so fillAmount never goes above 1.
             LeanTween.value(m_StarFillImage.gameObject, (percent) =>
