@@ -267,7 +267,6 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 
 	private IEnumerator ShowScoreEffect()
 	{
-		bool pNeedFlyIcon=false;
 		float pTempVaule=0;
 
 		// The fill maps 0..100 onto 0..1, so each score is expected to stay within 100.
