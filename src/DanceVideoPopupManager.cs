@@ -60,8 +60,7 @@ public class DanceVideoPopupManager : GameView,IBackButtonListener
 
 
     /// <summary>
-    /// Clip length in seconds; StartTimeCount hardcodes the same 15 in its tween, so the two have
-    /// to be changed together.
+    /// Clip length in seconds; StartTimeCount's timer tween runs for it.
     /// </summary>
     const int curTimeCount = 15;
     public DanceRouteManager curRouteManager;
@@ -574,8 +573,8 @@ public class DanceVideoPopupManager : GameView,IBackButtonListener
         SetTimeText(_videoTime);
         // The timer runs on unscaled time, so the clip always lasts 15 real seconds even when the
         // dance speed changes. For example f=7.4 gives fill 0.49 and shows 00:08.
-        LeanTween.value(gameObject, 0f, 15f, 15.0f).setIgnoreTimeScale(true).setOnUpdate(delegate(float f){
-            progressFillImage.fillAmount = f / 15;
+        LeanTween.value(gameObject, 0f, curTimeCount, curTimeCount).setIgnoreTimeScale(true).setOnUpdate(delegate(float f){
+            progressFillImage.fillAmount = f / curTimeCount;
             _videoTime = curTimeCount - Mathf.FloorToInt(f);
             SetTimeText(_videoTime);
         });
