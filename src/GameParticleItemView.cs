@@ -8,11 +8,11 @@ public class GameParticleItemView : MonoBehaviour
 	/// destroyed here.
 	/// </summary>
 	void Update () {
-        if (this.gameObject.GetComponent<ParticleSystem>() == null)
+        if (gameObject.GetComponent<ParticleSystem>() == null)
         {
             return;
         }
-        if (this.gameObject.GetComponent<ParticleSystem>().IsAlive() == false)
+        if (gameObject.GetComponent<ParticleSystem>().IsAlive() == false)
         {
             GameObject.Destroy(gameObject);
         }
