@@ -295,8 +295,8 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 			totalScoreBar.fillAmount=pCurveValue;
 			// The label shows fans, not points: the running share of totalFansGained. At the end
 			// it reads totalFansGained.
-			float pNum=f/totalScore*totalFansGained;
-			totalScoreText.text=Mathf.FloorToInt(pNum).ToString();
+			float pFans=f/totalScore*totalFansGained;
+			totalScoreText.text=Mathf.FloorToInt(pFans).ToString();
 			Vector3 pPos=totalScoreText.transform.parent.localPosition;
 			// 230 is totalScoreUiPosMax minus totalScoreUiPosMin (25 - -205), so the label tracks
 			// the bar from -205 up to 25.
