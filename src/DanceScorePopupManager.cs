@@ -175,7 +175,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 		{
 			// Example: scores 60+70+80 = 210 give 1800*210/300 = 1260, plus 20*EnterDanceTime (6
 			// gives 120), for 1380 fans.
-			totalFansGained=(int)(1800 * (pStyleValue + pFitnessValue + pDanceValue) / 300f) + 20 * recordStateModel.EnterDanceTime;
+			totalFansGained=(int)(GameGlobalData.BaseFansGain * (pStyleValue + pFitnessValue + pDanceValue) / 300f) + GameGlobalData.ShowFactor * recordStateModel.EnterDanceTime;
 			globalData.curRoleInfos.fans += (int)totalFansGained;
 		}
 
@@ -267,7 +267,6 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 
 	private IEnumerator ShowScoreEffect()
 	{
-		bool pNeedFlyIcon=false;
 		float pTempVaule=0;
 
 		// The fill maps 0..100 onto 0..1, so each score is expected to stay within 100.
@@ -296,8 +295,8 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 			totalScoreBar.fillAmount=pCurveValue;
 			// The label shows fans, not points: the running share of totalFansGained. At the end
 			// it reads totalFansGained.
-			float pNum=(float)f/totalScore*totalFansGained;
-			totalScoreText.text=Mathf.FloorToInt(pNum).ToString();
+			float pFans=f/totalScore*totalFansGained;
+			totalScoreText.text=Mathf.FloorToInt(pFans).ToString();
 			Vector3 pPos=totalScoreText.transform.parent.localPosition;
 			// 230 is totalScoreUiPosMax minus totalScoreUiPosMin (25 - -205), so the label tracks
 			// the bar from -205 up to 25.
@@ -309,7 +308,7 @@ public class DanceScorePopupManager : GameView, IBackButtonListener
 	}
 	
 	private float GetFansGainedByScore(float pScore){
-		return 1800 * pScore / 300f + 20 * recordStateModel.EnterDanceTime;
+		return GameGlobalData.BaseFansGain * pScore / 300f + GameGlobalData.ShowFactor * recordStateModel.EnterDanceTime;
 	}
 	
 	private void HidePopup()
