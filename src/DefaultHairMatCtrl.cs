@@ -20,7 +20,7 @@ public class DefaultHairMatCtrl : MonoBehaviour
         {
             ProceduralMaterial pMat = mats[i] as ProceduralMaterial;
 
-            pMat.SetProceduralFloat("Input_Selection", (float)index);
+            pMat.SetProceduralFloat("Input_Selection", index);
             pMat.RebuildTextures();
         }
     }

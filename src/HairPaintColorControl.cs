@@ -148,7 +148,7 @@ public class HairPaintColorControl : GameView
         if (m_PaintingData.replaceHue)
         {
             byte a = pPatternColor.a;
-            pPatternColor = (Color32)ZenmeNia.TallenorColorBlend.ReplaceHue((Color)pPatternColor, m_PaintingData.hue / 359, m_PaintingData.saturationFix, m_PaintingData.lightFix);
+            pPatternColor = TallenorColorBlend.ReplaceHue(pPatternColor, m_PaintingData.hue / 359, m_PaintingData.saturationFix, m_PaintingData.lightFix);
             pPatternColor.a = a;
         }
 
