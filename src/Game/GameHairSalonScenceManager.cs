@@ -61,7 +61,7 @@ namespace Game
 
         protected override void initCharacter()
         {
-            if (m_RoleID != 0)
+            if (m_RoleID != GameRoleID.None)
             {
                 GlobalData.curRole = m_RoleID;
             }
