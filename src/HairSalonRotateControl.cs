@@ -169,13 +169,13 @@ public class HairSalonRotateControl : GameView
 		}
 		// Dragging right turns the character the opposite way at half the speed; a 10 px move is
 		// -5 degrees about Y.
-		m_RoleControl.Role.transform.Rotate(0f, (0f - pDragGesture.DeltaMove.x) * 0.5f, 0f);
+		m_RoleControl.Role.transform.Rotate(0f, -pDragGesture.DeltaMove.x * 0.5f, 0f);
 	}
 
 	private void Paint(DragGesture pDragGesture)
 	{
 		// Painting needs a selected colour; before one exists the stroke does nothing.
-		if (!(m_UIControl.PaintData == null))
+		if (m_UIControl.PaintData != null)
 		{
 			float sqrMagnitude = Vector2.SqrMagnitude(pDragGesture.DeltaMove);
 			bool painted = m_PaintControl.Paint(pDragGesture.Position, sqrMagnitude);

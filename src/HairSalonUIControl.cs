@@ -211,7 +211,7 @@ public class HairSalonUIControl : GameView
 
 	private void OnItemButtonClick(HairSalonItemButton button)
 	{
-		if (!(button == m_SelectedItemButton))
+		if (button != m_SelectedItemButton)
 		{
 			if (m_SelectedItemButton != null)
 			{
@@ -261,7 +261,7 @@ public class HairSalonUIControl : GameView
 
 	private void OnColorButtonClick(HairSalonColorButton button)
 	{
-		if (!(button == m_SelectedColorButton))
+		if (button != m_SelectedColorButton)
 		{
 			if (m_SelectedColorButton != null)
 			{
@@ -286,7 +286,7 @@ public class HairSalonUIControl : GameView
 
 	private void OnColorButtonAutoClick(HairSalonColorAutoButton button)
 	{
-		if (!(button == m_SelectedColorAutoButton))
+		if (button != m_SelectedColorAutoButton)
 		{
 			if (m_SelectedColorAutoButton != null)
 			{
