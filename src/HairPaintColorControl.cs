@@ -73,9 +73,7 @@ public class HairPaintColorControl : GameView
 
         InitPaintKit(meshRenderer.material);
 
-        string assetPath = string.Empty;
-        assetPath = string.Format("role/hair/common/textures/girl_hair_{0:D3}", hair_index);
-        Texture2D newPattern = Resources.Load<Texture2D>(assetPath);
+        Texture2D newPattern = Resources.Load<Texture2D>(string.Format("role/hair/common/textures/girl_hair_{0:D3}", hair_index));
         if (newPattern != m_PatternTexture)
         {
             m_PatternTexture = null;

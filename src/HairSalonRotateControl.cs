@@ -177,8 +177,7 @@ public class HairSalonRotateControl : GameView
 		// Painting needs a selected colour; before one exists the stroke does nothing.
 		if (m_UIControl.PaintData != null)
 		{
-			float sqrMagnitude = Vector2.SqrMagnitude(pDragGesture.DeltaMove);
-			bool painted = m_PaintControl.Paint(pDragGesture.Position, sqrMagnitude);
+			bool painted = m_PaintControl.Paint(pDragGesture.Position, Vector2.SqrMagnitude(pDragGesture.DeltaMove));
 			if (painted)
 			{
 				m_PaintWorked = true;

@@ -144,7 +144,6 @@ public class HairSalonUIControl : GameView
 	{
 		// Scrolling stays off while the list slides out, is rebuilt and settles.
 		m_ItemScroll.ScrollRect.enabled = false;
-		RectTransform rectTrans = m_ItemScroll.GridGroup.GetComponent<RectTransform>();
 		CCAction.MoveLocalY(m_ItemScroll.GridGroup.gameObject, -1675f, 0.3f, LeanTweenType.linear);
 		// Matches the 0.3 s slide, so the items are cleared only after they have moved off screen.
 		yield return new WaitForSeconds(0.3f);
@@ -165,8 +164,7 @@ public class HairSalonUIControl : GameView
 			// Hairstyle indices are 1-based, from 1 to the item count.
 			for (int i = 1; i <= itemCount; i++)
 			{
-				HairSalonItemButton item = CreateItemButton(m_CurStepType, i);
-				m_ButtonList.Add(item);
+				m_ButtonList.Add(CreateItemButton(m_CurStepType, i));
 			}
 		}
 		else if (m_CurStepType == HairsalonCategory.HairColor)

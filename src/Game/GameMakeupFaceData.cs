@@ -264,8 +264,7 @@ namespace Game
                 string iconPath = string.Format("Sprite/eyebrow/facemorph_eyebrow_{0:D3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath };
                 // "d3" and "D3" give the same zero-padded result for integers.
-                string tpath = string.Format("texture/eyebrow/eyebrow_{0:d3}", (i + 1));
-                itemData.m_TexturePath = tpath;
+                itemData.m_TexturePath = string.Format("texture/eyebrow/eyebrow_{0:d3}", (i + 1));
                 dataList6.Add(itemData);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyebrow, dataList6);
@@ -278,8 +277,7 @@ namespace Game
                 itemData.Category = TallenorMakeupCategory.Eyecolor;
                 string iconPath = string.Format("Sprite/eyecolor/facemorph_eyecolor_{0:d3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath };
-                string tpath = string.Format("texture/eye/eye_{0:d3}", (i + 1));
-                itemData.m_TexturePath = tpath;
+                itemData.m_TexturePath = string.Format("texture/eye/eye_{0:d3}", (i + 1));
                 dataList7.Add(itemData);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyecolor, dataList7);
@@ -293,8 +291,7 @@ namespace Game
                 string iconPath = string.Format("Sprite/eyelash/eyelash_{0:d3}", (i + 1));
                 string iconPath1 = string.Format("Sprite/eyelash/eyelash_brush_{0:d3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath, iconPath1 };
-                string tpath = string.Format("texture/eyelash/eyelash_{0:d3}", (i + 1));
-                itemData.m_TexturePath = tpath;
+                itemData.m_TexturePath = string.Format("texture/eyelash/eyelash_{0:d3}", (i + 1));
                 dataList8.Add(itemData);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyelash, dataList8);
@@ -307,8 +304,7 @@ namespace Game
                 itemData.Category = TallenorMakeupCategory.Eyeline;
                 string iconPath = string.Format("Sprite/eyeline/makeup_eyeline_{0:d3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath };
-                string tpath = string.Format("texture/eyeline/eyeline_{0:d3}", (i + 1));
-                itemData.m_TexturePath = tpath;
+                itemData.m_TexturePath = string.Format("texture/eyeline/eyeline_{0:d3}", (i + 1));
                 dataList10.Add(itemData);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyeline, dataList10);
@@ -322,8 +318,7 @@ namespace Game
                 string iconPath = string.Format("Sprite/eyeshadow/makeup_eyeshadow_{0:d3}", (i + 1));
                 string iconPath1 = string.Format("Sprite/eyeshadow/makeup_eyeshadow_shua_{0:d3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath, iconPath1 };
-                string tpath = string.Format("texture/eyeshadow/eyeshadow_{0:d3}", (i + 1));
-                itemData.m_TexturePath = tpath;
+                itemData.m_TexturePath = string.Format("texture/eyeshadow/eyeshadow_{0:d3}", (i + 1));
                 dataList5.Add(itemData);
             }
             // The items are already added in m_Index order, so this sort leaves the list
