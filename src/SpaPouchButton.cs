@@ -81,8 +81,8 @@ public class SpaPouchButton : SpaDragButton
 
     private void Paint()
     {
-        Vector3 worldPos = CCTool.GetUIToScreenPos(m_Icon.transform.position);
-        var hit = CCCollider.GetColliderHit(m_TargetCollider, worldPos);
+        Vector3 screenPos = CCTool.GetUIToScreenPos(m_Icon.transform.position);
+        var hit = CCCollider.GetColliderHit(m_TargetCollider, screenPos);
         if (hit.collider != null)
         {
             PaintPouch(hit.textureCoord);

@@ -81,8 +81,8 @@ public class SpaSteamButton : SpaDragButton
         {
             return;
         }
-        Vector3 worldPos = CCTool.GetUIToScreenPos(m_ParticlePos.position);
-        if (SpaData.CharacterControl.IsTouchFace(worldPos))
+        Vector3 screenPos = CCTool.GetUIToScreenPos(m_ParticlePos.position);
+        if (SpaData.CharacterControl.IsTouchFace(screenPos))
         {
             float oldAmount = m_Amount;
             m_Amount += Time.deltaTime * 0.4f;
@@ -99,7 +99,7 @@ public class SpaSteamButton : SpaDragButton
 
     private void UpdateParticle()
     {
-        Vector3 worldPos = CCTool.GetUIToScreenPos(m_ParticlePos.position);
-        SpaData.Particle.ShowSteam(worldPos);
+        Vector3 screenPos = CCTool.GetUIToScreenPos(m_ParticlePos.position);
+        SpaData.Particle.ShowSteam(screenPos);
     }
 }
