@@ -135,11 +135,11 @@ public class HairPaintColorControl : GameView
     {
         if (pMaskAlpha == 0) return pLayerColor;
 
-        float f = (float)pBrushAlpha / 255;
-        f *= BrushSharpness;
-        f = Mathf.Clamp01(f);
+        float alpha = (float)pBrushAlpha / 255;
+        alpha *= BrushSharpness;
+        alpha = Mathf.Clamp01(alpha);
 
-        pBrushAlpha = (byte)(f * 255);
+        pBrushAlpha = (byte)(alpha * 255);
 
         if (pBrushAlpha == 0) return pLayerColor;
 

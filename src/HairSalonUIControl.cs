@@ -84,13 +84,13 @@ public class HairSalonUIControl : GameView
 
 	public void InitCategory()
 	{
-		HairSalonCategoryButton[] componentsInChildren = GetComponentsInChildren<HairSalonCategoryButton>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		HairSalonCategoryButton[] categoryButtons = GetComponentsInChildren<HairSalonCategoryButton>();
+		for (int i = 0; i < categoryButtons.Length; i++)
 		{
-			componentsInChildren[i].onCategoryClick = OnCategoryClick;
+			categoryButtons[i].onCategoryClick = OnCategoryClick;
 		}
 		// Needs at least one category button as a child; with none, indexing [0] throws.
-		OnCategoryClick(componentsInChildren[0]);
+		OnCategoryClick(categoryButtons[0]);
 	}
 
 	private void OnCategoryClick(HairSalonCategoryButton button)
@@ -180,12 +180,12 @@ public class HairSalonUIControl : GameView
 		}
 		else if (m_CurStepType == HairsalonCategory.HairColorAuto)
 		{
-			int[] sortArray2 = HairsalonCategory.HairColor.GetSortArray();
-			int autoColorCount = sortArray2.Length;
+			int[] sortArray = HairsalonCategory.HairColor.GetSortArray();
+			int autoColorCount = sortArray.Length;
 			for (int k = 0; k < autoColorCount; k++)
 			{
-				int texture_index2 = sortArray2[k];
-				CreateAutoColorButton(texture_index2, k + 1);
+				int texture_index = sortArray[k];
+				CreateAutoColorButton(texture_index, k + 1);
 			}
 		}
 		m_ItemScroll.InitSize();
