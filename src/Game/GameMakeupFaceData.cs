@@ -95,92 +95,92 @@ namespace Game
             // change to it affects both.
             TallenorMakeupCategoryPaintData_ChangeTexture changeTextureData = new TallenorMakeupCategoryPaintData_ChangeTexture();
             //脸颊
-            TallenorMakeupCategoryData cateanddata = new TallenorMakeupCategoryData();
-            cateanddata.Category = TallenorMakeupCategory.Cheek;
-            cateanddata.m_IconNormalPath = "Sprite/category/makeup_icon_cheek_01";
-            cateanddata.m_IconSelectedPath = "Sprite/category/makeup_icon_cheek_02";
-            cateanddata.m_ItemPrefabsPath = "prefabs/Makeup_Item_Cheek";
-            cateanddata.PaintData = CreatePaintData_PaintTexture("cheek", GetPaintSize(TallenorMakeupCategory.Cheek));
-            cateanddata.PaintLayer = TallenorMakeupPaintLayer.Head;
+            TallenorMakeupCategoryData cheekData = new TallenorMakeupCategoryData();
+            cheekData.Category = TallenorMakeupCategory.Cheek;
+            cheekData.m_IconNormalPath = "Sprite/category/makeup_icon_cheek_01";
+            cheekData.m_IconSelectedPath = "Sprite/category/makeup_icon_cheek_02";
+            cheekData.m_ItemPrefabsPath = "prefabs/Makeup_Item_Cheek";
+            cheekData.PaintData = CreatePaintData_PaintTexture("cheek", GetPaintSize(TallenorMakeupCategory.Cheek));
+            cheekData.PaintLayer = TallenorMakeupPaintLayer.Head;
             //唇彩
-            TallenorMakeupCategoryData cateanddata1 = new TallenorMakeupCategoryData();
-            cateanddata1.Category = TallenorMakeupCategory.Lipgloss;
-            cateanddata1.m_IconNormalPath = "Sprite/category/makeup_icon_lipgloss_01";
-            cateanddata1.m_IconSelectedPath = "Sprite/category/makeup_icon_lipgloss_02";
-            cateanddata1.m_ItemPrefabsPath = "prefabs/Makeup_Item_Lipgloss";
-            cateanddata1.PaintData = CreatePaintData_PaintTexture("lipgloss", GetPaintSize(TallenorMakeupCategory.Lipgloss));
-            cateanddata1.PaintLayer = TallenorMakeupPaintLayer.Head_Layer1;
+            TallenorMakeupCategoryData lipglossData = new TallenorMakeupCategoryData();
+            lipglossData.Category = TallenorMakeupCategory.Lipgloss;
+            lipglossData.m_IconNormalPath = "Sprite/category/makeup_icon_lipgloss_01";
+            lipglossData.m_IconSelectedPath = "Sprite/category/makeup_icon_lipgloss_02";
+            lipglossData.m_ItemPrefabsPath = "prefabs/Makeup_Item_Lipgloss";
+            lipglossData.PaintData = CreatePaintData_PaintTexture("lipgloss", GetPaintSize(TallenorMakeupCategory.Lipgloss));
+            lipglossData.PaintLayer = TallenorMakeupPaintLayer.Head_Layer1;
             //唇膏
-            TallenorMakeupCategoryData cateanddata2 = new TallenorMakeupCategoryData();
-            cateanddata2.Category = TallenorMakeupCategory.Lipstick;
-            cateanddata2.m_IconNormalPath = "Sprite/category/makeup_icon_lipstick_01";
-            cateanddata2.m_IconSelectedPath = "Sprite/category/makeup_icon_lipstick_02";
-            cateanddata2.m_ItemPrefabsPath = "prefabs/Makeup_Item_Lipstick";
+            TallenorMakeupCategoryData lipstickData = new TallenorMakeupCategoryData();
+            lipstickData.Category = TallenorMakeupCategory.Lipstick;
+            lipstickData.m_IconNormalPath = "Sprite/category/makeup_icon_lipstick_01";
+            lipstickData.m_IconSelectedPath = "Sprite/category/makeup_icon_lipstick_02";
+            lipstickData.m_ItemPrefabsPath = "prefabs/Makeup_Item_Lipstick";
             // Lipstick reuses the lipgloss mask, so both paint only inside the same region.
-            cateanddata2.PaintData = CreatePaintData_PaintTexture("lipgloss", GetPaintSize(TallenorMakeupCategory.Lipstick));
-            cateanddata2.PaintLayer = TallenorMakeupPaintLayer.Head_Layer1;
+            lipstickData.PaintData = CreatePaintData_PaintTexture("lipgloss", GetPaintSize(TallenorMakeupCategory.Lipstick));
+            lipstickData.PaintLayer = TallenorMakeupPaintLayer.Head_Layer1;
             //彩绘
-            TallenorMakeupCategoryData cateanddata3 = new TallenorMakeupCategoryData();
-            cateanddata3.Category = TallenorMakeupCategory.Painting;
-            cateanddata3.m_IconNormalPath = "Sprite/category/makeup_icon_painting_01";
-            cateanddata3.m_IconSelectedPath = "Sprite/category/makeup_icon_painting_02";
-            cateanddata3.m_ItemPrefabsPath = "prefabs/Makeup_Item_Painting";
+            TallenorMakeupCategoryData paintingData = new TallenorMakeupCategoryData();
+            paintingData.Category = TallenorMakeupCategory.Painting;
+            paintingData.m_IconNormalPath = "Sprite/category/makeup_icon_painting_01";
+            paintingData.m_IconSelectedPath = "Sprite/category/makeup_icon_painting_02";
+            paintingData.m_ItemPrefabsPath = "prefabs/Makeup_Item_Painting";
             // An empty mask tag means no mask, so painting is not clipped to a face region; it
             // also draws on paint layer 1.
-            cateanddata3.PaintData = CreatePaintData_PaintTexture(string.Empty, GetPaintSize(TallenorMakeupCategory.Painting), 1);
-            cateanddata3.PaintLayer = TallenorMakeupPaintLayer.Head_Layer1;
+            paintingData.PaintData = CreatePaintData_PaintTexture(string.Empty, GetPaintSize(TallenorMakeupCategory.Painting), 1);
+            paintingData.PaintLayer = TallenorMakeupPaintLayer.Head_Layer1;
             //眼影
-            TallenorMakeupCategoryData cateanddata4 = new TallenorMakeupCategoryData();
-            cateanddata4.Category = TallenorMakeupCategory.Eyeshadow;
-            cateanddata4.m_IconNormalPath = "Sprite/category/makeup_icon_eyeshadow_01";
-            cateanddata4.m_IconSelectedPath = "Sprite/category/makeup_icon_eyeshadow_02";
-            cateanddata4.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeShadow";
-            cateanddata4.PaintData = CreatePaintData_PaintTexture("Eyeshadow", GetPaintSize(cateanddata4.Category));
-            cateanddata4.PaintLayer = TallenorMakeupPaintLayer.Head_Layer2;
+            TallenorMakeupCategoryData eyeshadowData = new TallenorMakeupCategoryData();
+            eyeshadowData.Category = TallenorMakeupCategory.Eyeshadow;
+            eyeshadowData.m_IconNormalPath = "Sprite/category/makeup_icon_eyeshadow_01";
+            eyeshadowData.m_IconSelectedPath = "Sprite/category/makeup_icon_eyeshadow_02";
+            eyeshadowData.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeShadow";
+            eyeshadowData.PaintData = CreatePaintData_PaintTexture("Eyeshadow", GetPaintSize(eyeshadowData.Category));
+            eyeshadowData.PaintLayer = TallenorMakeupPaintLayer.Head_Layer2;
             //眼线
-            TallenorMakeupCategoryData cateanddata5 = new TallenorMakeupCategoryData();
-            cateanddata5.Category = TallenorMakeupCategory.Eyeline;
-            cateanddata5.m_IconNormalPath = "Sprite/category/makeup_icon_eyeline_01";
-            cateanddata5.m_IconSelectedPath = "Sprite/category/makeup_icon_eyeline_02";
-            cateanddata5.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeLine";
+            TallenorMakeupCategoryData eyelineData = new TallenorMakeupCategoryData();
+            eyelineData.Category = TallenorMakeupCategory.Eyeline;
+            eyelineData.m_IconNormalPath = "Sprite/category/makeup_icon_eyeline_01";
+            eyelineData.m_IconSelectedPath = "Sprite/category/makeup_icon_eyeline_02";
+            eyelineData.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeLine";
             // Eyeline paints on layer 1, while Eyeshadow on the same Head_Layer2 uses layer 0.
-            cateanddata5.PaintData = CreatePaintData_PaintTexture("Eyeline", GetPaintSize(cateanddata5.Category), 1);
-            cateanddata5.PaintLayer = TallenorMakeupPaintLayer.Head_Layer2;
+            eyelineData.PaintData = CreatePaintData_PaintTexture("Eyeline", GetPaintSize(eyelineData.Category), 1);
+            eyelineData.PaintLayer = TallenorMakeupPaintLayer.Head_Layer2;
             //睫毛
-            TallenorMakeupCategoryData cateanddata6 = new TallenorMakeupCategoryData();
-            cateanddata6.Category = TallenorMakeupCategory.Eyelash;
-            cateanddata6.m_IconNormalPath = "Sprite/category/makeup_icon_eyelash_01";
-            cateanddata6.m_IconSelectedPath = "Sprite/category/makeup_icon_eyelash_02";
-            cateanddata6.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeLash";
-            cateanddata6.PaintData = CreatePaintData_PaintTexture("Eyelash", GetPaintSize(cateanddata6.Category));
-            cateanddata6.PaintLayer = TallenorMakeupPaintLayer.EyeLash;
+            TallenorMakeupCategoryData eyelashData = new TallenorMakeupCategoryData();
+            eyelashData.Category = TallenorMakeupCategory.Eyelash;
+            eyelashData.m_IconNormalPath = "Sprite/category/makeup_icon_eyelash_01";
+            eyelashData.m_IconSelectedPath = "Sprite/category/makeup_icon_eyelash_02";
+            eyelashData.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeLash";
+            eyelashData.PaintData = CreatePaintData_PaintTexture("Eyelash", GetPaintSize(eyelashData.Category));
+            eyelashData.PaintLayer = TallenorMakeupPaintLayer.EyeLash;
             //眉毛
-            TallenorMakeupCategoryData cateanddata7 = new TallenorMakeupCategoryData();
-            cateanddata7.Category = TallenorMakeupCategory.Eyebrow;
-            cateanddata7.m_IconNormalPath = "Sprite/category/makeup_icon_eyebrow_01";
-            cateanddata7.m_IconSelectedPath = "Sprite/category/makeup_icon_eyebrow_02";
-            cateanddata7.m_ItemPrefabsPath = "prefabs/Makeup_Item_Eyebrow";
+            TallenorMakeupCategoryData eyebrowData = new TallenorMakeupCategoryData();
+            eyebrowData.Category = TallenorMakeupCategory.Eyebrow;
+            eyebrowData.m_IconNormalPath = "Sprite/category/makeup_icon_eyebrow_01";
+            eyebrowData.m_IconSelectedPath = "Sprite/category/makeup_icon_eyebrow_02";
+            eyebrowData.m_ItemPrefabsPath = "prefabs/Makeup_Item_Eyebrow";
             // Eyebrow and eye colour swap a whole texture instead of being painted with a brush.
-            cateanddata7.PaintData = changeTextureData;
-            cateanddata7.PaintLayer = TallenorMakeupPaintLayer.EyeBrow;
+            eyebrowData.PaintData = changeTextureData;
+            eyebrowData.PaintLayer = TallenorMakeupPaintLayer.EyeBrow;
             //瞳色
-            TallenorMakeupCategoryData cateanddata8 = new TallenorMakeupCategoryData();
-            cateanddata8.Category = TallenorMakeupCategory.Eyecolor;
-            cateanddata8.m_IconNormalPath = "Sprite/category/makeup_icon_eyecolor_01";
-            cateanddata8.m_IconSelectedPath = "Sprite/category/makeup_icon_eyecolor_02";
-            cateanddata8.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeColor";
-            cateanddata8.PaintData = changeTextureData;
-            cateanddata8.PaintLayer = TallenorMakeupPaintLayer.Eye;
+            TallenorMakeupCategoryData eyecolorData = new TallenorMakeupCategoryData();
+            eyecolorData.Category = TallenorMakeupCategory.Eyecolor;
+            eyecolorData.m_IconNormalPath = "Sprite/category/makeup_icon_eyecolor_01";
+            eyecolorData.m_IconSelectedPath = "Sprite/category/makeup_icon_eyecolor_02";
+            eyecolorData.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeColor";
+            eyecolorData.PaintData = changeTextureData;
+            eyecolorData.PaintLayer = TallenorMakeupPaintLayer.Eye;
 
             // Eyebrow and Eyecolor are left out of this list, so they never show as makeup
             // categories, although their items are still built below.
-            m_CategoryList.Add(cateanddata4);
-            m_CategoryList.Add(cateanddata5);
-            m_CategoryList.Add(cateanddata6);
-            m_CategoryList.Add(cateanddata2);
-            m_CategoryList.Add(cateanddata1);
-            m_CategoryList.Add(cateanddata);
-            m_CategoryList.Add(cateanddata3);
+            m_CategoryList.Add(eyeshadowData);
+            m_CategoryList.Add(eyelineData);
+            m_CategoryList.Add(eyelashData);
+            m_CategoryList.Add(lipstickData);
+            m_CategoryList.Add(lipglossData);
+            m_CategoryList.Add(cheekData);
+            m_CategoryList.Add(paintingData);
         }
         /// <summary>
         /// Each category gets 12 items; item i loads the files numbered i + 1 with three digits, so
@@ -192,7 +192,7 @@ namespace Game
             {
                 m_ItemDatas = new Dictionary<TallenorMakeupCategory, List<TallenorMakeupItemData>>();
             }
-            List<TallenorMakeupItemData> dataList = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> cheekList = new List<TallenorMakeupItemData>();
             // This first instance is replaced inside every loop before it is used.
             TallenorMakeupItemData itemData = new TallenorMakeupItemData();
             //脸颊
@@ -202,32 +202,32 @@ namespace Game
                 itemData.m_Index = i;
                 itemData.Category = TallenorMakeupCategory.Cheek;
                 string iconPath = string.Format("Sprite/cheek/makeup_cheek_{0:D3}", (i + 1));
-                string iconPath1 = string.Format("Sprite/cheek/makeup_cheek_shua_{0:D3}", (i + 1));
+                string brushIconPath = string.Format("Sprite/cheek/makeup_cheek_shua_{0:D3}", (i + 1));
                 // Index 0 of the icon paths is the menu icon and index 1, where present, is the
                 // brush icon; Lipstick, Eyebrow, Eyecolor and Eyeline have only one entry.
-                itemData.m_IconPaths = new string[] { iconPath, iconPath1 };
+                itemData.m_IconPaths = new string[] { iconPath, brushIconPath };
                 itemData.m_TexturePath = string.Format("texture/cheek/cheek_{0:D3}", i + 1);
-                dataList.Add(itemData);
+                cheekList.Add(itemData);
             }
             // Dictionary.Add throws if a category is added twice, so each category may appear only
             // once in this method.
-            m_ItemDatas.Add(TallenorMakeupCategory.Cheek, dataList);
+            m_ItemDatas.Add(TallenorMakeupCategory.Cheek, cheekList);
             //唇彩
-            List<TallenorMakeupItemData> dataList1 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> lipglossList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
                 itemData.m_Index = i;
                 itemData.Category = TallenorMakeupCategory.Lipgloss;
                 string iconPath = string.Format("Sprite/lipgloss/makeup_lipgloss_{0:D3}", (i + 1));
-                string iconPath1 = string.Format("Sprite/lipgloss/makeup_lipgloss_shua_{0:D3}", (i + 1));
-                itemData.m_IconPaths = new string[] { iconPath, iconPath1 };
+                string brushIconPath = string.Format("Sprite/lipgloss/makeup_lipgloss_shua_{0:D3}", (i + 1));
+                itemData.m_IconPaths = new string[] { iconPath, brushIconPath };
                 itemData.m_TexturePath = string.Format("texture/lipgloss/lipgloss_{0:D3}", i + 1);
-                dataList1.Add(itemData);
+                lipglossList.Add(itemData);
             }
-            m_ItemDatas.Add(TallenorMakeupCategory.Lipgloss, dataList1);
+            m_ItemDatas.Add(TallenorMakeupCategory.Lipgloss, lipglossList);
             //唇膏
-            List<TallenorMakeupItemData> dataList2 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> lipstickList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
@@ -236,26 +236,26 @@ namespace Game
                 string iconPath = string.Format("Sprite/lipstick/makeup_lipstick_{0:D3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath };
                 itemData.m_TexturePath = string.Format("texture/lipstick/lipstick_{0:D3}", i + 1);
-                dataList2.Add(itemData);
+                lipstickList.Add(itemData);
             }
-            m_ItemDatas.Add(TallenorMakeupCategory.Lipstick, dataList2);
+            m_ItemDatas.Add(TallenorMakeupCategory.Lipstick, lipstickList);
             //彩绘
-            List<TallenorMakeupItemData> dataList3 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> paintingList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
                 itemData.m_Index = i;
                 itemData.Category = TallenorMakeupCategory.Painting;
                 string iconPath = string.Format("Sprite/painting/makeup_painting_{0:D3}", (i + 1));
-                string iconPath1 = string.Format("Sprite/painting/makeup_painting_brush_{0:D3}", (i + 1));
-                itemData.m_IconPaths = new string[] { iconPath, iconPath1 };
+                string brushIconPath = string.Format("Sprite/painting/makeup_painting_brush_{0:D3}", (i + 1));
+                itemData.m_IconPaths = new string[] { iconPath, brushIconPath };
                 itemData.m_TexturePath = string.Format("texture/painting/painting_{0:D3}", i + 1);
-                dataList3.Add(itemData);
+                paintingList.Add(itemData);
             }
-            m_ItemDatas.Add(TallenorMakeupCategory.Painting, dataList3);
+            m_ItemDatas.Add(TallenorMakeupCategory.Painting, paintingList);
 
             //眉毛
-            List<TallenorMakeupItemData> dataList6 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> eyebrowList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
@@ -265,11 +265,11 @@ namespace Game
                 itemData.m_IconPaths = new string[] { iconPath };
                 // "d3" and "D3" give the same zero-padded result for integers.
                 itemData.m_TexturePath = string.Format("texture/eyebrow/eyebrow_{0:d3}", (i + 1));
-                dataList6.Add(itemData);
+                eyebrowList.Add(itemData);
             }
-            m_ItemDatas.Add(TallenorMakeupCategory.Eyebrow, dataList6);
+            m_ItemDatas.Add(TallenorMakeupCategory.Eyebrow, eyebrowList);
             //眼珠
-            List<TallenorMakeupItemData> dataList7 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> eyecolorList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
@@ -278,25 +278,25 @@ namespace Game
                 string iconPath = string.Format("Sprite/eyecolor/facemorph_eyecolor_{0:d3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath };
                 itemData.m_TexturePath = string.Format("texture/eye/eye_{0:d3}", (i + 1));
-                dataList7.Add(itemData);
+                eyecolorList.Add(itemData);
             }
-            m_ItemDatas.Add(TallenorMakeupCategory.Eyecolor, dataList7);
+            m_ItemDatas.Add(TallenorMakeupCategory.Eyecolor, eyecolorList);
             //睫毛
-            List<TallenorMakeupItemData> dataList8 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> eyelashList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
                 itemData.m_Index = i;
                 itemData.Category = TallenorMakeupCategory.Eyelash;
                 string iconPath = string.Format("Sprite/eyelash/eyelash_{0:d3}", (i + 1));
-                string iconPath1 = string.Format("Sprite/eyelash/eyelash_brush_{0:d3}", (i + 1));
-                itemData.m_IconPaths = new string[] { iconPath, iconPath1 };
+                string brushIconPath = string.Format("Sprite/eyelash/eyelash_brush_{0:d3}", (i + 1));
+                itemData.m_IconPaths = new string[] { iconPath, brushIconPath };
                 itemData.m_TexturePath = string.Format("texture/eyelash/eyelash_{0:d3}", (i + 1));
-                dataList8.Add(itemData);
+                eyelashList.Add(itemData);
             }
-            m_ItemDatas.Add(TallenorMakeupCategory.Eyelash, dataList8);
+            m_ItemDatas.Add(TallenorMakeupCategory.Eyelash, eyelashList);
             //眼线
-            List<TallenorMakeupItemData> dataList10 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> eyelineList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
@@ -305,29 +305,29 @@ namespace Game
                 string iconPath = string.Format("Sprite/eyeline/makeup_eyeline_{0:d3}", (i + 1));
                 itemData.m_IconPaths = new string[] { iconPath };
                 itemData.m_TexturePath = string.Format("texture/eyeline/eyeline_{0:d3}", (i + 1));
-                dataList10.Add(itemData);
+                eyelineList.Add(itemData);
             }
-            m_ItemDatas.Add(TallenorMakeupCategory.Eyeline, dataList10);
+            m_ItemDatas.Add(TallenorMakeupCategory.Eyeline, eyelineList);
             //眼影
-            List<TallenorMakeupItemData> dataList5 = new List<TallenorMakeupItemData>();
+            List<TallenorMakeupItemData> eyeshadowList = new List<TallenorMakeupItemData>();
             for (int i = 0; i < 12; i++)
             {
                 itemData = new TallenorMakeupItemData();
                 itemData.m_Index = i;
                 itemData.Category = TallenorMakeupCategory.Eyeshadow;
                 string iconPath = string.Format("Sprite/eyeshadow/makeup_eyeshadow_{0:d3}", (i + 1));
-                string iconPath1 = string.Format("Sprite/eyeshadow/makeup_eyeshadow_shua_{0:d3}", (i + 1));
-                itemData.m_IconPaths = new string[] { iconPath, iconPath1 };
+                string brushIconPath = string.Format("Sprite/eyeshadow/makeup_eyeshadow_shua_{0:d3}", (i + 1));
+                itemData.m_IconPaths = new string[] { iconPath, brushIconPath };
                 itemData.m_TexturePath = string.Format("texture/eyeshadow/eyeshadow_{0:d3}", (i + 1));
-                dataList5.Add(itemData);
+                eyeshadowList.Add(itemData);
             }
             // The items are already added in m_Index order, so this sort leaves the list
             // unchanged.
-            dataList5.Sort((x, y) =>
+            eyeshadowList.Sort((x, y) =>
             {
                 return x.m_Index.CompareTo(y.m_Index);
             });
-            m_ItemDatas.Add(TallenorMakeupCategory.Eyeshadow, dataList5);
+            m_ItemDatas.Add(TallenorMakeupCategory.Eyeshadow, eyeshadowList);
         }
         #endregion
 
