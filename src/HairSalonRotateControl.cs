@@ -40,7 +40,7 @@ public class HairSalonRotateControl : GameView
 
 	private bool m_PaintWorked;
 
-	private bool sendGold;
+	private bool progressAdded;
 
 	private bool hasRotated;
 
@@ -147,11 +147,11 @@ public class HairSalonRotateControl : GameView
 			{
 				m_UIControl.RecordPaintColorIndex();
 			}
-			// sendGold makes the progress reward fire once per screen instance, however many drags
+			// progressAdded makes the progress reward fire once per screen instance, however many drags
 			// paint.
-			if (paintEnalbe && m_PaintWorked && !sendGold)
+			if (paintEnalbe && m_PaintWorked && !progressAdded)
 			{
-				sendGold = true;
+				progressAdded = true;
 				processBarAddSignal.Dispatch(15);
 			}
 			break;
