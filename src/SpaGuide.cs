@@ -24,10 +24,10 @@ public class SpaGuide : MonoBehaviour
             icon.SetActive(true);
         }
 
-        foreach (var spa in list)
+        foreach (var index in list)
         {
             // Each position must index into m_Icons, or this throws.
-            m_Icons[spa].SetActive(false);
+            m_Icons[index].SetActive(false);
         }
     }
 }
