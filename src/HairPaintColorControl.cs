@@ -73,9 +73,7 @@ public class HairPaintColorControl : GameView
 
         InitPaintKit(meshRenderer.material);
 
-        string assetPath = string.Empty;
-        assetPath = string.Format("role/hair/common/textures/girl_hair_{0:D3}", hair_index);
-        Texture2D newPattern = Resources.Load<Texture2D>(assetPath);
+        Texture2D newPattern = Resources.Load<Texture2D>(string.Format("role/hair/common/textures/girl_hair_{0:D3}", hair_index));
         if (newPattern != m_PatternTexture)
         {
             m_PatternTexture = null;
@@ -137,18 +135,18 @@ public class HairPaintColorControl : GameView
     {
         if (pMaskAlpha == 0) return pLayerColor;
 
-        float f = (float)pBrushAlpha / 255;
-        f *= BrushSharpness;
-        f = Mathf.Clamp01(f);
+        float alpha = (float)pBrushAlpha / 255;
+        alpha *= BrushSharpness;
+        alpha = Mathf.Clamp01(alpha);
 
-        pBrushAlpha = (byte)(f * 255);
+        pBrushAlpha = (byte)(alpha * 255);
 
         if (pBrushAlpha == 0) return pLayerColor;
 
         if (m_PaintingData.replaceHue)
         {
             byte a = pPatternColor.a;
-            pPatternColor = (Color32)ZenmeNia.TallenorColorBlend.ReplaceHue((Color)pPatternColor, m_PaintingData.hue / 359, m_PaintingData.saturationFix, m_PaintingData.lightFix);
+            pPatternColor = TallenorColorBlend.ReplaceHue(pPatternColor, m_PaintingData.hue / 359, m_PaintingData.saturationFix, m_PaintingData.lightFix);
             pPatternColor.a = a;
         }
 

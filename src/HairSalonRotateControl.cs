@@ -40,7 +40,7 @@ public class HairSalonRotateControl : GameView
 
 	private bool m_PaintWorked;
 
-	private bool sendGold;
+	private bool progressAdded;
 
 	private bool hasRotated;
 
@@ -147,11 +147,11 @@ public class HairSalonRotateControl : GameView
 			{
 				m_UIControl.RecordPaintColorIndex();
 			}
-			// sendGold makes the progress reward fire once per screen instance, however many drags
+			// progressAdded makes the progress reward fire once per screen instance, however many drags
 			// paint.
-			if (paintEnalbe && m_PaintWorked && !sendGold)
+			if (paintEnalbe && m_PaintWorked && !progressAdded)
 			{
-				sendGold = true;
+				progressAdded = true;
 				processBarAddSignal.Dispatch(15);
 			}
 			break;
@@ -169,16 +169,15 @@ public class HairSalonRotateControl : GameView
 		}
 		// Dragging right turns the character the opposite way at half the speed; a 10 px move is
 		// -5 degrees about Y.
-		m_RoleControl.Role.transform.Rotate(0f, (0f - pDragGesture.DeltaMove.x) * 0.5f, 0f);
+		m_RoleControl.Role.transform.Rotate(0f, -pDragGesture.DeltaMove.x * 0.5f, 0f);
 	}
 
 	private void Paint(DragGesture pDragGesture)
 	{
 		// Painting needs a selected colour; before one exists the stroke does nothing.
-		if (!(m_UIControl.PaintData == null))
+		if (m_UIControl.PaintData != null)
 		{
-			float sqrMagnitude = Vector2.SqrMagnitude(pDragGesture.DeltaMove);
-			bool painted = m_PaintControl.Paint(pDragGesture.Position, sqrMagnitude);
+			bool painted = m_PaintControl.Paint(pDragGesture.Position, Vector2.SqrMagnitude(pDragGesture.DeltaMove));
 			if (painted)
 			{
 				m_PaintWorked = true;

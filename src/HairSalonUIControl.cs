@@ -84,13 +84,13 @@ public class HairSalonUIControl : GameView
 
 	public void InitCategory()
 	{
-		HairSalonCategoryButton[] componentsInChildren = GetComponentsInChildren<HairSalonCategoryButton>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		HairSalonCategoryButton[] categoryButtons = GetComponentsInChildren<HairSalonCategoryButton>();
+		for (int i = 0; i < categoryButtons.Length; i++)
 		{
-			componentsInChildren[i].onCategoryClick = OnCategoryClick;
+			categoryButtons[i].onCategoryClick = OnCategoryClick;
 		}
 		// Needs at least one category button as a child; with none, indexing [0] throws.
-		OnCategoryClick(componentsInChildren[0]);
+		OnCategoryClick(categoryButtons[0]);
 	}
 
 	private void OnCategoryClick(HairSalonCategoryButton button)
@@ -144,7 +144,6 @@ public class HairSalonUIControl : GameView
 	{
 		// Scrolling stays off while the list slides out, is rebuilt and settles.
 		m_ItemScroll.ScrollRect.enabled = false;
-		RectTransform rectTrans = m_ItemScroll.GridGroup.GetComponent<RectTransform>();
 		CCAction.MoveLocalY(m_ItemScroll.GridGroup.gameObject, -1675f, 0.3f, LeanTweenType.linear);
 		// Matches the 0.3 s slide, so the items are cleared only after they have moved off screen.
 		yield return new WaitForSeconds(0.3f);
@@ -165,8 +164,7 @@ public class HairSalonUIControl : GameView
 			// Hairstyle indices are 1-based, from 1 to the item count.
 			for (int i = 1; i <= itemCount; i++)
 			{
-				HairSalonItemButton item = CreateItemButton(m_CurStepType, i);
-				m_ButtonList.Add(item);
+				m_ButtonList.Add(CreateItemButton(m_CurStepType, i));
 			}
 		}
 		else if (m_CurStepType == HairsalonCategory.HairColor)
@@ -182,12 +180,12 @@ public class HairSalonUIControl : GameView
 		}
 		else if (m_CurStepType == HairsalonCategory.HairColorAuto)
 		{
-			int[] sortArray2 = HairsalonCategory.HairColor.GetSortArray();
-			int autoColorCount = sortArray2.Length;
+			int[] sortArray = HairsalonCategory.HairColor.GetSortArray();
+			int autoColorCount = sortArray.Length;
 			for (int k = 0; k < autoColorCount; k++)
 			{
-				int texture_index2 = sortArray2[k];
-				CreateAutoColorButton(texture_index2, k + 1);
+				int texture_index = sortArray[k];
+				CreateAutoColorButton(texture_index, k + 1);
 			}
 		}
 		m_ItemScroll.InitSize();
@@ -211,7 +209,7 @@ public class HairSalonUIControl : GameView
 
 	private void OnItemButtonClick(HairSalonItemButton button)
 	{
-		if (!(button == m_SelectedItemButton))
+		if (button != m_SelectedItemButton)
 		{
 			if (m_SelectedItemButton != null)
 			{
@@ -261,7 +259,7 @@ public class HairSalonUIControl : GameView
 
 	private void OnColorButtonClick(HairSalonColorButton button)
 	{
-		if (!(button == m_SelectedColorButton))
+		if (button != m_SelectedColorButton)
 		{
 			if (m_SelectedColorButton != null)
 			{
@@ -286,7 +284,7 @@ public class HairSalonUIControl : GameView
 
 	private void OnColorButtonAutoClick(HairSalonColorAutoButton button)
 	{
-		if (!(button == m_SelectedColorAutoButton))
+		if (button != m_SelectedColorAutoButton)
 		{
 			if (m_SelectedColorAutoButton != null)
 			{
